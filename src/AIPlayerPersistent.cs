@@ -1,0 +1,8 @@
+/*
+ * Empty component that has no fields or behaviour of its own.
+ */
+using UnityEngine;
+
+public class AIPlayerPersistent : MonoBehaviour
+{
+}

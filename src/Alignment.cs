@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public enum Alignment
+{
+    None,
+    LeftTop,
+    RightTop,
+    LeftBot,
+    RightBot,
+    MiddleTop,
+    MiddleBot
+}

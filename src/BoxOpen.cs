@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BoxOpen : MonoBehaviour {
+
+	public void OnMouseDown (Animator anim) {
+		anim.SetBool ("GiftOpen", true);
+	}
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// This kind of component exposes no targetable properties
+public class ComponentWithNoProperties : MonoBehaviour {
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum Country
+{
+    Mexico,
+    Brazil,
+    Canada,
+    Macedonia,
+    Norway
+}

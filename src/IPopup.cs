@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IPopup
+{
+    //Remove the popup.
+    void RemovePopup();
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public interface IWeaponAttachment {
+    void SetAttachment(WeaponUpgrade.ID upgradeID, bool unlocked, bool on);
+}

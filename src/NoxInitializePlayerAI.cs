@@ -1,0 +1,12 @@
+/*
+ * Registers an empty method to run once when the runtime loads.
+ */
+using UnityEngine;
+
+public static class NoxInitializePlayerAI
+{
+    [RuntimeInitializeOnLoadMethod]
+    static void RunPlayerAI()
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum ObjectList {
+	Element3, //0
+	Element4,
+	Element5,
+}

@@ -1,0 +1,52 @@
+using System;
+
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+[Serializable]
+public class PrefabDetails
+{
+    public bool hasPrefab;
+    public string guid;
+    public string assetPath;
+
+    public PrefabDetails()
+    {
+    }
+
+    public void SetDetailsForPrefabOfObject(UnityEngine.Object obj)
+    {
+        hasPrefab = false;
+        guid = string.Empty;
+        assetPath = string.Empty;
+    }
+
+    public GameObject FindPrefab()
+    {
+        if (!hasPrefab) return null;
+        return null;
+    }
+
+    public bool Equals(PrefabDetails other)
+    {
+        if (other == null) return false;
+        return hasPrefab == other.hasPrefab && guid == other.guid && assetPath == other.assetPath;
+    }
+
+    public override bool Equals(object obj)
+    {
+        return this.Equals((PrefabDetails)obj);
+    }
+
+    public override string ToString()
+    {
+        return string.Format("[PrefabDetails] hasPrefab: {0}, assetPath: {1}, guid: {2}",
+            hasPrefab, assetPath, guid);
+    }
+
+    public string ToHelpfulStringForMissingPrefab()
+    {
+        return string.Format("Could not find prefab at assetPath: {0}, guid: {1}", assetPath, guid);
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum SwipeDirection
+{
+    None,
+    Left,
+    Right
+}

@@ -1,0 +1,24 @@
+/*
+ * Passes when the compatibility check agrees with shouldBeCompatible, so a case can also assert
+ * that pasting must be refused.
+ */
+using UnityEngine;
+
+public class TestPastingGameObject : MonoBehaviour {
+	public GameObject objectToCopy;
+	public GameObject objectToPasteOnto;
+
+	public bool shouldBeCompatible;
+
+	void Start () {
+	
+		GameObjectProxy goh = new GameObjectProxy (objectToCopy);
+		bool result = goh.CanPasteOntoGameObject (objectToPasteOnto);
+
+		if(result == shouldBeCompatible){
+			IntegrationTest.Pass ();
+		} else {
+			IntegrationTest.Fail ();
+		}
+	}
+}
