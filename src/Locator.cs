@@ -93,7 +93,7 @@ public class Locator : SingletonBehaviour<Locator>
 	}
 
 	//------------------------------------------------------------------------------------------------
-	public static void Add<T>(T value, bool overwrite = false) where T : MonoBehaviour
+	public static void Add<T>(T value, bool isPermanent = false) where T : MonoBehaviour
 	{
 		for (int i = 0; i < Count; i++)
 		{

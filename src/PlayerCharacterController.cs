@@ -205,7 +205,7 @@ public class PlayerCharacterController : BaseCharacterController
 				animController.SetFloat("KickType", randomLeg);
 				//determine what attack limb to enable
 							
-				randomType = randomLeg == 0 ? eAttackLimb.Leg_L : eAttackLimb.Leg_R; 
+				randomType = randomLeg == 0 ? eAttackLimb.Foot_L : eAttackLimb.Foot_R; 
 				
 				currentAttackLimb = attackLimbs[(int)randomType];
 				currentAttackLimb.Enable(true);

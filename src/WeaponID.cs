@@ -58,5 +58,7 @@ public enum WeaponID
   M15,
   MiniUzi,
   HeavyShotgun,
-  GrenadeLauncher
+  GrenadeLauncher,
+  QuantomMelee,
+  None = -1
 }

@@ -1,0 +1,30 @@
+/*
+ * On-screen frame-rate counter, counted over half-second windows of real time.
+ */
+using UnityEngine;
+
+public class FPSDisplay : MonoBehaviour
+{
+	[SerializeField] private GUIStyle style = new GUIStyle();
+
+	private float m_Fps;
+	private int m_Frames;
+	private float m_WindowStart;
+
+	private void Update()
+	{
+		m_Frames++;
+		float elapsed = Time.realtimeSinceStartup - m_WindowStart;
+		if (elapsed >= 0.5f)
+		{
+			m_Fps = m_Frames / elapsed;
+			m_Frames = 0;
+			m_WindowStart = Time.realtimeSinceStartup;
+		}
+	}
+
+	private void OnGUI()
+	{
+		GUI.Label(new Rect(10f, 10f, 200f, 30f), string.Format("{0:0.} FPS", m_Fps), style);
+	}
+}

@@ -1,0 +1,6 @@
+// The player's world-recentering component from the FPS kit; FPSPlayer only looks it up.
+using UnityEngine;
+
+public class WorldRecenter : MonoBehaviour
+{
+}

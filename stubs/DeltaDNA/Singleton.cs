@@ -1,0 +1,20 @@
+// Stand-in for the DeltaDNA SDK's Singleton<T>: one lazily made instance per type.
+namespace DeltaDNA
+{
+	public class Singleton<T> where T : class, new()
+	{
+		private static T _instance;
+
+		public static T Instance
+		{
+			get
+			{
+				if (_instance == null)
+				{
+					_instance = new T();
+				}
+				return _instance;
+			}
+		}
+	}
+}

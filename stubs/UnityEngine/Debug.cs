@@ -1,0 +1,66 @@
+// Stand-in for the Unity engine's Debug: logs print to the console; drawing helpers draw nothing.
+using System;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		public static void Log(object message)
+		{
+			Console.WriteLine(message);
+		}
+
+		public static void Log(object message, Object context)
+		{
+			Log(message);
+		}
+
+		public static void LogFormat(string format, params object[] args)
+		{
+			Log(string.Format(format, args));
+		}
+
+		public static void LogFormat(Object context, string format, params object[] args)
+		{
+			LogFormat(format, args);
+		}
+
+		public static void LogWarning(object message)
+		{
+			Console.WriteLine("Warning: " + message);
+		}
+
+		public static void LogWarningFormat(string format, params object[] args)
+		{
+			LogWarning(string.Format(format, args));
+		}
+
+		public static void LogWarningFormat(Object context, string format, params object[] args)
+		{
+			LogWarningFormat(format, args);
+		}
+
+		public static void LogError(object message)
+		{
+			Console.WriteLine("Error: " + message);
+		}
+
+		public static void LogErrorFormat(string format, params object[] args)
+		{
+			LogError(string.Format(format, args));
+		}
+
+		public static void LogException(Exception exception)
+		{
+			Console.WriteLine("Exception: " + exception);
+		}
+
+		public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f)
+		{
+		}
+
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f)
+		{
+		}
+	}
+}

@@ -1,0 +1,65 @@
+// Stand-in for the Unity engine's UnityEvent: listeners kept in order and run by Invoke.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	[Serializable]
+	public abstract class UnityEventBase
+	{
+	}
+
+	[Serializable]
+	public class UnityEvent : UnityEventBase
+	{
+		List<UnityAction> m_Calls = new List<UnityAction>();
+
+		public void AddListener(UnityAction call)
+		{
+			m_Calls.Add(call);
+		}
+
+		public void RemoveListener(UnityAction call)
+		{
+			m_Calls.Remove(call);
+		}
+
+		public void RemoveAllListeners()
+		{
+			m_Calls.Clear();
+		}
+
+		public void Invoke()
+		{
+			foreach (UnityAction call in m_Calls.ToArray())
+				call();
+		}
+	}
+
+	[Serializable]
+	public class UnityEvent<T0> : UnityEventBase
+	{
+		List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
+
+		public void AddListener(UnityAction<T0> call)
+		{
+			m_Calls.Add(call);
+		}
+
+		public void RemoveListener(UnityAction<T0> call)
+		{
+			m_Calls.Remove(call);
+		}
+
+		public void RemoveAllListeners()
+		{
+			m_Calls.Clear();
+		}
+
+		public void Invoke(T0 arg0)
+		{
+			foreach (UnityAction<T0> call in m_Calls.ToArray())
+				call(arg0);
+		}
+	}
+}

@@ -1,0 +1,192 @@
+// Stand-in for the Unity engine's Vector3 (plain math, written from the game's calls).
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public struct Vector3 : IEquatable<Vector3>
+	{
+		public const float kEpsilon = 1e-5f;
+		public float x;
+		public float y;
+		public float z;
+
+		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+		public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
+
+		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
+		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
+		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
+		public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
+		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
+		public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
+		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
+		public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
+
+		public float this[int index]
+		{
+			get
+			{
+				switch (index)
+				{
+					case 0: return x;
+					case 1: return y;
+					case 2: return z;
+					default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
+				}
+			}
+			set
+			{
+				switch (index)
+				{
+					case 0: x = value; break;
+					case 1: y = value; break;
+					case 2: z = value; break;
+					default: throw new IndexOutOfRangeException("Invalid Vector3 index!");
+				}
+			}
+		}
+
+		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
+		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
+		public Vector3 normalized { get { return Normalize(this); } }
+
+		public void Set(float newX, float newY, float newZ) { x = newX; y = newY; z = newZ; }
+		public void Normalize() { this = Normalize(this); }
+		public void Scale(Vector3 scale) { x *= scale.x; y *= scale.y; z *= scale.z; }
+
+		public static Vector3 Normalize(Vector3 value)
+		{
+			float mag = value.magnitude;
+			return mag > kEpsilon ? value / mag : zero;
+		}
+
+		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
+		public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
+		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
+		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
+		public static float Magnitude(Vector3 v) { return v.magnitude; }
+		public static float SqrMagnitude(Vector3 v) { return v.sqrMagnitude; }
+
+		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
+		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) { return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t); }
+
+		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
+		{
+			Vector3 delta = target - current;
+			float dist = delta.magnitude;
+			if (dist <= maxDistanceDelta || dist == 0f)
+			{
+				return target;
+			}
+			return current + delta / dist * maxDistanceDelta;
+		}
+
+		public static Vector3 RotateTowards(Vector3 current, Vector3 target, float maxRadiansDelta, float maxMagnitudeDelta)
+		{
+			float curMag = current.magnitude;
+			float tgtMag = target.magnitude;
+			if (curMag < kEpsilon || tgtMag < kEpsilon)
+			{
+				return MoveTowards(current, target, maxMagnitudeDelta);
+			}
+			Vector3 from = current / curMag;
+			Vector3 to = target / tgtMag;
+			float dot = Mathf.Clamp(Dot(from, to), -1f, 1f);
+			float angle = (float)Math.Acos(dot);
+			Vector3 perp = to - from * dot;
+			if (perp.sqrMagnitude < 1e-12f)
+			{
+				perp = Cross(from, Mathf.Abs(from.x) < 0.9f ? right : up);
+			}
+			perp = Normalize(perp);
+			float turn = Mathf.Clamp(maxRadiansDelta, angle - Mathf.PI, angle);
+			Vector3 dir = from * (float)Math.Cos(turn) + perp * (float)Math.Sin(turn);
+			return dir * Mathf.MoveTowards(curMag, tgtMag, maxMagnitudeDelta);
+		}
+
+		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
+		{
+			return SmoothDamp(current, target, ref currentVelocity, smoothTime, Mathf.Infinity, Time.deltaTime);
+		}
+
+		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed)
+		{
+			return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
+		}
+
+		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
+		{
+			smoothTime = Mathf.Max(0.0001f, smoothTime);
+			float omega = 2f / smoothTime;
+			float k = omega * deltaTime;
+			float exp = 1f / (1f + k + 0.48f * k * k + 0.235f * k * k * k);
+			Vector3 change = ClampMagnitude(current - target, maxSpeed * smoothTime);
+			Vector3 originalTo = target;
+			target = current - change;
+			Vector3 temp = (currentVelocity + omega * change) * deltaTime;
+			currentVelocity = (currentVelocity - omega * temp) * exp;
+			Vector3 output = target + (change + temp) * exp;
+			if (Dot(originalTo - current, output - originalTo) > 0f)
+			{
+				output = originalTo;
+				currentVelocity = deltaTime > 0f ? (output - originalTo) / deltaTime : zero;
+			}
+			return output;
+		}
+
+		public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
+		{
+			return vector.sqrMagnitude > maxLength * maxLength ? vector.normalized * maxLength : vector;
+		}
+
+		public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal) { return -2f * Dot(inNormal, inDirection) * inNormal + inDirection; }
+
+		public static Vector3 Project(Vector3 vector, Vector3 onNormal)
+		{
+			float sqr = Dot(onNormal, onNormal);
+			return sqr < Mathf.Epsilon ? zero : onNormal * Dot(vector, onNormal) / sqr;
+		}
+
+		public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal) { return vector - Project(vector, planeNormal); }
+
+		public static float Angle(Vector3 from, Vector3 to)
+		{
+			float denominator = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
+			if (denominator < 1e-15f)
+			{
+				return 0f;
+			}
+			return (float)Math.Acos(Mathf.Clamp(Dot(from, to) / denominator, -1f, 1f)) * Mathf.Rad2Deg;
+		}
+
+		public static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Min(a.z, b.z)); }
+		public static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y), Mathf.Max(a.z, b.z)); }
+
+		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
+		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
+		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
+		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+		public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
+		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < kEpsilon * kEpsilon; }
+		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
+
+		public bool Equals(Vector3 other) { return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z); }
+		public override bool Equals(object other) { return other is Vector3 && Equals((Vector3)other); }
+		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
+
+		public override string ToString() { return ToString("F1"); }
+		public string ToString(string format)
+		{
+			return "(" + Format(x, format) + ", " + Format(y, format) + ", " + Format(z, format) + ")";
+		}
+
+		internal static string Format(float f, string format)
+		{
+			string s = f.ToString(format, CultureInfo.InvariantCulture);
+			return s.StartsWith("-") && s.Trim('-', '0', '.') == "" ? s.Substring(1) : s;
+		}
+	}
+}
