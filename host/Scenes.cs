@@ -72,7 +72,12 @@ public static class Scenes
 		manager.m_CameraSlider = Child<Slider>("CameraSlider", ui.transform);
 		manager.m_MovementSlider = Child<Slider>("MovementSlider", ui.transform);
 		manager.m_HealthBar = Child<Slider>("HealthBar", manager.m_GamePlayCanvas.transform);
-		Set(manager, "gameplay", Child<UIGamePlay>("GamePlay", manager.m_GamePlayCanvas.transform));
+		GameObject gameplay = Create("GamePlay", manager.m_GamePlayCanvas.transform);
+		UIGamePlay gamePlay = gameplay.AddComponent<UIGamePlay>();
+		Set(gamePlay, "prevButton", Child<UIButton>("PrevButton", gameplay.transform));
+		Set(gamePlay, "nextButton", Child<UIButton>("NextButton", gameplay.transform));
+		gameplay.SetActive(true);
+		Set(manager, "gameplay", gamePlay);
 		GameObject loading = Create("Loading", ui.transform);
 		UILoading loader = loading.AddComponent<UILoading>();
 		Set(loader, "loadingLabel", Child<Text>("LoadingLabel", loading.transform));

@@ -34,8 +34,16 @@ namespace UnityEngine
 			LoadScene(0);
 			foreach (MethodInfo m in game.GetTypes().SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
 			{
-				if (m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute)))
+				if (!m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute)))
+					continue;
+				try
+				{
 					m.Invoke(null, null);
+				}
+				catch (TargetInvocationException e)
+				{
+					Debug.LogException(e.InnerException);
+				}
 			}
 		}
 

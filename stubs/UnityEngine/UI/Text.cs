@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UI Text: holds its string and font settings.
+// Stand-in for the Unity engine's UI Text: holds its string and font size.
 namespace UnityEngine.UI
 {
 	public class Text : MaskableGraphic
@@ -6,11 +6,7 @@ namespace UnityEngine.UI
 		[SerializeField]
 		protected string m_Text = "";
 		[SerializeField]
-		Font m_Font;
-		[SerializeField]
 		int m_FontSize = 14;
-		[SerializeField]
-		FontStyle m_FontStyle;
 
 		public virtual string text
 		{
@@ -18,22 +14,10 @@ namespace UnityEngine.UI
 			set { m_Text = value ?? ""; }
 		}
 
-		public Font font
-		{
-			get { return m_Font; }
-			set { m_Font = value; }
-		}
-
 		public int fontSize
 		{
 			get { return m_FontSize; }
 			set { m_FontSize = value; }
-		}
-
-		public FontStyle fontStyle
-		{
-			get { return m_FontStyle; }
-			set { m_FontStyle = value; }
 		}
 	}
 }
