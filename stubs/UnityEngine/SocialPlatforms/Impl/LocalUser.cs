@@ -20,6 +20,7 @@ namespace UnityEngine.SocialPlatforms.Impl
 		public void Authenticate(Action<bool> callback)
 		{
 			authenticated = true;
+			Debug.Log("[Social] Signed in local player " + userName + " (" + id + ")");
 			callback(true);
 		}
 	}
