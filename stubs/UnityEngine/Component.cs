@@ -99,7 +99,7 @@ namespace UnityEngine
 				m_GameObject.DestroyNow();
 				return;
 			}
-			Engine.DestroyComponent(this, m_GameObject.activeInHierarchy);
+			Engine.DestroyComponent(this);
 		}
 
 		// Engine parts (animators, agents, physics bodies) step here each frame while enabled.
@@ -135,6 +135,7 @@ namespace UnityEngine
 	{
 		internal bool m_Awoken;
 		internal bool m_Started;
+		internal bool m_Live;
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{

@@ -79,33 +79,44 @@ namespace UnityEngine
 			return found;
 		}
 
+		// Awake once, then OnEnable when the behaviour is enabled on an active object and not yet live.
 		internal static void Awaken(Component c)
 		{
 			MonoBehaviour mb = c as MonoBehaviour;
-			if (mb == null)
+			if (mb == null || !mb)
 				return;
 			if (!mb.m_Awoken)
 			{
 				mb.m_Awoken = true;
 				CallMessage(mb, "Awake");
 			}
-			if (mb.m_Enabled && mb && mb.gameObject.activeInHierarchy)
+			if (mb.m_Enabled && !mb.m_Live && mb && mb.gameObject.activeInHierarchy)
+			{
+				mb.m_Live = true;
 				CallMessage(mb, "OnEnable");
+			}
+		}
+
+		static void Disable(MonoBehaviour mb)
+		{
+			if (!mb.m_Live)
+				return;
+			mb.m_Live = false;
+			CallMessage(mb, "OnDisable");
 		}
 
 		internal static void ActivationChanged(GameObject go, bool active)
 		{
 			foreach (Component c in go.GetComponentsInChildren<Component>(true).ToArray())
 			{
-				if (!(c is MonoBehaviour mb) || !c.gameObject.activeInHierarchy == active)
+				if (!(c is MonoBehaviour mb) || !mb || mb.gameObject.activeInHierarchy != active)
 					continue;
 				if (active)
 					Awaken(mb);
 				else
 				{
 					StopCoroutines(mb, co => true);
-					if (mb.m_Enabled && mb.m_Awoken)
-						CallMessage(mb, "OnDisable");
+					Disable(mb);
 				}
 			}
 		}
@@ -116,17 +127,16 @@ namespace UnityEngine
 				return;
 			if (enabled)
 				Awaken(mb);
-			else if (mb.m_Awoken)
-				CallMessage(mb, "OnDisable");
+			else
+				Disable(mb);
 		}
 
-		internal static void DestroyComponent(Component c, bool wasActive)
+		internal static void DestroyComponent(Component c)
 		{
 			if (c is MonoBehaviour mb && mb.m_Awoken)
 			{
 				StopCoroutines(mb, co => true);
-				if (wasActive && mb.m_Enabled)
-					CallMessage(mb, "OnDisable");
+				Disable(mb);
 				CallMessage(mb, "OnDestroy");
 			}
 			c.m_Destroyed = true;

@@ -263,9 +263,8 @@ namespace UnityEngine
 				return;
 			foreach (Transform child in m_Transform.m_Children.ToArray())
 				child.gameObject.DestroyNow();
-			bool wasActive = activeInHierarchy;
 			foreach (Component c in m_Components.ToArray())
-				Engine.DestroyComponent(c, wasActive);
+				Engine.DestroyComponent(c);
 			m_Transform.SetParent(null);
 			m_Destroyed = true;
 			Engine.Objects.Remove(this);
