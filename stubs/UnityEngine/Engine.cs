@@ -264,7 +264,7 @@ namespace UnityEngine
 		}
 
 		// One frame of the player loop: Start, FixedUpdate and physics, Invoke, Update, coroutines,
-		// engine components, LateUpdate, end-of-frame coroutines, Destroy and scene loads.
+		// engine components, LateUpdate, OnGUI, end-of-frame coroutines, Destroy and scene loads.
 		internal static void Frame(float step)
 		{
 			UnityEngine.Time.Advance(step);
@@ -305,6 +305,11 @@ namespace UnityEngine
 			{
 				if (mb.m_Started)
 					CallMessage(mb, "LateUpdate");
+			}
+			foreach (MonoBehaviour mb in ActiveBehaviours())
+			{
+				if (mb.m_Started)
+					CallMessage(mb, "OnGUI");
 			}
 			ResumeCoroutines(true);
 			foreach (PendingDestroy d in s_Destroys.Where(d => d.Time <= UnityEngine.Time.time).ToArray())
