@@ -81,7 +81,9 @@ public static class Scenes
 		GameObject loading = Create("Loading", ui.transform);
 		UILoading loader = loading.AddComponent<UILoading>();
 		Set(loader, "loadingLabel", Child<Text>("LoadingLabel", loading.transform));
-		Set(loader, "loadingBar", Child<Slider>("LoadingBar", loading.transform));
+		Slider loadingBar = Child<Slider>("LoadingBar", loading.transform);
+		loadingBar.maxValue = 100;
+		Set(loader, "loadingBar", loadingBar);
 		Set(manager, "loader", loader);
 		ui.SetActive(true);
 

@@ -57,6 +57,7 @@ public class BuyGun : MonoBehaviour {
 	}
 
 	void OnMouseDown(){
+		goldAmount = PlayerPrefs.GetInt ("Currency");
 		GetComponent<AudioSource>().clip = GunClicked;
 		GetComponent<AudioSource>().Play();
 		if (!isPurchased) {
