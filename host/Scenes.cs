@@ -5,6 +5,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using UnityStandardAssets.CrossPlatformInput;
 
 public static class Scenes
 {
@@ -59,32 +60,68 @@ public static class Scenes
 		Set(controller, "_levels", 6);
 		Set(controller, "UnityPro", true);
 		launch.AddComponent<FPSDisplay>().enabled = false;
+		launch.AddComponent<AnalyticsManager>();
 		launch.SetActive(true);
 
-		Create("InternetPing").AddComponent<InternetPing>().gameObject.SetActive(true);
+		// Runs stay on this machine: the ping asks a closed local port, so the game finds no internet.
+		InternetPing ping = Create("InternetPing").AddComponent<InternetPing>();
+		Set(ping, "url", "http://127.0.0.1:9/");
+		ping.gameObject.SetActive(true);
 
 		GameObject ui = Create("UIManager");
 		UIManager manager = ui.AddComponent<UIManager>();
 		manager.m_MenuCanvas = Child<Canvas>("MenuCanvas", ui.transform).gameObject;
-		manager.m_GamePlayCanvas = Child<Canvas>("GamePlayCanvas", ui.transform).gameObject;
 		manager.m_PowerUpCanvas = Child<Canvas>("PowerUpCanvas", ui.transform).gameObject;
 		Child<RectTransform>("PowerUpPanel", manager.m_PowerUpCanvas.transform);
 		manager.m_CameraSlider = Child<Slider>("CameraSlider", ui.transform);
+		manager.m_CameraSlider.maxValue = 20;
 		manager.m_MovementSlider = Child<Slider>("MovementSlider", ui.transform);
-		manager.m_HealthBar = Child<Slider>("HealthBar", manager.m_GamePlayCanvas.transform);
-		GameObject gameplay = Create("GamePlay", manager.m_GamePlayCanvas.transform);
+		manager.m_MovementSlider.maxValue = 20;
+		// The gameplay HUD is the gameplay canvas: UIMenu.LoadTutorial shows it through UIManager.GamePlay.
+		GameObject gameplay = Create("GamePlayCanvas", ui.transform);
+		gameplay.AddComponent<Canvas>();
 		UIGamePlay gamePlay = gameplay.AddComponent<UIGamePlay>();
+		manager.m_GamePlayCanvas = gameplay;
+		manager.m_HealthBar = Child<Slider>("HealthBar", gameplay.transform);
 		Set(gamePlay, "prevButton", Child<UIButton>("PrevButton", gameplay.transform));
 		Set(gamePlay, "nextButton", Child<UIButton>("NextButton", gameplay.transform));
+		UIGamePlay.Normal normal = new UIGamePlay.Normal();
+		normal.crosshairs = Child<Image>("Crosshairs", gameplay.transform);
+		normal.tapIcon = Child<Image>("TapIcon", gameplay.transform);
+		normal.tapLabel = Child<Text>("TapLabel", gameplay.transform);
+		Set(gamePlay, "_normal", normal);
+		GameObject stick = Create("Joystick", gameplay.transform);
+		Joystick joystick = stick.AddComponent<Joystick>();
+		Set(joystick, "bottom", Child<RectTransform>("Bottom", stick.transform).transform);
+		Set(joystick, "top", Child<RectTransform>("Top", stick.transform).transform);
+		Set(joystick, "sliderRadius", Child<Slider>("RadiusSlider", stick.transform));
+		stick.SetActive(true);
+		UIGamePlay.Controls controls = new UIGamePlay.Controls();
+		controls.joystick = joystick;
+		Set(gamePlay, "_controls", controls);
+		GameObject cameraTouch = Child<RectTransform>("CameraMoveTouch", gameplay.transform).gameObject;
+		manager.invulnerabilityPanel = Create("InvulnerabilityPanel", gameplay.transform);
+		manager.invulnerabilityPanel.AddComponent<Animator>();
+		Child<Text>("ShieldCount", manager.invulnerabilityPanel.transform);
+		manager.invulnerabilityPanel.SetActive(true);
 		gameplay.SetActive(true);
 		Set(manager, "gameplay", gamePlay);
+		GameObject pause = Create("PauseCanvas", ui.transform);
+		pause.AddComponent<Canvas>();
 		GameObject loading = Create("Loading", ui.transform);
 		UILoading loader = loading.AddComponent<UILoading>();
 		Set(loader, "loadingLabel", Child<Text>("LoadingLabel", loading.transform));
 		Slider loadingBar = Child<Slider>("LoadingBar", loading.transform);
 		loadingBar.maxValue = 100;
 		Set(loader, "loadingBar", loadingBar);
+		GameObject[] tips = new GameObject[3];
+		for (int i = 0; i < tips.Length; i++)
+			tips[i] = Create("Tip" + (i + 1), loading.transform);
+		Set(loader, "element", tips);
 		Set(manager, "loader", loader);
+		BuildSettings(ui.transform, manager, cameraTouch, pause);
+		BuildRateUs(ui.transform, manager);
+		ui.AddComponent<PurchaseManager>().ToDisappear = new[] { Child<RectTransform>("RemoveAdsButton", manager.m_MenuCanvas.transform).gameObject };
 		ui.SetActive(true);
 
 		GameObject splash = Create("Splash");
@@ -93,6 +130,7 @@ public static class Scenes
 		Set(logo, "camera", Child<Camera>("Main Camera", splash.transform));
 		LogoChangerScript.Content content = new LogoChangerScript.Content();
 		Set(content, "studio", StudioSettings.Instance.studio);
+		Set(content, "_sprite", new Sprite { name = StudioSettings.Instance.studio + "Logo" });
 		Set(content, "_color", Color.black);
 		Set(logo, "content", new[] { content });
 		splash.SetActive(true);
@@ -105,9 +143,71 @@ public static class Scenes
 		Set(menu, "playButton", Child<UIButton>("PlayButton", go.transform));
 		Set(menu, "weaponButton", Child<UIButton>("WeaponButton", go.transform));
 		Set(menu, "tutorialButton", Child<UIButton>("TutorialButton", go.transform));
-		Set(menu, "trailerButton", Create("TrailerButton", go.transform));
+		Button trailer = Child<Button>("TrailerButton", go.transform);
+		trailer.onClick.AddListener(menu.TrailerButton);
+		Set(menu, "trailerButton", trailer.gameObject);
 		Set(menu, "trailerText", Create("TrailerText", go.transform));
 		Set(menu, "removeAdsButton", Create("RemoveAdsButton", go.transform));
+		Child<Button>("CreditsButton", go.transform).onClick.AddListener(menu.CreditButton);
+		Child<Button>("MoreGamesButton", go.transform).onClick.AddListener(menu.MoreGamesButton);
+
+		GameObject privacy = Create("PrivacyPolicy", go.transform);
+		Set(privacy.AddComponent<UIPrivacyPolicy>(), "label", Child<Text>("Label", privacy.transform));
+		Child<Button>("PrivacyButton", go.transform).onClick.AddListener(() => privacy.SetActive(true));
+
+		GameObject reward = Create("DailyReward", go.transform);
+		reward.AddComponent<DailyRewardManager>();
+		PlayAnimation play = reward.AddComponent<PlayAnimation>();
+		Set(play, "timeToClose", 2f);
+		GameObject gift = Create("GiftBox", reward.transform);
+		Animator giftAnimator = gift.AddComponent<Animator>();
+		gift.AddComponent<BoxOpen>();
+		gift.AddComponent<Button>().onClick.AddListener(() => play.EnableBox(giftAnimator));
+		gift.SetActive(true);
+		reward.SetActive(true);
 		go.SetActive(true);
+	}
+
+	// The settings popup (closed): FPS counter toggle and the sensitivity sliders' percentages.
+	static void BuildSettings(Transform parent, UIManager manager, GameObject cameraTouch, GameObject pause)
+	{
+		GameObject go = Create("Settings", parent);
+		SettingsManager settings = go.AddComponent<SettingsManager>();
+		settings.m_CameraMoveTouch = cameraTouch;
+		settings.MyPauseCanvas = pause;
+		object toggle = new SettingsManager.ToggleButton();
+		Set(toggle, "left", Child<Image>("FpsLeft", go.transform));
+		Set(toggle, "right", Child<Image>("FpsRight", go.transform));
+		Set(toggle, "onSprite", new Sprite { name = "On" });
+		Set(toggle, "offSprite", new Sprite { name = "Off" });
+		Set(settings, "toggleButton", toggle);
+		Set(Child<Text>("CameraPercent", go.transform).gameObject.AddComponent<SensitivityPercentage>(), "m_Slider", manager.m_CameraSlider);
+		Set(Child<Text>("MovementPercent", go.transform).gameObject.AddComponent<SensitivityPercentage>(), "m_Slider", manager.m_MovementSlider);
+	}
+
+	// The rate-us popup (closed): five star buttons, two panels, a face and a message per rating.
+	static void BuildRateUs(Transform parent, UIManager manager)
+	{
+		GameObject go = Create("RateUs", parent);
+		RateUsManager rateUs = go.AddComponent<RateUsManager>();
+		Set(rateUs, "panelA", Child<RectTransform>("PanelA", go.transform).gameObject);
+		GameObject panelB = Create("PanelB", go.transform);
+		Set(rateUs, "panleB", panelB);
+		Set(rateUs, "message", Child<Text>("Message", panelB.transform));
+		Set(rateUs, "m_Face", Child<Image>("Face", panelB.transform));
+		Set(rateUs, "m_GreyStar", new Sprite { name = "GreyStar" });
+		Set(rateUs, "m_GoldStar", new Sprite { name = "GoldStar" });
+		Set(rateUs, "m_Faces", new[] { new Sprite { name = "Sad" }, new Sprite { name = "Happy" }, new Sprite { name = "Angry" } });
+		GameObject[] stars = new GameObject[5];
+		for (int i = 0; i < stars.Length; i++)
+		{
+			int index = i;
+			stars[i] = Child<Image>("Star" + i, go.transform).gameObject;
+			stars[i].AddComponent<Button>().onClick.AddListener(() => rateUs.SetStars(index));
+		}
+		Set(rateUs, "m_Stars", stars);
+		Set(rateUs, "messageText", new[] { "We are sorry. Tell us what went wrong.", "Tell us how we can do better.", "Thank you!", "Thank you, we love you too!", "Rate us on the store." });
+		manager.rateUsGameObject = go;
+		Set(manager, "rateUs", rateUs);
 	}
 }

@@ -1,5 +1,6 @@
 /*
- * On-screen frame-rate counter, counted over half-second windows of real time.
+ * On-screen frame-rate counter, counted over half-second windows of real time; switched on and off
+ * by the settings popup, it starts a fresh window each time it is switched on.
  */
 using UnityEngine;
 
@@ -10,6 +11,12 @@ public class FPSDisplay : MonoBehaviour
 	private float m_Fps;
 	private int m_Frames;
 	private float m_WindowStart;
+
+	private void OnEnable()
+	{
+		m_Frames = 0;
+		m_WindowStart = Time.realtimeSinceStartup;
+	}
 
 	private void Update()
 	{
