@@ -60,7 +60,7 @@ public class UIPrivacyPolicy : MonoBehaviour {
                                     " 13.Contact Information\n" +
                                     " To ask questions or comment about this privacy policy and our privacy practices, contact us at:\n" +
                                     "Tordazo Holdings Inc., doing business as {0}\n" +
-                                    " Privacy@zenvovo.example\n ";
+                                    " {1}\n ";
 
     void Start()
     {

@@ -437,7 +437,7 @@ public class MenuTests : GameTest
 		string text = GameObject.Find("PrivacyPolicy").GetComponentInChildren<Text>().text;
 
 		Assert.Contains("doing business as TopGame ('Company' or 'We')", text);
-		Assert.Contains("Privacy@zenvovo.example", text);
+		Assert.Contains("contact.a@mail.example", text);
 		Assert.DoesNotContain("{0}", text);
 	}
 
