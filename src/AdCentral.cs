@@ -71,14 +71,9 @@ public static class AdCentral
 	{
 		bool rewarded = Array.IndexOf(m_RewardedPlacements, placementName) >= 0;
 		string stack = rewarded ? "Cascade" : "StackPos";
-		List<string> tried = new List<string>();
 		string network;
 		for (int i = 1; Slots.TryGetValue(stack + i, out network); i++)
 		{
-			if (tried.Contains(network))
-				continue;
-
-			tried.Add(network);
 			if (PlayAd(network, placementName, rewarded))
 				return true;
 		}

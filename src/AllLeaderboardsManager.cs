@@ -48,7 +48,7 @@ public class AllLeaderboardsManager : MonoBehaviour, IPopup
 
     string myScores;
     [SerializeField]
-    public string leaderboardID = "YOUR_LEADERBOARD_ID_LEVEL_1";
+    public string leaderboardID = "LEADERBOARD_ID_LEVEL_1";
     /// <summary>
     /// These arrays get one entry per grid row from SetUITextReferences. clearLeaderboard writes
     /// 100 entries, so each array needs at least 100 slots.
@@ -200,7 +200,7 @@ public class AllLeaderboardsManager : MonoBehaviour, IPopup
                 {
                     SelectPageOnlyOnce(1);
                     clearLeaderboard();
-                    leaderboardID = "YOUR_LEADERBOARD_ID_LEVEL_1";
+                    leaderboardID = "LEADERBOARD_ID_LEVEL_1";
                     OnLoadScores(ldType);
                     messageLog.text += "Getting leaderboard Level1...\n";
                     currentLevel = 1;
@@ -212,7 +212,7 @@ public class AllLeaderboardsManager : MonoBehaviour, IPopup
                 {
                     SelectPageOnlyOnce(2);
                     clearLeaderboard();
-                    leaderboardID = "YOUR_LEADERBOARD_ID_LEVEL_2";
+                    leaderboardID = "LEADERBOARD_ID_LEVEL_2";
                     OnLoadScores(ldType);
                     messageLog.text += "Getting leaderboard Level2...\n";
                     currentLevel = 2;
@@ -225,7 +225,7 @@ public class AllLeaderboardsManager : MonoBehaviour, IPopup
                 {
                     SelectPageOnlyOnce(3);
                     clearLeaderboard();
-                    leaderboardID = "YOUR_LEADERBOARD_ID_LEVEL_3";
+                    leaderboardID = "LEADERBOARD_ID_LEVEL_3";
                     OnLoadScores(ldType);
                     messageLog.text += "Getting leaderboard Level3...\n";
                     currentLevel = 3;
@@ -237,7 +237,7 @@ public class AllLeaderboardsManager : MonoBehaviour, IPopup
                 {
                     SelectPageOnlyOnce(4);
                     clearLeaderboard();
-                    leaderboardID = "YOUR_LEADERBOARD_ID_LEVEL_4";
+                    leaderboardID = "LEADERBOARD_ID_LEVEL_4";
                     OnLoadScores(ldType);
                     messageLog.text += "Getting leaderboard Level4...\n";
                     currentLevel = 4;
@@ -250,7 +250,7 @@ public class AllLeaderboardsManager : MonoBehaviour, IPopup
                 {
                     SelectPageOnlyOnce(5);
                     clearLeaderboard();
-                    leaderboardID = "YOUR_LEADERBOARD_ID_LEVEL_5";
+                    leaderboardID = "LEADERBOARD_ID_LEVEL_5";
                     OnLoadScores(ldType);
                     messageLog.text += "Getting leaderboard Level5...\n";
                     currentLevel = 5;
@@ -262,7 +262,7 @@ public class AllLeaderboardsManager : MonoBehaviour, IPopup
                 {
                     SelectPageOnlyOnce(6);
                     clearLeaderboard();
-                    leaderboardID = "YOUR_LEADERBOARD_ID_LEVEL_6";
+                    leaderboardID = "LEADERBOARD_ID_LEVEL_6";
                     OnLoadScores(ldType);
                     messageLog.text += "Getting leaderboard Level6...\n";
                     currentLevel = 6;
@@ -363,23 +363,23 @@ public class AllLeaderboardsManager : MonoBehaviour, IPopup
             {
                 case 1:
                     SelectPageOnlyOnce(2);
-                    leaderboardID = "YOUR_LEADERBOARD_ID_LEVEL_2";
+                    leaderboardID = "LEADERBOARD_ID_LEVEL_2";
                     break;
                 case 2:
                     SelectPageOnlyOnce(3);
-                    leaderboardID = "YOUR_LEADERBOARD_ID_LEVEL_3";
+                    leaderboardID = "LEADERBOARD_ID_LEVEL_3";
                     break;
                 case 3:
                     SelectPageOnlyOnce(4);
-                    leaderboardID = "YOUR_LEADERBOARD_ID_LEVEL_4";
+                    leaderboardID = "LEADERBOARD_ID_LEVEL_4";
                     break;
                 case 4:
                     SelectPageOnlyOnce(5);
-                    leaderboardID = "YOUR_LEADERBOARD_ID_LEVEL_5";
+                    leaderboardID = "LEADERBOARD_ID_LEVEL_5";
                     break;
                 case 5:
                     SelectPageOnlyOnce(6);
-                    leaderboardID = "YOUR_LEADERBOARD_ID_LEVEL_6";
+                    leaderboardID = "LEADERBOARD_ID_LEVEL_6";
                     break;
                 default:
                     break;
@@ -391,7 +391,7 @@ public class AllLeaderboardsManager : MonoBehaviour, IPopup
         else
         {
             // The wrap case: back to level 1 and toggle 0.
-            leaderboardID = "YOUR_LEADERBOARD_ID_LEVEL_1";
+            leaderboardID = "LEADERBOARD_ID_LEVEL_1";
             OnLoadScores(ldType);
             setButtonSelected(0, 0);
             currentLevel = 1;

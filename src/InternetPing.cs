@@ -9,7 +9,8 @@ public class InternetPing : MonoBehaviour
 {
 	public static InternetPing Instance;
 
-	[SerializeField] private string url = "https://ping.example/";
+	// A placeholder that stays on this machine: the studio's own address is not known.
+	[SerializeField] private string url = "http://127.0.0.1/";
 	[SerializeField] private float interval = 5f;
 
 	public bool m_InternetAvailable;
@@ -27,7 +28,8 @@ public class InternetPing : MonoBehaviour
 			WWW ping = new WWW(url);
 			yield return ping;
 			m_InternetAvailable = string.IsNullOrEmpty(ping.error);
-			yield return new WaitForSeconds(interval);
+			// Real time, so the check goes on while a popup pauses the game.
+			yield return new WaitForRealSeconds(interval);
 		}
 	}
 }

@@ -346,7 +346,7 @@ public class ResultScreenController : MonoBehaviour, IPopup
     {
         int gold = UIPointSystem ? UIPointSystem.gold : 0;
         int BlockBalance = BlockCurrency.Balance;
-        BlockCurrency.Add(BlockBalance + gold);
+        BlockCurrency.Add(gold);
         UpdateScore(BlockBalance + gold, 1, delegate { ItsDone(); }, BlockBalance, 1);
         totalCubesUI.GetComponent<Animator>().enabled = true;
     }

@@ -261,13 +261,19 @@ namespace UnityEngine
 		{
 			if (m_Destroyed)
 				return;
-			foreach (Transform child in m_Transform.m_Children.ToArray())
-				child.gameObject.DestroyNow();
-			foreach (Component c in m_Components.ToArray())
-				Engine.DestroyComponent(c);
-			m_Transform.SetParent(null);
-			m_Destroyed = true;
-			Engine.Objects.Remove(this);
+			// Parents first: a parent's OnDisable and OnDestroy still find its children.
+			foreach (Component c in GetComponentsInChildren<Component>(true))
+			{
+				if (!(c is Transform))
+					Engine.DestroyComponent(c);
+			}
+			foreach (Transform t in GetComponentsInChildren<Transform>(true))
+			{
+				t.gameObject.m_Destroyed = t.m_Destroyed = true;
+				Engine.Objects.Remove(t.gameObject);
+			}
+			if (m_Transform.parent != null)
+				m_Transform.parent.m_Children.Remove(m_Transform);
 		}
 
 		public static GameObject Find(string name)
