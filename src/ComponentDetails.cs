@@ -44,11 +44,12 @@ public class ComponentDetails
 
         proxy = (ComponentProxy)Activator.CreateInstance(componentType);
         proxy.CopyComponentValuesIntoProxy(inGameComponent); // Copies the right values for this component
+        ignored = false;
     }
 
     public bool Equals(ComponentDetails other)
     {
-        if (other == null) return false;
+        if (other == null || !this.name.Equals(other.name)) return false;
         bool proxiesAreEqual;
         if (proxy == null) { proxiesAreEqual = other.proxy == null; }
         else { proxiesAreEqual = proxy.Equals(other.proxy); }

@@ -1,5 +1,6 @@
 using System;
 
+using UnityEditor;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -20,12 +21,19 @@ public class PrefabDetails
         hasPrefab = false;
         guid = string.Empty;
         assetPath = string.Empty;
+
+        UnityEngine.Object prefab = PrefabUtility.GetPrefabParent(obj);
+        if (prefab == null) return;
+
+        hasPrefab = true;
+        assetPath = AssetDatabase.GetAssetPath(prefab);
+        guid = AssetDatabase.AssetPathToGUID(assetPath);
     }
 
     public GameObject FindPrefab()
     {
         if (!hasPrefab) return null;
-        return null;
+        return AssetDatabase.LoadAssetAtPath<GameObject>(AssetDatabase.GUIDToAssetPath(guid));
     }
 
     public bool Equals(PrefabDetails other)

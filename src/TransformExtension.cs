@@ -1,5 +1,5 @@
 /*
- * Applies a TransformProxy as local values and compares Transforms by their local values.
+ * Applies a TransformProxy's world pose and local scale, and compares Transforms by their local values.
  */
 using UnityEngine;
 
@@ -8,10 +8,10 @@ public static class TransformExtension
 	public static void Set(this Transform transform,
 		TransformProxy proxy,
 	    Transform parent = null){
-		transform.localPosition = proxy.position;
-		transform.localRotation = proxy.rotation;
+		transform.position = proxy.position;
+		transform.rotation = proxy.rotation;
 		transform.localScale = proxy.scale;
-		// Reparenting comes after the local writes. The one-argument SetParent keeps the world
+		// Reparenting comes after the world writes. The one-argument SetParent keeps the world
 		// pose, and the default null parent makes the object a root.
 		transform.SetParent (parent);
 	}

@@ -193,7 +193,7 @@ namespace LitJson
 			return obj;
 		}
 
-		// Public fields and public read/write properties (fields only on structs), plus [JsonInclude] ones, less the ignored.
+		// Public fields and public read/write properties (fields only on the engine's structs), plus [JsonInclude] ones, less the ignored.
 		private static List<Member> GetMembers(Type type, JsonIgnoreWhen when)
 		{
 			var ignored = new HashSet<string>();
@@ -212,7 +212,7 @@ namespace LitJson
 				PropertyInfo property = info as PropertyInfo;
 				bool serialized = field != null
 					? field.IsPublic
-					: property.GetIndexParameters().Length == 0 && property.GetGetMethod() != null && property.GetSetMethod() != null && !type.IsValueType;
+					: property.GetIndexParameters().Length == 0 && property.GetGetMethod() != null && property.GetSetMethod() != null && !(type.IsValueType && type.Namespace == "UnityEngine");
 				object ignore = FindAttribute(info, "JsonIgnore");
 				if (!(serialized || included && (field != null || property.CanRead && property.CanWrite))
 					|| ignored.Contains(info.Name)
