@@ -121,6 +121,7 @@ public static class Scenes
 		Set(manager, "loader", loader);
 		BuildSettings(ui.transform, manager, cameraTouch, pause);
 		BuildRateUs(ui.transform, manager);
+		BuildHud(manager, gamePlay, cameraTouch, pause);
 		ui.AddComponent<PurchaseManager>().ToDisappear = new[] { Child<RectTransform>("RemoveAdsButton", manager.m_MenuCanvas.transform).gameObject };
 		ui.SetActive(true);
 
@@ -209,5 +210,131 @@ public static class Scenes
 		Set(rateUs, "messageText", new[] { "We are sorry. Tell us what went wrong.", "Tell us how we can do better.", "Thank you!", "Thank you, we love you too!", "Rate us on the store." });
 		manager.rateUsGameObject = go;
 		Set(manager, "rateUs", rateUs);
+	}
+
+	// The level HUD on the gameplay canvas: touch controls and HUD buttons, texts, radar, death popups, and
+	// the pause menu on the pause canvas, which the pause button opens.
+	static void BuildHud(UIManager manager, UIGamePlay gamePlay, GameObject cameraTouch, GameObject pause)
+	{
+		Transform canvas = gamePlay.transform;
+		manager.m_StaminaBar = Child<Slider>("StaminaBar", canvas);
+		GameObject touch = Create("TouchControls", canvas);
+		touch.AddComponent<TouchController>();
+		touch.AddComponent<MobileControlRig>();
+		UIInputManager input = touch.AddComponent<UIInputManager>();
+		input.m_LeftSwapButton = canvas.Find("PrevButton").GetComponent<UIButton>();
+		input.m_RightSwapButton = canvas.Find("NextButton").GetComponent<UIButton>();
+		GameObject firePanel = Child<RectTransform>("FirePanel", touch.transform).gameObject;
+		input.m_FireButton = Child<UIButton>("FireButton", firePanel.transform);
+		input.m_ReloadButton = Child<UIButton>("ReloadButton", touch.transform);
+		input.m_ZoomButton = Child<UIButton>("ZoomButton", touch.transform);
+		input.m_JumpButton = Child<UIButton>("JumpButton", touch.transform);
+		input.m_RunButton = Child<UIButton>("RunButton", touch.transform);
+		input.m_CrouchButton = Child<UIButton>("CrouchButton", touch.transform);
+		input.m_PauseButton = Child<UIButton>("PauseButton", touch.transform);
+		GameObject pauseMenu = Create("PauseMenu", pause.transform);
+		input.m_PauseButton.gameObject.AddComponent<Button>().onClick.AddListener(() =>
+		{
+			pause.SetActive(true);
+			pauseMenu.SetActive(true);
+		});
+		input.m_PickUpButton = Child<UIButton>("PickUpButton", touch.transform);
+		input.m_MoveCamera = manager.m_CameraMovement = cameraTouch.AddComponent<UIMovementTouch>();
+		touch.SetActive(true);
+		Child<UIButton>("hook_button", canvas).gameObject.SetActive(false);
+		UIGamePlay.Controls controls = gamePlay.controls;
+		controls.firePanel = firePanel;
+		controls.fireButtonImage = input.m_FireButton.gameObject.AddComponent<Image>();
+		controls.pauseButtonGameObject = input.m_PauseButton.gameObject;
+		Set(gamePlay, "_controls", controls);
+
+		GameObject info = Create("Information", canvas);
+		UIInformationManager texts = info.AddComponent<UIInformationManager>();
+		foreach (string field in new[] { "m_LevelText", "m_TimerText", "m_EnemyText", "m_HealthText", "m_AmmoText", "m_LevelCompleteEnemyText", "m_LevelCompleteTimerText", "m_LevelCompletedInTimeText", "m_LevelCompleteWeaponText" })
+			Set(texts, field, Child<Text>(field.Substring(2), info.transform));
+		Button skip = Child<Button>("SkipTutorialButton", info.transform);
+		skip.onClick.AddListener(texts.SkipTutorial);
+		texts.SkipTutorialButton = skip.gameObject;
+		info.SetActive(true);
+
+		GameObject saveMe = Create("SaveMe", canvas);
+		manager.saveMe = saveMe.AddComponent<UISaveMe>();
+		SaveLifeScript saveLife = manager.m_SaveLifeButton = saveMe.AddComponent<SaveLifeScript>();
+		Button save = Child<Button>("SaveButton", saveMe.transform), noThanks = Child<Button>("NoThanksButton", saveMe.transform);
+		save.onClick.AddListener(saveLife.SaveLife);
+		noThanks.onClick.AddListener(saveLife.DontSave);
+		Set(manager.saveMe, "saveButtonGameObject", save.gameObject);
+		Set(manager.saveMe, "noInternetGameObject", Child<Text>("NoInternet", saveMe.transform).gameObject);
+		Set(manager.saveMe, "selfDestructLabel", Child<Text>("SelfDestructLabel", saveMe.transform));
+		Set(saveLife, "saveText", Child<Text>("SaveText", saveMe.transform));
+		GameObject removeAds = Create("RemoveAds", canvas);
+		manager.removeAds = removeAds.AddComponent<UIRemoveAdsGameplay>();
+		foreach (string field in new[] { "freeLife", "freeLifeAmmo", "freeAll", "noInternetGameObject" })
+			Set(manager.removeAds, field, Child<Button>(field, removeAds.transform).gameObject);
+		Set(manager.removeAds, "watchVideo", Child<UIButton>("WatchVideo", removeAds.transform));
+		Set(manager.removeAds, "saveLife", saveLife);
+
+		GameObject radarObject = Create("Radar", canvas);
+		NewRadarScript radar = radarObject.AddComponent<NewRadarScript>();
+		Set(radar, "navRadar", radarObject.AddComponent<Image>());
+		Set(radar, "navCompass", Child<Image>("Compass", canvas));
+		Set(radar, "navSprites", new Sprite { name = "Blip" });
+		Set(radar, "upArrow", new Sprite { name = "UpArrow" });
+		Set(radar, "downArrow", new Sprite { name = "DownArrow" });
+		Set(radar, "distance", 50);
+		Set(radar, "mapRotation", true);
+		Set(radar, "timeForChecking", 0.5f);
+		Set(radar, "heightToCheck", 3f);
+		Set(radar, "arrowsSize", 1f);
+		Set(radar, "upArrowColor", Color.green);
+		Set(radar, "downArrowColor", Color.blue);
+		Set(radar, "hasSpecialEnemy", true);
+		Set(radar, "specialEnemyColor", Color.red);
+		Set(radar, "specialArrowSize", 2f);
+		radarObject.AddComponent<RadarScalingScript>().m_RadarDistance = radar;
+		radarObject.SetActive(true);
+
+		GameObject scaling = Create("TextScaling", canvas);
+		TextScalingScript scaler = scaling.AddComponent<TextScalingScript>();
+		scaler.m_ZoomText = Child<Text>("Label", input.m_ZoomButton.transform);
+		scaler.m_ReloadText = Child<Text>("Label", input.m_ReloadButton.transform);
+		scaler.m_JumpText = Child<Text>("Label", input.m_JumpButton.transform);
+		scaler.m_RunText = Child<Text>("Label", input.m_RunButton.transform);
+		scaler.m_CrouchText = Child<Text>("Label", input.m_CrouchButton.transform);
+		scaler.m_TapText = gamePlay.tapLabel;
+		scaler.m_HealthText = texts.m_HealthText;
+		scaler.m_AmmoText = texts.m_AmmoText;
+		scaler.m_LevelNumberText = texts.m_LevelText;
+		scaler.m_LevelTimerText = texts.m_TimerText;
+		scaler.m_EnemyText = texts.m_EnemyText;
+		scaler.m_DeathScriptText = saveMe.transform.Find("SaveText").GetComponent<Text>();
+		scaler.m_DeathTimerText = saveMe.transform.Find("SelfDestructLabel").GetComponent<Text>();
+		scaler.m_DeathNoThanksText = Child<Text>("Label", noThanks.transform);
+		scaler.m_LevelCompletedText1 = texts.m_LevelCompleteEnemyText;
+		scaler.m_LevelCompletedText2 = texts.m_LevelCompleteTimerText;
+		scaler.m_LevelCompletedText3 = texts.m_LevelCompletedInTimeText;
+		scaler.m_LevelCompletedText4 = texts.m_LevelCompleteWeaponText;
+		scaler.m_RadarDistance = radar;
+		scaling.AddComponent<FPSUI>().StaminaBar = manager.m_StaminaBar;
+		scaling.SetActive(true);
+
+		PauseManager menu = pauseMenu.AddComponent<PauseManager>();
+		foreach (string field in new[] { "m_TimeText", "m_EnemyText", "m_MissionText", "m_WeaponName", "m_OtherGameNameField" })
+			Set(menu, field, Child<Text>(field.Substring(2), pauseMenu.transform));
+		menu.m_MissionRewardImage = Child<Image>("MissionRewardImage", pauseMenu.transform);
+		menu.m_OtherGameSpriteField = Child<Image>("OtherGameSprite", pauseMenu.transform);
+		menu.m_LevelSelectObjs = new GameObject[0];
+		menu.m_OtherGames = new[]
+		{
+			new OtherGamesButtonObj { GameName = "Zombie Run", GameLink = "https://games.example/zombie-run", GameImage = new Sprite { name = "ZombieRun" } },
+			new OtherGamesButtonObj { GameName = "Sky Racer", GameLink = "https://games.example/sky-racer", GameImage = new Sprite { name = "SkyRacer" } }
+		};
+		foreach (string field in new[] { "LeftWeapon", "MidWeapon", "RightWeapon" })
+		{
+			WeaponSelectionObj slot = new WeaponSelectionObj();
+			slot.WeaponImg = Child<Image>(field + "Image", pauseMenu.transform);
+			slot.WeaponAmmo = Child<Text>(field + "Ammo", pauseMenu.transform);
+			Set(menu, field, slot);
+		}
 	}
 }

@@ -71,7 +71,6 @@ public class AttackController : MonoBehaviour
 
     void Update()
     {
-        Time.timeScale = timeSpeed; // seteo de el timeScale (es publico para debugear mas facil)
     }
 
     public void IsAiming(GameObject player) // sequimiento del target(jugador)

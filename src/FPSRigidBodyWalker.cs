@@ -1,9 +1,11 @@
 /*
  * Moves the player's Rigidbody. Update reads the movement axes (Movement.Axis: virtual joystick
- * plus keyboard) into inputX/inputY, sprint and crouch from InputControl, and turns the player to
- * the main camera's yaw. FixedUpdate casts a ray down from the capsule for grounded, keeps the
- * feet on the ground, walks, sprints or crouch-walks on the ground, climbs with inputY and jumps
- * once per press of the jump button.
+ * plus keyboard) into inputX/inputY and sprint and crouch from InputControl, hands the player's
+ * Movement the speed to walk at (sprintSpeed while running forward, m_SlowWalkSpeed crouched,
+ * walkSpeed otherwise) and turns the player to the main camera's yaw. FixedUpdate rides along with
+ * the ground the player stood on, casts a ray down from the capsule for grounded, keeps the feet on
+ * the ground (stepping up at most stairHeight) and stops the body there, so that Movement's push is
+ * the walking speed; it climbs with inputY and jumps once per press of the jump button.
  */
 using UnityEngine;
 
@@ -32,7 +34,10 @@ public class FPSRigidBodyWalker : MonoBehaviour
 
 	private Rigidbody m_Rigidbody;
 	private InputControl m_Input;
+	private Movement m_Movement;
 	private Transform m_Camera;
+	private Transform m_Ground;
+	private Vector3 m_GroundPosition;
 
 	private void Awake()
 	{
@@ -40,6 +45,7 @@ public class FPSRigidBodyWalker : MonoBehaviour
 		capsule = GetComponent<CapsuleCollider>();
 		m_Rigidbody = GetComponent<Rigidbody>();
 		m_Input = GetComponent<InputControl>();
+		m_Movement = GetComponent<Movement>();
 	}
 
 	private void Start()
@@ -68,18 +74,26 @@ public class FPSRigidBodyWalker : MonoBehaviour
 			sprintStopTime = Time.time;
 		}
 		canRun = running;
+		m_Movement.speed = canRun ? sprintSpeed : (crouchState ? m_SlowWalkSpeed : walkSpeed);
 
 		transform.rotation = Quaternion.Euler(0f, m_Camera.eulerAngles.y, 0f);
 	}
 
 	private void FixedUpdate()
 	{
+		if (m_Ground)
+		{
+			transform.position += m_Ground.position - m_GroundPosition;
+		}
+
 		Vector3 velocity = m_Rigidbody.velocity;
 		Vector3 center = transform.position + capsule.center;
+		float feet = center.y - capsule.height / 2f;
 		float reach = capsule.height / 2f + Mathf.Max(0.1f, -velocity.y * Time.fixedDeltaTime);
-		RaycastHit hit;
+		RaycastHit hit = default(RaycastHit);
 		bool wasGrounded = grounded;
-		grounded = Physics.Raycast(center, Vector3.down, out hit, reach) && velocity.y <= 0f;
+		grounded = !climbing && velocity.y <= 0f && Physics.Raycast(center, Vector3.down, out hit, reach) && hit.point.y - feet <= stairHeight;
+		m_Ground = null;
 
 		if (grounded)
 		{
@@ -87,20 +101,15 @@ public class FPSRigidBodyWalker : MonoBehaviour
 			{
 				landStartTime = Time.time;
 			}
-			velocity.y = 0f;
-			transform.position += Vector3.up * (hit.point.y - (center.y - capsule.height / 2f));
+			transform.position += Vector3.up * (hit.point.y - feet);
+			velocity = Vector3.zero;
+			m_Ground = hit.transform;
+			m_GroundPosition = m_Ground.position;
 		}
 
-		if (grounded || climbing)
-		{
-			float speed = canRun ? sprintSpeed : (crouchState ? m_SlowWalkSpeed : walkSpeed);
-			Vector3 move = transform.TransformDirection(Vector3.ClampMagnitude(new Vector3(inputX, 0f, inputY), 1f)) * speed;
-			velocity.x = move.x;
-			velocity.z = move.z;
-		}
 		if (climbing)
 		{
-			velocity.y = inputY * walkSpeed;
+			velocity = new Vector3(0f, inputY * walkSpeed, 0f);
 		}
 
 		if (!m_Input.jumpHold)
@@ -112,8 +121,10 @@ public class FPSRigidBodyWalker : MonoBehaviour
 			velocity.y = jumpSpeed;
 			jumpBtn = false;
 			grounded = false;
+			m_Ground = null;
 		}
 
+		m_Rigidbody.useGravity = !climbing && !grounded;
 		m_Rigidbody.velocity = velocity;
 	}
 }

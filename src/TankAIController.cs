@@ -76,6 +76,7 @@ public class TankAIController : MonoBehaviour
 				break;
 			case (TankStateController.AIStates._Death):
 				CubeManager.SpawnBlocks(transform.position + Vector3.up * 1.0f, meshRenderer.material);
+				enabled = false;
 				break;
 			default:
 				break;

@@ -17,6 +17,7 @@ public class UIMovementTouch : MonoBehaviour, IPointerDownHandler, IPointerUpHan
     {
         if(pointerDown && Input.touchCount > 0)
         { 
+            touch = Input.touches[Mathf.Min(touchIndex, Input.touchCount - 1)];
             if(touch.position != m_PreviousPosition)
             {
                 m_DistanceMoved = touch.position - m_PreviousPosition;
