@@ -86,6 +86,7 @@ public class GunSway : MonoBehaviour
     {
         // skip if the timescale is stopped or the weapon is missing
 
+        WeaponBehaviorComponent = FPSPlayerComponent.WeaponBehaviorComponent;
         if (!WeaponBehaviorComponent)
             return;
 

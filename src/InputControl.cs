@@ -9,7 +9,7 @@ using UnityStandardAssets.CrossPlatformInput;
 public class InputControl : MonoBehaviour
 {
 	[HideInInspector]
-	public bool fireHold, reloadPress, zoomHold, useHold, crouchHold, sprintHold, jumpHold;
+	public bool fireHold, zoomHold, useHold, crouchHold, sprintHold, jumpHold;
 
 	[HideInInspector]
 	public bool pausePress, bulletTimePress, restartHold, dropPress, holsterPress;
@@ -26,7 +26,6 @@ public class InputControl : MonoBehaviour
 	private void Update()
 	{
 		fireHold = Input.GetButton("Fire1");
-		reloadPress = Input.GetButtonDown("Reload");
 		zoomHold = Input.GetButton("Fire2");
 		useHold = Input.GetButton("Use");
 		crouchHold = Input.GetButton("Crouch");
@@ -40,7 +39,6 @@ public class InputControl : MonoBehaviour
 		if (ui)
 		{
 			fireHold |= ui.GetFire();
-			reloadPress |= ui.GetReload();
 			zoomHold |= ui.GetZoom();
 			useHold |= ui.GetPickUp();
 			crouchHold |= ui.GetCrouch();
@@ -71,7 +69,7 @@ public class InputControl : MonoBehaviour
 
 	private void OnDisable()
 	{
-		fireHold = reloadPress = zoomHold = useHold = crouchHold = sprintHold = jumpHold = false;
+		fireHold = zoomHold = useHold = crouchHold = sprintHold = jumpHold = false;
 		pausePress = bulletTimePress = restartHold = dropPress = holsterPress = false;
 		xboxDpadDownPress = xboxDpadLeftPress = xboxDpadRightPress = false;
 		selectWeap1Press = selectWeap2Press = selectWeap3Press = selectWeap4Press = selectWeap5Press = false;

@@ -1,8 +1,9 @@
 /*
  * The player's weapon on each child of PlayerWeapons. While the fire input (or aiFire) is held it
  * casts a ray from the main camera forward and gives what it hits the game's own damage call.
- * Guns spend a bullet per shot and reload from ammo through the "Reload" coroutine; melee weapons
- * (meleeSwingDelay not 0) strike after the swing delay and need no ammo; unarmed never attacks.
+ * Guns spend a bullet per shot and, fired with an empty clip, reload from ammo through the "Reload"
+ * coroutine; melee weapons (meleeSwingDelay not 0) strike after the swing delay and need no ammo;
+ * unarmed never attacks.
  */
 using System;
 using System.Collections;
@@ -56,9 +57,6 @@ public class Weapon : MonoBehaviour
 	public GameObject weaponDropObj;
 	public GameObject weaponMesh;
 
-	[SerializeField]
-	private float reloadTime = 1f;
-
 	[HideInInspector]
 	public int bulletsReloaded;
 
@@ -99,7 +97,7 @@ public class Weapon : MonoBehaviour
 			return;
 		}
 
-		if (meleeSwingDelay == 0f && bulletsLeft < bulletsPerClip && ammo > 0 && (input.reloadPress || (fire && bulletsLeft == 0)))
+		if (meleeSwingDelay == 0f && fire && bulletsLeft == 0 && ammo > 0)
 		{
 			StartCoroutine("Reload");
 			return;
@@ -133,10 +131,12 @@ public class Weapon : MonoBehaviour
 		float damage = values.damage;
 		Vector3 direction = view.forward;
 
+		// An enemy takes the hit on its health only; a spider's charge goes off through its own attack.
 		Stats stats = target.GetComponentInParent<Stats>();
 		if (stats)
 		{
 			stats.Damage(damage, direction, hit.point);
+			return;
 		}
 		CharacterDamage character = target.GetComponentInParent<CharacterDamage>();
 		if (character)
@@ -180,7 +180,7 @@ public class Weapon : MonoBehaviour
 		}
 	}
 
-	// Loads bulletsToReload bullets from ammo every reloadTime until the clip is full or ammo is out.
+	// Loads bulletsToReload bullets from ammo each frame until the clip is full or ammo is out.
 	private IEnumerator Reload()
 	{
 		Ironsights ironsights = m_Player.IronsightsComponent;
@@ -188,7 +188,7 @@ public class Weapon : MonoBehaviour
 		bulletsReloaded = 0;
 		while (bulletsLeft < bulletsPerClip && ammo > 0)
 		{
-			yield return new WaitForSeconds(reloadTime);
+			yield return null;
 			int count = Mathf.Min(bulletsToReload, Mathf.Min(bulletsPerClip - bulletsLeft, ammo));
 			bulletsLeft += count;
 			ammo -= count;

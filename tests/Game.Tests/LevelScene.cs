@@ -141,6 +141,9 @@ public static class LevelScene
 		Weapon weapon = go.AddComponent<Weapon>();
 		weapon.id = id;
 		weapon.startedWeapon = started;
+		weapon.droppable = weapon.addsToTotalWeaps = !started;
+		if (!started)
+			weapon.weaponDropObj = WeaponScene.Prefab(id + "Drop", typeof(BoxCollider), typeof(Rigidbody));
 		weapon.unarmed = id == WeaponID.Unarmed;
 		weapon.canZoom = weapon.PistolSprintAnim = id == WeaponID.M1911;
 		weapon.meleeSwingDelay = id == WeaponID.Machete ? 0.3f : 0f;
