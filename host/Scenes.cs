@@ -89,12 +89,14 @@ public static class Scenes
 		normal.crosshairs = Child<Image>("Crosshairs", gameplay.transform);
 		normal.tapIcon = Child<Image>("TapIcon", gameplay.transform);
 		normal.tapLabel = Child<Text>("TapLabel", gameplay.transform);
+		normal.cubePanel = Child<RectTransform>("CubePanel", gameplay.transform).gameObject;
 		Set(gamePlay, "_normal", normal);
 		GameObject stick = Create("Joystick", gameplay.transform);
 		Joystick joystick = stick.AddComponent<Joystick>();
 		Set(joystick, "bottom", Child<RectTransform>("Bottom", stick.transform).transform);
 		Set(joystick, "top", Child<RectTransform>("Top", stick.transform).transform);
 		Set(joystick, "sliderRadius", Child<Slider>("RadiusSlider", stick.transform));
+		Set(joystick, "graphic", new[] { stick.transform.Find("Bottom").gameObject.AddComponent<Image>(), stick.transform.Find("Top").gameObject.AddComponent<Image>() });
 		stick.SetActive(true);
 		UIGamePlay.Controls controls = new UIGamePlay.Controls();
 		controls.joystick = joystick;
@@ -251,7 +253,7 @@ public static class Scenes
 		GameObject info = Create("Information", canvas);
 		UIInformationManager texts = info.AddComponent<UIInformationManager>();
 		foreach (string field in new[] { "m_LevelText", "m_TimerText", "m_EnemyText", "m_HealthText", "m_AmmoText", "m_LevelCompleteEnemyText", "m_LevelCompleteTimerText", "m_LevelCompletedInTimeText", "m_LevelCompleteWeaponText" })
-			Set(texts, field, Child<Text>(field.Substring(2), info.transform));
+			Set(texts, field, Child<Text>(field.Substring(2), field == "m_LevelText" || field == "m_EnemyText" ? Child<Image>(field.Substring(2) + "Panel", info.transform).transform : info.transform));
 		Button skip = Child<Button>("SkipTutorialButton", info.transform);
 		skip.onClick.AddListener(texts.SkipTutorial);
 		texts.SkipTutorialButton = skip.gameObject;

@@ -59,7 +59,7 @@ public class TutorialManager : MonoBehaviour
 		gameplay.crosshairs.gameObject.SetActive(false);
 
 		finished = Data.FinishedTutorial();
-		if ( false == finished ) 
+		if ( finished ) 
 		{
 			Analytics.CustomEvent("ReplayingTutorial", new Dictionary<string, object>());
 		}
