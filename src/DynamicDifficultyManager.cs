@@ -163,6 +163,7 @@ public class DynamicDifficultyManager : MonoBehaviour {
     //When the player dies in a round, function to decrease the difficulty
     public void IncrementDeath()
     {
+        int index = m_DifficultyIndex;
         switch (m_DifficultySetting)
         {
             //If the player is in the easy range
@@ -238,7 +239,8 @@ public class DynamicDifficultyManager : MonoBehaviour {
                 break;
         }
 
-        SendMessage();
+        if (index != m_DifficultyIndex)
+            SendMessage();
     }
 
     //Sends a message to all the enemies

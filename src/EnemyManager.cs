@@ -1,7 +1,8 @@
 /*
  * Sits on the parent of a level's enemies and registers with Locator. It collects the Enemy
- * components below it, finds the level's CubePickupManager and hands each enemy's death to it as
- * a burst of cubes. Children and the indexer give the direct children, one per enemy.
+ * components below it (hidden ones included), finds the level's CubePickupManager, and sets each
+ * enemy hunting: its state machine enters its first state, and its death bursts into cubes.
+ * Children and the indexer give the direct children, one per enemy.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -35,16 +36,19 @@ public class EnemyManager : MonoBehaviour
 
 	public void FindEnemies()
 	{
-		m_Enemies = new List<Enemy>(GetComponentsInChildren<Enemy>());
+		m_Enemies = new List<Enemy>(GetComponentsInChildren<Enemy>(true));
 	}
 
-	// Each enemy bursts into cubes when its health runs out; an enemy already set is skipped.
+	// An enemy already set is skipped, so LevelProxy's calls and Start do not set one twice.
 	public void SetEnemies()
 	{
 		foreach (Enemy enemy in m_Enemies)
 		{
 			if (!m_Set.Add(enemy))
 				continue;
+			EnemyStateMachine machine = enemy.GetComponent<EnemyStateMachine>();
+			if (machine)
+				machine.enter = true;
 			Enemy current = enemy;
 			current.stats.onDamage += (amount, direction, at) =>
 			{

@@ -86,7 +86,7 @@ public class EnemyWeapon : BaseEnemyWeapon {
         // While the cooldown runs, this only clears shooting once fireTimer reaches fireRate, so
         // the actual shot happens on a later call.
         if (shooting) {
-            shooting = fireTimer >= fireRate;
+            shooting = fireTimer < fireRate;
             return;
         }
 
