@@ -180,8 +180,11 @@ public class AIPlayer : MonoBehaviour
 
     private void Start()
     {
-        isActive = false;
         InitParameters();
+        if (isActive)
+        {
+            createColliderGrid();
+        }
         scene = SceneManager.GetActiveScene();
         level = scene.name.Substring(5);
 

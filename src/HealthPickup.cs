@@ -1,4 +1,5 @@
-// A health pack: the player's "tap to use" sends PickUpItem, which heals by healthToAdd and uses it up.
+// A health pack: the player's "tap to use" sends PickUpItem, and walking into it picks it up as the
+// sibling pickups do; it heals by healthToAdd and is used up.
 using UnityEngine;
 
 public class HealthPickup : MonoBehaviour
@@ -11,5 +12,13 @@ public class HealthPickup : MonoBehaviour
 	{
 		Locator.Get<FPSPlayer>().HealPlayer(healthToAdd);
 		Destroy(gameObject);
+	}
+
+	private void OnCollisionEnter(Collision collision)
+	{
+		if (collision.transform == Locator.Get<FPSPlayer>().transform)
+		{
+			PickUpItem();
+		}
 	}
 }

@@ -1,8 +1,11 @@
-// Stand-in for the Unity engine's immediate-mode GUI: the calls draw nothing and no control is ever clicked.
+// Stand-in for the Unity engine's immediate-mode GUI: the calls draw nothing; a control is clicked only when the host clicks its text.
 namespace UnityEngine
 {
 	public static class GUI
 	{
+		// The text of the button or toolbar item the host clicked, taken by the first control showing it.
+		internal static string s_Click;
+
 		public static int depth { get; set; }
 		public static Color backgroundColor { get; set; } = Color.white;
 		public static Color color { get; set; } = Color.white;
@@ -21,17 +24,24 @@ namespace UnityEngine
 
 		public static bool Button(Rect position, string text)
 		{
-			return false;
+			if (s_Click == null || text != s_Click)
+				return false;
+			s_Click = null;
+			return true;
 		}
 
 		public static bool Button(Rect position, string text, GUIStyle style)
 		{
-			return false;
+			return Button(position, text);
 		}
 
 		public static int Toolbar(Rect position, int selected, string[] texts)
 		{
-			return selected;
+			int clicked = s_Click == null ? -1 : System.Array.IndexOf(texts, s_Click);
+			if (clicked < 0)
+				return selected;
+			s_Click = null;
+			return clicked;
 		}
 
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
@@ -41,6 +51,17 @@ namespace UnityEngine
 
 		public static void EndScrollView()
 		{
+		}
+	}
+
+	public static partial class EngineHost
+	{
+		// A tap on the IMGUI button or toolbar item showing this text during the next frame's OnGUI.
+		public static void ClickGUI(string text)
+		{
+			GUI.s_Click = text;
+			RunFrames(1);
+			GUI.s_Click = null;
 		}
 	}
 }
