@@ -328,8 +328,8 @@ public static class Scenes
 		menu.m_LevelSelectObjs = new GameObject[0];
 		menu.m_OtherGames = new[]
 		{
-			new OtherGamesButtonObj { GameName = "Zombie Run", GameLink = "https://games.example/zombie-run", GameImage = new Sprite { name = "ZombieRun" } },
-			new OtherGamesButtonObj { GameName = "Sky Racer", GameLink = "https://games.example/sky-racer", GameImage = new Sprite { name = "SkyRacer" } }
+			new OtherGamesButtonObj { GameName = "Other Game 1", GameLink = "https://games.example/other-game-1", GameImage = new Sprite { name = "OtherGame1" } },
+			new OtherGamesButtonObj { GameName = "Other Game 2", GameLink = "https://games.example/other-game-2", GameImage = new Sprite { name = "OtherGame2" } }
 		};
 		foreach (string field in new[] { "LeftWeapon", "MidWeapon", "RightWeapon" })
 		{

@@ -561,7 +561,7 @@ public class PlayerTests : GameTest
 		Assert.Equal("2:28", pause.m_TimeText.text);
 		Assert.Equal("Finish mission within 2:30 to win", pause.m_MissionText.text);
 		Assert.Equal("ShotgunLocked", pause.m_MissionRewardImage.sprite.name);
-		Assert.Contains(pause.m_OtherGameNameField.text, new[] { "Zombie Run", "Sky Racer" });
+		Assert.Contains(pause.m_OtherGameNameField.text, new[] { "Other Game 1", "Other Game 2" });
 		Assert.Equal("Unarmed", pause.m_WeaponName.text);
 		pause.RightWeaponButton();
 		pause.RightWeaponButton();
