@@ -202,21 +202,4 @@ public static class BotScene
 		enemy.GetComponent<Stats>().MaxHealth = health;
 		return enemy;
 	}
-
-	// Runs frames and returns what they print.
-	public static string Printed(Action action)
-	{
-		TextWriter console = Console.Out;
-		StringWriter printed = new StringWriter();
-		Console.SetOut(printed);
-		try
-		{
-			action();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return printed.ToString();
-	}
 }

@@ -153,7 +153,7 @@ public class BotTests : GameTest
 			EngineHost.FrameStep = Time.fixedDeltaTime = 1f;
 			try
 			{
-				BotScene.Printed(() => EngineHost.RunSeconds(1199f));
+				AdsScene.Printed(() => EngineHost.RunSeconds(1199f));
 			}
 			finally
 			{
@@ -234,7 +234,7 @@ public class BotTests : GameTest
 		screen.AddComponent<ControlsUI>();
 		screen.SetActive(true);
 
-		string printed = BotScene.Printed(() =>
+		string printed = AdsScene.Printed(() =>
 		{
 			EngineHost.RunFrames(2);
 			EngineHost.ClickGUI("Action_Unarmed_030_Dth_OnFire");

@@ -6,11 +6,10 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-public class LevelsScene
+public class LevelsScene : SceneParts
 {
 	public readonly Sprite Grey = new Sprite(), Gold = new Sprite(), Trophy = new Sprite(), Locked = new Sprite(), Unlocked = new Sprite();
 	public bool OldLevelSelect;
-	readonly Dictionary<string, Component> m_Parts = new Dictionary<string, Component>();
 	readonly PlayerWeaponSettings m_Weapons = ScriptableObject.CreateInstance<PlayerWeaponSettings>();
 
 	public LevelsScene()
@@ -27,11 +26,6 @@ public class LevelsScene
 			else if (scene.name.StartsWith("Level"))
 				BuildLevel();
 		};
-	}
-
-	public T Get<T>(string name) where T : Component
-	{
-		return (T)m_Parts[name];
 	}
 
 	// The start, then what the launch scene's persistent objects hold besides the host's: the difficulty
@@ -56,20 +50,6 @@ public class LevelsScene
 	{
 		for (int i = 0; i < fieldsAndValues.Length; i += 2)
 			Scenes.Set(target, (string)fieldsAndValues[i], fieldsAndValues[i + 1]);
-	}
-
-	T Part<T>(string name, Transform parent, bool active = true) where T : Component
-	{
-		GameObject go = Scenes.Create(name, parent);
-		T c = go.GetComponent<T>() ?? go.AddComponent<T>();
-		go.SetActive(active);
-		m_Parts[name] = c;
-		return c;
-	}
-
-	GameObject Obj(string name, Transform parent, bool active = true)
-	{
-		return Part<Transform>(name, parent, active).gameObject;
 	}
 
 	T[] Parts<T>(string name, int count, Transform parent, bool active = true) where T : Component

@@ -8,10 +8,8 @@ using UnityEngine.AI;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-public class TutorialScene
+public class TutorialScene : SceneParts
 {
-	readonly Dictionary<string, Component> m_Parts = new Dictionary<string, Component>();
-
 	public TutorialScene()
 	{
 		SceneManager.sceneLoaded += (scene, mode) =>
@@ -19,25 +17,6 @@ public class TutorialScene
 			if (scene.name == "Tutorial")
 				Build();
 		};
-	}
-
-	public T Get<T>(string name) where T : Component
-	{
-		return (T)m_Parts[name];
-	}
-
-	T Part<T>(string name, Transform parent, bool active = true) where T : Component
-	{
-		GameObject go = Scenes.Create(name, parent);
-		T c = go.GetComponent<T>() ?? go.AddComponent<T>();
-		go.SetActive(active);
-		m_Parts[name] = c;
-		return c;
-	}
-
-	GameObject Obj(string name, Transform parent, bool active = true)
-	{
-		return Part<Transform>(name, parent, active).gameObject;
 	}
 
 	// A hint that fades its text out, then hides.
