@@ -5,17 +5,17 @@ namespace UnityEngine
 	{
 		public static void SetKey(KeyCode key, bool down)
 		{
-			Input.SetKey(key, down);
+			Input.s_Keys.Set(key, down);
 		}
 
 		public static void SetButton(string buttonName, bool down)
 		{
-			Input.SetButton(buttonName, down);
+			Input.s_Buttons.Set(buttonName, down);
 		}
 
 		public static void SetAxis(string axisName, float value)
 		{
-			Input.SetAxis(axisName, value);
+			Input.s_Axes[axisName] = value;
 		}
 
 		public static void SetMousePosition(Vector3 position)
@@ -25,12 +25,12 @@ namespace UnityEngine
 
 		public static void SetMouseButton(int button, bool down)
 		{
-			Input.SetMouseButton(button, down);
+			Input.s_MouseButtons.Set(button, down);
 		}
 
 		public static void SetTouches(params Touch[] touches)
 		{
-			Input.SetTouches(touches);
+			Input.s_Touches = (Touch[])(touches ?? new Touch[0]).Clone();
 		}
 
 		// A click that hits the object's collider: Unity sends OnMouseDown() to the object's MonoBehaviours (disabled ones too).

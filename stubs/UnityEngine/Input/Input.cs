@@ -6,7 +6,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		// Held state plus the edges seen since the previous frame; NextFrame makes those this frame's Down/Up.
-		sealed class Edges<T>
+		internal sealed class Edges<T>
 		{
 			readonly HashSet<T> m_Held = new HashSet<T>();
 			readonly HashSet<T> m_Pressed = new HashSet<T>();
@@ -55,11 +55,11 @@ namespace UnityEngine
 			}
 		}
 
-		static readonly Edges<KeyCode> s_Keys = new Edges<KeyCode>();
-		static readonly Edges<string> s_Buttons = new Edges<string>();
-		static readonly Edges<int> s_MouseButtons = new Edges<int>();
-		static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
-		static Touch[] s_Touches = new Touch[0];
+		internal static readonly Edges<KeyCode> s_Keys = new Edges<KeyCode>();
+		internal static readonly Edges<string> s_Buttons = new Edges<string>();
+		internal static readonly Edges<int> s_MouseButtons = new Edges<int>();
+		internal static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
+		internal static Touch[] s_Touches = new Touch[0];
 
 		public static Vector3 mousePosition { get; internal set; }
 
@@ -116,31 +116,6 @@ namespace UnityEngine
 		public static Touch[] touches
 		{
 			get { return (Touch[])s_Touches.Clone(); }
-		}
-
-		internal static void SetKey(KeyCode key, bool down)
-		{
-			s_Keys.Set(key, down);
-		}
-
-		internal static void SetButton(string buttonName, bool down)
-		{
-			s_Buttons.Set(buttonName, down);
-		}
-
-		internal static void SetMouseButton(int button, bool down)
-		{
-			s_MouseButtons.Set(button, down);
-		}
-
-		internal static void SetAxis(string axisName, float value)
-		{
-			s_Axes[axisName] = value;
-		}
-
-		internal static void SetTouches(Touch[] touches)
-		{
-			s_Touches = (Touch[])(touches ?? new Touch[0]).Clone();
 		}
 
 		internal static void NextFrame()
