@@ -244,6 +244,16 @@ namespace UnityEngine
 			}
 		}
 
+		// Per-frame messages go only to behaviours whose Start has run.
+		static void CallStarted(string message)
+		{
+			foreach (MonoBehaviour mb in ActiveBehaviours())
+			{
+				if (mb.m_Started)
+					CallMessage(mb, message);
+			}
+		}
+
 		internal static void Broadcast(string message, object value = null)
 		{
 			foreach (MonoBehaviour mb in ActiveBehaviours())
@@ -272,11 +282,7 @@ namespace UnityEngine
 			RunStarts();
 			while (UnityEngine.Time.TakeFixedStep())
 			{
-				foreach (MonoBehaviour mb in ActiveBehaviours())
-				{
-					if (mb.m_Started)
-						CallMessage(mb, "FixedUpdate");
-				}
+				CallStarted("FixedUpdate");
 				Physics.FixedStep();
 			}
 			foreach (PendingInvoke i in Invokes.Where(i => i.Time <= UnityEngine.Time.time).ToArray())
@@ -285,11 +291,7 @@ namespace UnityEngine
 				if (i.Owner)
 					CallMessage(i.Owner, i.Method);
 			}
-			foreach (MonoBehaviour mb in ActiveBehaviours())
-			{
-				if (mb.m_Started)
-					CallMessage(mb, "Update");
-			}
+			CallStarted("Update");
 			ResumeCoroutines(false);
 			foreach (GameObject go in Objects.ToArray())
 			{
@@ -301,16 +303,8 @@ namespace UnityEngine
 						c.EngineUpdate();
 				}
 			}
-			foreach (MonoBehaviour mb in ActiveBehaviours())
-			{
-				if (mb.m_Started)
-					CallMessage(mb, "LateUpdate");
-			}
-			foreach (MonoBehaviour mb in ActiveBehaviours())
-			{
-				if (mb.m_Started)
-					CallMessage(mb, "OnGUI");
-			}
+			CallStarted("LateUpdate");
+			CallStarted("OnGUI");
 			ResumeCoroutines(true);
 			foreach (PendingDestroy d in s_Destroys.Where(d => d.Time <= UnityEngine.Time.time).ToArray())
 			{
