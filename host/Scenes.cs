@@ -16,10 +16,13 @@ public static class Scenes
 			Console.WriteLine("[Player] Loaded scene " + scene.name);
 			if (scene.name == "Launch")
 				BuildLaunch();
-			else if (scene.name == "Menu")
-				BuildMenu();
 		};
+		// Runs stay on this machine: the remote ad-slot settings are asked of a closed local port.
+		AdCentral.AdSettingsUrl = Offline + "ad-settings.json";
 	}
+
+	// A closed port on this machine, where the start points the game's downloads: the game finds no internet.
+	public const string Offline = "http://127.0.0.1:9/";
 
 	// Sets an inspector value, as the scene's serialized data would.
 	public static void Set(object target, string field, object value)
@@ -61,12 +64,29 @@ public static class Scenes
 		Set(controller, "UnityPro", true);
 		launch.AddComponent<FPSDisplay>().enabled = false;
 		launch.AddComponent<AnalyticsManager>();
+		// Bands 0.25 apart (easy 0-0.5, medium 0.75-1.25, hard 1.5-2.0), lowered after two deaths.
+		DynamicDifficultyManager difficulty = launch.AddComponent<DynamicDifficultyManager>();
+		difficulty.m_Increment = 0.25f;
+		difficulty.m_TimesToDieToLower = 2;
+		TimeManager clock = launch.AddComponent<TimeManager>();
+		clock.m_MinutesToBeat = new[] { 2, 3, 3, 4, 4, 5 };
+		clock.m_SecondsToBeat = new[] { 30, 0, 45, 5, 30, 0 };
+		clock.m_EnemiesInLevel = new[] { 8, 10, 12, 14, 16, 20 };
 		launch.SetActive(true);
 
-		// Runs stay on this machine: the ping asks a closed local port, so the game finds no internet.
 		InternetPing ping = Create("InternetPing").AddComponent<InternetPing>();
-		Set(ping, "url", "http://127.0.0.1:9/");
+		Set(ping, "url", Offline);
 		ping.gameObject.SetActive(true);
+
+		// The balance settings: downloaded (else the cached or default ones) by LoadBalanceSettings, and
+		// asked of DeltaDNA, whose start comes with the A/B test.
+		// Awake names the studio's address; the start points it at this machine, as it does the ping.
+		Set(Child<BalanceCentral>("BalanceCentral", null), "dynamicBalanceURL", Offline + "balance-settings.json");
+		GameObject load = Child<LoadBalanceSettings>("LoadBalanceSettings", null).gameObject;
+		GameObject tests = Create("ABTests");
+		Set(tests.AddComponent<ABTest_LoadBalanceSettings>(), "loadBalanceSettings", load);
+		tests.SetActive(true);
+		Child<LoadMonetizationSettings>("LoadMonetizationSettings", null);
 
 		GameObject ui = Create("UIManager");
 		UIManager manager = ui.AddComponent<UIManager>();
@@ -124,7 +144,8 @@ public static class Scenes
 		BuildSettings(ui.transform, manager, cameraTouch, pause);
 		BuildRateUs(ui.transform, manager);
 		BuildHud(manager, gamePlay, cameraTouch, pause);
-		ui.AddComponent<PurchaseManager>().ToDisappear = new[] { Child<RectTransform>("RemoveAdsButton", manager.m_MenuCanvas.transform).gameObject };
+		// The main menu is the persistent menu canvas, which UIManager shows in the Menu scene.
+		ui.AddComponent<PurchaseManager>().ToDisappear = new[] { BuildMenu(manager.m_MenuCanvas) };
 		ui.SetActive(true);
 
 		GameObject splash = Create("Splash");
@@ -139,9 +160,9 @@ public static class Scenes
 		splash.SetActive(true);
 	}
 
-	public static void BuildMenu()
+	// Returns the remove-ads button, which the purchases hide.
+	static GameObject BuildMenu(GameObject go)
 	{
-		GameObject go = Create("UIMenu");
 		UIMenu menu = go.AddComponent<UIMenu>();
 		Set(menu, "playButton", Child<UIButton>("PlayButton", go.transform));
 		Set(menu, "weaponButton", Child<UIButton>("WeaponButton", go.transform));
@@ -150,7 +171,8 @@ public static class Scenes
 		trailer.onClick.AddListener(menu.TrailerButton);
 		Set(menu, "trailerButton", trailer.gameObject);
 		Set(menu, "trailerText", Create("TrailerText", go.transform));
-		Set(menu, "removeAdsButton", Create("RemoveAdsButton", go.transform));
+		GameObject removeAds = Child<RectTransform>("RemoveAdsButton", go.transform).gameObject;
+		Set(menu, "removeAdsButton", removeAds);
 		Child<Button>("CreditsButton", go.transform).onClick.AddListener(menu.CreditButton);
 		Child<Button>("MoreGamesButton", go.transform).onClick.AddListener(menu.MoreGamesButton);
 
@@ -168,7 +190,7 @@ public static class Scenes
 		gift.AddComponent<Button>().onClick.AddListener(() => play.EnableBox(giftAnimator));
 		gift.SetActive(true);
 		reward.SetActive(true);
-		go.SetActive(true);
+		return removeAds;
 	}
 
 	// The settings popup (closed): FPS counter toggle and the sensitivity sliders' percentages.

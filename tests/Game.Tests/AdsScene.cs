@@ -59,12 +59,10 @@ public static class AdsScene
 		return GameObject.Find("appLovinCallback").AddComponent<AppLovinRecorder>().Events;
 	}
 
-	// The launch scene's ad-slot loader, downloading from AdCentral.AdSettingsUrl until it is gone.
+	// The start's ad-slot loader, downloading from AdCentral.AdSettingsUrl until it is gone.
 	public static void LoadMonetizationSettings()
 	{
-		GameObject loader = Scenes.Create("LoadMonetizationSettings");
-		loader.AddComponent<LoadMonetizationSettings>();
-		loader.SetActive(true);
+		GameObject loader = GameObject.Find("LoadMonetizationSettings");
 		RunUntil(() => !loader);
 	}
 
@@ -107,7 +105,6 @@ public static class AdsScene
 		GameObject hud = Scenes.Create("UIInformationManager");
 		hud.AddComponent<UIInformationManager>().m_HealthText = Child("HealthText", hud.transform).AddComponent<Text>();
 		hud.SetActive(true);
-		Child("DynamicDifficultyManager", null).AddComponent<DynamicDifficultyManager>();
 		GameObject player = Scenes.Create("FPS Player");
 		FPSPlayer fps = player.AddComponent<FPSPlayer>();
 		player.SetActive(true);

@@ -169,10 +169,7 @@ public class AdsTests : GameTest, IDisposable
 	{
 		AdCentral.AdSettingsUrl = FileUrl("remote.json", Slots("Cascade", "AdMob"));
 		AdsScene.Launch();
-		GameObject loader = Scenes.Create("LoadMonetizationSettings");
-		loader.AddComponent<LoadMonetizationSettings>();
-		loader.SetActive(true);
-		EngineHost.RunFrames(1);
+		GameObject loader = GameObject.Find("LoadMonetizationSettings");
 
 		GameObject force = Scenes.Create("CascadeForceMode");
 		force.AddComponent<CascadeForceMode>();
@@ -216,7 +213,6 @@ public class AdsTests : GameTest, IDisposable
 	{
 		File.WriteAllText(Path.Combine(DataPath, "DynamicBalanceSettings.json"), "{\"others_invulnerabilityDuration\": 7}");
 		AdsScene.Launch();
-		AdsScene.Child("BalanceCentral", null).AddComponent<BalanceCentral>();
 		GameObject local = Scenes.Create("LoadBalanceSettings", AdsScene.Child("LoadBalanceSettingsParent", null).transform);
 		local.AddComponent<LoadBalanceSettings>();
 		GameObject go = Scenes.Create("ABTests");

@@ -18,17 +18,12 @@ public static class EnemyScene
 		});
 	}
 
-	// Outside a level: the Locator and the launch object's difficulty manager, bands 0.25 apart
-	// (easy 0-0.5, medium 0.75-1.25, hard 1.5-2.0).
-	public static DynamicDifficultyManager Difficulty(int deathsToLower = 2)
+	// Outside a level: the start's difficulty manager, bands 0.25 apart (easy 0-0.5, medium 0.75-1.25,
+	// hard 1.5-2.0), lowered after two deaths.
+	public static DynamicDifficultyManager Difficulty()
 	{
-		Scenes.Create("Locator").AddComponent<Locator>().gameObject.SetActive(true);
-		GameObject launch = Scenes.Create("LaunchController");
-		DynamicDifficultyManager manager = launch.AddComponent<DynamicDifficultyManager>();
-		manager.m_Increment = 0.25f;
-		manager.m_TimesToDieToLower = deathsToLower;
-		launch.SetActive(true);
-		return manager;
+		EngineHost.Start(typeof(LaunchController).Assembly);
+		return Locator.Get<DynamicDifficultyManager>();
 	}
 
 	// Inactive until the test activates it, as a scene's objects wake together.
@@ -184,9 +179,6 @@ public static class EnemyScene
 	// difficulty from the launch object. Returns the result screen's canvas, shut.
 	public static GameObject LevelEnd()
 	{
-		GameObject launch = Locator.Get<LaunchController>().gameObject;
-		if (!launch.GetComponent<DynamicDifficultyManager>())
-			launch.AddComponent<DynamicDifficultyManager>();
 		UIManager ui = Locator.Get<UIManager>();
 		if (!ui.m_LevelCompleteCanvas)
 			ui.m_LevelCompleteCanvas = Scenes.Create("LevelCompleteCanvas", ui.transform);

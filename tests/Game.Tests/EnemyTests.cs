@@ -214,7 +214,8 @@ public class EnemyTests : GameTest
 		ExplosiveObject barrel = null;
 		FPSPlayer player = EnemyScene.Level(enemies =>
 		{
-			DynamicDifficultyManager.Instance.DifficultySelected(2);
+			DynamicDifficultyManager.Instance.DifficultySelected(1);
+			DynamicDifficultyManager.Instance.IncrementDifficulty();
 			Vector3[] at = { new Vector3(-4f, 0f, 0f), new Vector3(4f, 0f, 1f), new Vector3(0f, 0f, -4f), new Vector3(0f, 0f, 4f), new Vector3(3f, 0f, 3f) };
 			for (int i = 0; i < at.Length; i++)
 			{
@@ -241,7 +242,7 @@ public class EnemyTests : GameTest
 			if (lost == 0f)
 				continue;
 			hits++;
-			Assert.InRange(lost, 4f * 1.3f - 0.001f, 8f * 1.3f + 0.001f); // damage 4, hard 1.3, rolled up to twice
+			Assert.InRange(lost, 4f * 1.25f - 0.001f, 8f * 1.25f + 0.001f); // damage 4, medium raised once 1.25, rolled up to twice
 		}
 		Assert.True(hits >= 4);
 		Assert.True(apple.GetComponent<Rigidbody>().useGravity);
@@ -302,7 +303,7 @@ public class EnemyTests : GameTest
 			EngineHost.RunFrames(4);
 			Assert.Equal("0", UIInformationManager.Instance.m_EnemyText.text);
 			int seconds = player.GetSeconds();
-			Assert.Equal(1.1f, DynamicDifficultyManager.Instance.GetDifficulty(), 3);
+			Assert.Equal(1.25f, DynamicDifficultyManager.Instance.GetDifficulty(), 3);
 			Assert.Equal(2, PlayerPrefs.GetInt("levelStars1"));
 			Assert.Equal(1, PlayerPrefs.GetInt("levelUnlocked2"));
 			Assert.True(Data.WeaponUnlocked(WeaponID.Shotgun));
@@ -316,7 +317,7 @@ public class EnemyTests : GameTest
 			results.SetActive(false);
 			EngineHost.RunSeconds(2f);
 			Assert.False(results.activeSelf);
-			Assert.Equal(1.1f, DynamicDifficultyManager.Instance.GetDifficulty(), 3);
+			Assert.Equal(1.25f, DynamicDifficultyManager.Instance.GetDifficulty(), 3);
 		}
 		finally
 		{

@@ -1,7 +1,7 @@
 // What a level scene (Level1…Level6) holds around the player, with the inspector values the level gives:
 // the floor, the "FPS Player", its "FPS Camera" rig with the main camera, "FPS Weapons" with the weapons of
-// the PlayerWeaponSettings asset, the level's clock, difficulty and enemy parent. The HUD is the launch
-// scene's (Scenes.BuildLaunch). Triggers and volumes belong on layer 2 (Ignore Raycast), as in the levels.
+// the PlayerWeaponSettings asset and the enemy parent. The HUD, the level clock and the difficulty are the
+// launch scene's (Scenes.BuildLaunch). Triggers and volumes belong on layer 2 (Ignore Raycast), as in the levels.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -33,15 +33,6 @@ public static class LevelScene
 		floor.transform.position = new Vector3(0f, -0.5f, 0f);
 		floor.SetActive(true);
 
-		GameObject level = Scenes.Create("TimeManager");
-		TimeManager clock = level.AddComponent<TimeManager>();
-		clock.m_MinutesToBeat = new[] { 2, 3, 3, 4, 4, 5 };
-		clock.m_SecondsToBeat = new[] { 30, 0, 30, 0, 30, 0 };
-		clock.m_EnemiesInLevel = new[] { 10, 12, 14, 16, 18, 20 };
-		DynamicDifficultyManager difficulty = level.AddComponent<DynamicDifficultyManager>();
-		difficulty.m_Increment = 0.1f;
-		difficulty.m_TimesToDieToLower = 3;
-		level.SetActive(true);
 		Active("Enemies").AddComponent<EnemyManager>();
 
 		GameObject prefabs = Active("Prefabs");

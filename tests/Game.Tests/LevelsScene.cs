@@ -28,17 +28,12 @@ public class LevelsScene : SceneParts
 		};
 	}
 
-	// The start, then what the launch scene's persistent objects hold besides the host's: the difficulty
-	// and level-time managers on the launch object, the rate-us and difficulty popups on the UI.
+	// The start, then what the launch scene's persistent objects hold besides the host's: the rate-us and
+	// difficulty popups on the UI.
 	public void Start()
 	{
 		EngineHost.Start(typeof(LaunchController).Assembly);
 		EngineHost.RunFrames(1);
-		GameObject launch = Locator.Get<LaunchController>().gameObject;
-		if (!launch.GetComponent<DynamicDifficultyManager>())
-			launch.AddComponent<DynamicDifficultyManager>();
-		if (!launch.GetComponent<TimeManager>())
-			Set(launch.AddComponent<TimeManager>(), "m_MinutesToBeat", new[] { 2, 3, 3, 4, 4, 5 }, "m_SecondsToBeat", new[] { 30, 0, 45, 5, 30, 0 }, "m_EnemiesInLevel", new[] { 8, 10, 12, 14, 16, 20 });
 		UIManager ui = Locator.Get<UIManager>();
 		if (!ui.rateUsGameObject)
 			ui.rateUsGameObject = Scenes.Create("RateUs", ui.transform);
@@ -241,15 +236,12 @@ public class LevelsScene : SceneParts
 		return popup;
 	}
 
-	// The launch scene's balance settings: the central (kept across scenes) and, under its parent, the
-	// loader that downloads them at start, here from the given address.
+	// The start's balance settings, downloaded again from the given address by a second loader.
 	public BalanceCentral StartBalance(string url)
 	{
-		BalanceCentral central = Part<BalanceCentral>("BalanceCentral", null);
+		BalanceCentral central = BalanceCentral.instance;
 		Scenes.Set(central, "dynamicBalanceURL", url);
-		GameObject parent = Scenes.Create("LoadBalanceSettingsParent");
-		Part<LoadBalanceSettings>("LoadBalanceSettings", parent.transform);
-		parent.SetActive(true);
+		m_Parts["LoadBalanceSettings"] = GameObject.Find("LoadBalanceSettings").AddComponent<LoadBalanceSettings>();
 		return central;
 	}
 }
