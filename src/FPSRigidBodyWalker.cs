@@ -5,7 +5,8 @@
  * walkSpeed otherwise) and turns the player to the main camera's yaw. FixedUpdate rides along with
  * the ground the player stood on, casts a ray down from the capsule for grounded, keeps the feet on
  * the ground (stepping up at most stairHeight) and stops the body there, so that Movement's push is
- * the walking speed; it climbs with inputY and jumps once per press of the jump button.
+ * the walking speed; it climbs with inputY and jumps once per press of the jump button. The speed
+ * power-up raises the speed handed to Movement by PowerUp.speedIncreasePercentage while it is held.
  */
 using UnityEngine;
 
@@ -74,7 +75,7 @@ public class FPSRigidBodyWalker : MonoBehaviour
 			sprintStopTime = Time.time;
 		}
 		canRun = running;
-		m_Movement.speed = canRun ? sprintSpeed : (crouchState ? m_SlowWalkSpeed : walkSpeed);
+		m_Movement.speed = (canRun ? sprintSpeed : (crouchState ? m_SlowWalkSpeed : walkSpeed)) * (1f + PowerUp.speedIncreasePercentage * PowerUp.speed);
 
 		transform.rotation = Quaternion.Euler(0f, m_Camera.eulerAngles.y, 0f);
 	}
