@@ -12,7 +12,7 @@ public class InputControl : MonoBehaviour
 	public bool fireHold, zoomHold, useHold, crouchHold, sprintHold, jumpHold;
 
 	[HideInInspector]
-	public bool pausePress, bulletTimePress, restartHold, dropPress, holsterPress;
+	public bool pausePress, reloadPress, bulletTimePress, restartHold, dropPress, holsterPress;
 
 	[HideInInspector]
 	public bool xboxDpadDownPress, xboxDpadLeftPress, xboxDpadRightPress;
@@ -32,6 +32,7 @@ public class InputControl : MonoBehaviour
 		sprintHold = Input.GetButton("Sprint");
 		jumpHold = CrossPlatformInputManager.GetButton("Jump");
 		pausePress = Input.GetButtonDown("Pause");
+		reloadPress = Input.GetButtonDown("Reload");
 		lookX = Input.GetAxis("Mouse X");
 		lookY = Input.GetAxis("Mouse Y");
 
@@ -45,6 +46,7 @@ public class InputControl : MonoBehaviour
 			sprintHold |= ui.GetRun();
 			jumpHold |= ui.GetJump();
 			pausePress |= ui.GetPause();
+			reloadPress |= ui.GetReload();
 			lookX += ui.GetLookX();
 			lookY += ui.GetLookY();
 		}
@@ -70,7 +72,7 @@ public class InputControl : MonoBehaviour
 	private void OnDisable()
 	{
 		fireHold = zoomHold = useHold = crouchHold = sprintHold = jumpHold = false;
-		pausePress = bulletTimePress = restartHold = dropPress = holsterPress = false;
+		pausePress = reloadPress = bulletTimePress = restartHold = dropPress = holsterPress = false;
 		xboxDpadDownPress = xboxDpadLeftPress = xboxDpadRightPress = false;
 		selectWeap1Press = selectWeap2Press = selectWeap3Press = selectWeap4Press = selectWeap5Press = false;
 		selectWeap6Press = selectWeap7Press = selectWeap8Press = selectWeap9Press = false;

@@ -1,9 +1,9 @@
 /*
  * The player's weapon on each child of PlayerWeapons. While the fire input (or aiFire) is held it
  * casts a ray from the main camera forward and gives what it hits the game's own damage call.
- * Guns spend a bullet per shot and, fired with an empty clip, reload from ammo through the "Reload"
- * coroutine; melee weapons (meleeSwingDelay not 0) strike after the swing delay and need no ammo;
- * unarmed never attacks.
+ * Guns spend a bullet per shot and, fired with an empty clip or on a reload press with the clip not
+ * full, reload from ammo through the "Reload" coroutine; melee weapons (meleeSwingDelay not 0) strike
+ * after the swing delay and need no ammo; unarmed never attacks.
  */
 using System;
 using System.Collections;
@@ -97,7 +97,7 @@ public class Weapon : MonoBehaviour
 			return;
 		}
 
-		if (meleeSwingDelay == 0f && fire && bulletsLeft == 0 && ammo > 0)
+		if (meleeSwingDelay == 0f && ((fire && bulletsLeft == 0) || (input.reloadPress && bulletsLeft < bulletsPerClip)) && ammo > 0)
 		{
 			StartCoroutine("Reload");
 			return;
