@@ -7,7 +7,7 @@ public static class IndexUtility
 	//---------------------------------------------------------------------------------------------------------
 	public static int Clamp(this Array arr, int value)
 	{
-		return Mathf.Clamp(value, 0, arr.Length);
+		return Mathf.Clamp(value, 0, Last(arr));
 	}
 
 	//---------------------------------------------------------------------------------------------------------
