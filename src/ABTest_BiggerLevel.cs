@@ -58,7 +58,7 @@ public class ABTest_BiggerLevel : MonoBehaviour
                 {
                     Dictionary<string, object> parsedResponse = MiniJSON.Json.Deserialize(fullResponseOk) as Dictionary<string, object>;
 
-                    string jsonTxt = string.Empty;
+                    string jsonTxt = "{}";
                     foreach (KeyValuePair<string, object> kvp in parsedResponse)
                     {
                         if (kvp.Key == "parameters") { jsonTxt = MiniJSON.Json.Serialize(kvp.Value); Debug.Log(jsonTxt); }
