@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using DeltaDNA;
 using GoogleMobileAds.Api;
 using UnityEngine;
@@ -212,7 +213,7 @@ public class AdsTests : GameTest, IDisposable
 	}
 
 	[Fact]
-	public void DeltaDnaStartsAndTheLogoScreenDecisionPointsAnswerWithoutRemoteValues()
+	public void DeltaDnaStartsAndTheLogoScreenDecisionPointsAnswerWithoutRemoteValuesOrWithTheBiggerLevelFlag()
 	{
 		File.WriteAllText(Path.Combine(DataPath, "DynamicBalanceSettings.json"), "{\"others_invulnerabilityDuration\": 7}");
 		AdsScene.Launch();
@@ -236,6 +237,12 @@ public class AdsTests : GameTest, IDisposable
 		Assert.Equal(7, BalanceCentral.instance.GetInvulnerabilityDuration());
 		Assert.False(local.activeSelf);
 		Assert.False(ABTest_BiggerLevel.instance.IsBiggerLevel1);
+		Assert.DoesNotContain("Exception", printed);
+
+		// The bigger-level test's engagement callback, as DeltaDNA calls it, with an answer holding parameters.
+		MethodInfo answer = typeof(ABTest_BiggerLevel).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic).Single(m => m.Name.Contains("LoadTest>"));
+		answer.Invoke(ABTest_BiggerLevel.instance, new object[] { new Dictionary<string, object> { ["parameters"] = new Dictionary<string, object> { ["geometry_isBiggerLevel1"] = true } } });
+		Assert.True(ABTest_BiggerLevel.instance.IsBiggerLevel1);
 	}
 
 	[Fact]

@@ -104,7 +104,7 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
-	public void SwipesMoveTheCarouselAndShowTheSelectedWeaponsLockAttachmentsAndStats()
+	public void SwipesMoveTheCarouselAndShowTheSelectedWeaponsLockAttachmentsAndStatsAndAnIndexPastTheEndSelectsTheLast()
 	{
 		Data.WeaponUnlocked(WeaponID.SwatRifle, true);
 		Data.SaveAttachment(Data.AttachmentKey(WeaponID.SwatRifle, WeaponUpgrade.ID.Upgrade1, WeaponAttachType.Scope), "unlocked", true);
@@ -142,6 +142,10 @@ public class ShopTests : GameTest
 		Assert.True(weapons[0].locked.gameObject.activeSelf);
 		Assert.True(ShopScene.BuyWeapon.gameObject.activeSelf);
 		Assert.Equal(10f, ShopScene.Stats[0].value);
+
+		Scenes.Set(ShopScene.Page, "selectedWeaponIndex", 9);
+		ShopScene.Page.Set();
+		Assert.Same(weapons[2], ShopScene.Page.Selected);
 	}
 
 	[Fact]

@@ -141,7 +141,7 @@ public class WeaponTests : GameTest
 	}
 
 	[Fact]
-	public void FiringShootsTheEnemyAheadSpendsTheClipReloadsFromAmmoAndStopsWhenEmpty()
+	public void FiringShootsTheEnemyAheadSpendsTheClipReloadsFromAmmoAlsoOnTheReloadButtonAndStopsWhenEmpty()
 	{
 		FPSPlayer player = LevelScene.Load();
 		PlayerWeapons weapons = player.weaponManager;
@@ -159,6 +159,9 @@ public class WeaponTests : GameTest
 		Assert.Equal(24, pistol.ammo);
 		Assert.Equal(1000f - 20f * shots, enemy.Health);
 		Assert.False(player.IronsightsComponent.reloading);
+		Hold(Button(i => i.m_ReloadButton), 0.1f);
+		Assert.Equal(8, pistol.bulletsLeft);
+		Assert.Equal(26 - shots, pistol.ammo);
 
 		pistol.bulletsLeft = 0;
 		pistol.ammo = 0;
@@ -375,10 +378,11 @@ public class WeaponTests : GameTest
 	}
 
 	[Fact]
-	public void HeldBulletBonusesRaiseShotDamageUntilADeathClearsThem()
+	public void HeldBulletAndSpeedBonusesRaiseShotDamageAndWalkingSpeedUntilADeathClearsThem()
 	{
 		PlayerPrefs.SetInt("bulletBonus", 1);
 		PlayerPrefs.SetInt("bulletRIPBonus", 1);
+		PlayerPrefs.SetInt("speedBonus", 1);
 		PowerUp.Load();
 		FPSPlayer player = LevelScene.Load();
 		Stats enemy = WeaponScene.Target(new Vector3(0f, 1f, 8f), 100f);
@@ -386,14 +390,18 @@ public class WeaponTests : GameTest
 		EngineHost.RunFrames(1);
 		Hold(Button(i => i.m_FireButton), 0.1f);
 		Assert.Equal(100f - 20f * 1.75f, enemy.Health);
+		EngineHost.SetAxis("Vertical", 1f);
+		EngineHost.RunSeconds(1f);
+		EngineHost.SetAxis("Vertical", 0f);
+		Assert.InRange(player.transform.position.z, 4.8f, 5.2f);
 
 		player.ApplyDamage(100);
 		EngineHost.RunFrames(40);
 		Locator.Get<UIManager>().saveMe.transform.Find("NoThanksButton").GetComponent<Button>().onClick.Invoke();
 		EngineHost.RunFrames(2);
 
-		Assert.Equal(0, PowerUp.bullet + PowerUp.bulletRIP);
-		Assert.Equal(0, PlayerPrefs.GetInt("bulletBonus") + PlayerPrefs.GetInt("bulletRIPBonus"));
+		Assert.Equal(0, PowerUp.bullet + PowerUp.bulletRIP + PowerUp.speed);
+		Assert.Equal(0, PlayerPrefs.GetInt("bulletBonus") + PlayerPrefs.GetInt("bulletRIPBonus") + PlayerPrefs.GetInt("speedBonus"));
 		Assert.Equal("Level1", SceneManager.GetActiveScene().name);
 		Assert.NotSame(player, Locator.Get<FPSPlayer>());
 	}
