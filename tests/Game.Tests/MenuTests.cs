@@ -224,12 +224,12 @@ public class MenuTests : GameTest
 		EngineHost.LoadScene("Level1");
 		UIManager.LoadScene("Level2");
 		Back();
+		EngineHost.RunSeconds(1f);
 		Assert.Equal("LevelSelect", Scene);
 
-		EngineHost.RunSeconds(1f);
-		EngineHost.LoadScene("LevelSelect");
 		UIManager.LoadScene("Level1");
 		Back();
+		EngineHost.RunSeconds(1f);
 		Assert.Equal("Menu", Scene);
 	}
 

@@ -155,12 +155,15 @@ namespace UnityEngine.SceneManagement
 			s_BuildScenes = null;
 		}
 
-		// Loads the scenes asked for during the frame, at its end, as the player does.
+		// Loads the scenes asked for during the frame, at its end, as the player does. A plain load first
+		// completes the async loads asked before it, so the scene asked last stays.
 		internal static void ProcessPendingLoads()
 		{
-			foreach (PendingLoad load in s_Pending.ToArray())
+			PendingLoad[] loads = s_Pending.ToArray();
+			int plain = Array.FindLastIndex(loads, l => l.Operation == null);
+			foreach (PendingLoad load in loads)
 			{
-				if (load.Operation != null && --load.FramesLeft > 0)
+				if (load.Operation != null && Array.IndexOf(loads, load) > plain && --load.FramesLeft > 0)
 				{
 					load.Operation.m_Progress = 0.9f * (3 - load.FramesLeft) / 3f;
 					continue;
