@@ -109,7 +109,7 @@ public class EnemyTests : GameTest
 	}
 
 	[Fact]
-	public void WalkersFallOnTheirTimerOrWhenAnAttackLimbHitsThem()
+	public void WalkersDieOnTheirTimerOrWhenAnAttackLimbHitsThemAndAreRemovedOnceDead()
 	{
 		GameObject shelf = Scenes.Create("Prefabs");
 		GameObject vfx = new GameObject("ImpactVFX");
@@ -120,6 +120,8 @@ public class EnemyTests : GameTest
 			GameObject go = Scenes.Create("Walker");
 			go.transform.position = new Vector3(i * 10f, 0f, 0f);
 			walkers[i] = go.AddComponent<Animator>();
+			walkers[i].AddTransition(null, "Dying", "Die");
+			walkers[i].AddTransition("Dying", "Dead", null, 1f);
 			go.AddComponent<BoxCollider>();
 			go.AddComponent<Walker>().impactVFX = vfx;
 			go.SetActive(true);
@@ -132,12 +134,15 @@ public class EnemyTests : GameTest
 		hand.SetActive(true);
 
 		EngineHost.RunFrames(2);
-		Assert.True(walkers[0].GetBool("Die"));
+		Assert.True(walkers[0].GetCurrentAnimatorStateInfo(0).IsName("Dying"));
 		Assert.False(handCollider.enabled);
 		Assert.NotNull(GameObject.Find("ImpactVFX(Clone)"));
 		Assert.False(walkers[1].GetBool("Die"));
+		EngineHost.RunSeconds(1.5f);
+		Assert.False(walkers[0]);
+		Assert.True(walkers[1]);
 		EngineHost.RunSeconds(5f);
-		Assert.True(walkers[1].GetBool("Die"));
+		Assert.False(walkers[1]);
 	}
 
 	[Fact]

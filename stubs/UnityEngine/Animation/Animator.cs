@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Animator and AnimatorStateInfo: parameters and the current state are kept, Play/CrossFade switch states and call their StateMachineBehaviours; nothing is animated.
+// Stand-in for the Unity engine's Animator and AnimatorStateInfo: parameters and the current state are kept, Play/CrossFade and registered transitions switch states and call their StateMachineBehaviours; nothing is animated.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -22,11 +22,22 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
+		class Transition
+		{
+			public int From;
+			public string To;
+			public string Bool;
+			public float ExitTime;
+		}
+
 		readonly Dictionary<int, float> m_Floats = new Dictionary<int, float>();
 		readonly Dictionary<int, int> m_Ints = new Dictionary<int, int>();
 		readonly Dictionary<int, bool> m_Bools = new Dictionary<int, bool>();
 		readonly Dictionary<int, List<StateMachineBehaviour>> m_Behaviours = new Dictionary<int, List<StateMachineBehaviour>>();
+		readonly List<Transition> m_Transitions = new List<Transition>();
 		AnimatorStateInfo m_State;
+		float m_Entered;
+		Transition m_Running;
 
 		Vector3 m_LookAtPosition;
 		float m_LookAtWeight;
@@ -95,16 +106,15 @@ namespace UnityEngine
 			return m_State;
 		}
 
-		// No transition is ever in progress, so there is no next state.
+		// The target of the transition in progress, which lasts one frame; empty when there is none.
 		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex)
 		{
-			return new AnimatorStateInfo();
+			return m_Running == null ? new AnimatorStateInfo() : Info(m_Running.To);
 		}
 
 		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
 		{
-			string fullPath = FullPath(stateName);
-			AnimatorStateInfo next = new AnimatorStateInfo { m_FullPathHash = StringToHash(fullPath), m_ShortNameHash = StringToHash(fullPath.Substring(fullPath.LastIndexOf('.') + 1)) };
+			AnimatorStateInfo next = Info(stateName);
 			AnimatorStateInfo previous = m_State;
 			if (next.m_FullPathHash == previous.m_FullPathHash && float.IsNegativeInfinity(normalizedTime))
 				return;
@@ -114,6 +124,7 @@ namespace UnityEngine
 					b.OnStateExit(this, previous, 0);
 			}
 			m_State = next;
+			m_Entered = Time.time;
 			foreach (StateMachineBehaviour b in Behaviours(next).ToArray())
 				b.OnStateEnter(this, next, 0);
 		}
@@ -133,6 +144,19 @@ namespace UnityEngine
 			list.Add(behaviour);
 		}
 
+		// Engine-side setup in place of a controller asset: a transition from a state (null: from any state) to another,
+		// taken when the bool parameter is true (null: no condition) and the state has lasted exitTime seconds.
+		public void AddTransition(string from, string to, string boolParameter, float exitTime = 0f)
+		{
+			m_Transitions.Add(new Transition { From = from == null ? 0 : StringToHash(FullPath(from)), To = to, Bool = boolParameter, ExitTime = exitTime });
+		}
+
+		static AnimatorStateInfo Info(string stateName)
+		{
+			string fullPath = FullPath(stateName);
+			return new AnimatorStateInfo { m_FullPathHash = StringToHash(fullPath), m_ShortNameHash = StringToHash(fullPath.Substring(fullPath.LastIndexOf('.') + 1)) };
+		}
+
 		// States are named alone or as "Layer.State"; all live on the base layer.
 		static string FullPath(string stateName)
 		{
@@ -144,8 +168,15 @@ namespace UnityEngine
 			return m_Behaviours.TryGetValue(state.m_FullPathHash, out List<StateMachineBehaviour> list) ? list : new List<StateMachineBehaviour>();
 		}
 
+		// A transition found in one frame ends in the next, when the Animator moves to its target.
 		internal override void EngineUpdate()
 		{
+			Transition running = m_Running;
+			m_Running = null;
+			if (running != null)
+				Play(running.To);
+			else
+				m_Running = m_Transitions.Find(t => (t.From == 0 || t.From == m_State.m_FullPathHash) && (t.Bool == null || GetBool(t.Bool)) && Time.time - m_Entered >= t.ExitTime);
 			if (m_State.m_FullPathHash == 0)
 				return;
 			foreach (StateMachineBehaviour b in Behaviours(m_State).ToArray())
