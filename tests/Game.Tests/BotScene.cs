@@ -1,107 +1,11 @@
-// The QA bot's test scene: a loopback log server for its URL fields, and a level holding the bot's
+// The QA bot's test scene: a level holding the bot, its URL fields pointing at the log server, its
 // "PlayerAIPersistent" object and the UI hierarchy it looks up.
 using System;
 using System.Collections.Generic;
-using System.Collections.Specialized;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading;
-using System.Web;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.SceneManagement;
 using Object = UnityEngine.Object;
-
-// An HTTP server on 127.0.0.1 that keeps what is posted to it; it takes at most 100 requests and waits
-// at most 10 s (real time) for any one.
-public sealed class LogServer : IDisposable
-{
-	public sealed class Request
-	{
-		public string Path;
-		public string Query;
-		public string ContentType;
-		public byte[] Body;
-		public NameValueCollection Form;
-	}
-
-	readonly HttpListener m_Listener = new HttpListener();
-	readonly List<Request> m_Requests = new List<Request>();
-	public readonly string Url;
-
-	public LogServer()
-	{
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		Url = "http://127.0.0.1:" + port + "/";
-		m_Listener.Prefixes.Add(Url);
-		m_Listener.Start();
-		new Thread(Serve) { IsBackground = true }.Start();
-	}
-
-	void Serve()
-	{
-		try
-		{
-			for (int i = 0; i < 100; i++)
-			{
-				HttpListenerContext context = m_Listener.GetContext();
-				MemoryStream body = new MemoryStream();
-				context.Request.InputStream.CopyTo(body);
-				Request r = new Request { Path = context.Request.Url.AbsolutePath, Query = context.Request.Url.Query, ContentType = context.Request.ContentType, Body = body.ToArray() };
-				r.Form = r.ContentType != null && r.ContentType.StartsWith("application/x-www-form-urlencoded") ? HttpUtility.ParseQueryString(Encoding.UTF8.GetString(r.Body)) : new NameValueCollection();
-				lock (m_Requests)
-					m_Requests.Add(r);
-				byte[] reply = Encoding.UTF8.GetBytes("ok");
-				context.Response.OutputStream.Write(reply, 0, reply.Length);
-				context.Response.Close();
-			}
-		}
-		catch (HttpListenerException)
-		{
-		}
-		catch (ObjectDisposedException)
-		{
-		}
-	}
-
-	public List<Request> Requests
-	{
-		get
-		{
-			lock (m_Requests)
-				return new List<Request>(m_Requests);
-		}
-	}
-
-	// Runs frames until a request to the path has arrived and its reply has had time to be read.
-	public Request Wait(string path, Func<Request, bool> match = null)
-	{
-		DateTime until = DateTime.UtcNow.AddSeconds(10);
-		while (DateTime.UtcNow < until)
-		{
-			Request found = Requests.Find(r => r.Path == path && (match == null || match(r)));
-			if (found != null)
-			{
-				Thread.Sleep(20);
-				EngineHost.RunFrames(2);
-				return found;
-			}
-			Thread.Sleep(2);
-			EngineHost.RunFrames(1);
-		}
-		return null;
-	}
-
-	public void Dispose()
-	{
-		m_Listener.Close();
-	}
-}
 
 public static class BotScene
 {

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -12,10 +13,16 @@ public class BotTests : GameTest
 			EngineHost.RunFrames(1);
 	}
 
+	// Waits at most 10 s (real time) until the log server's file holds the text.
+	static bool Logged(string file, string text)
+	{
+		return SpinWait.SpinUntil(() => File.Exists(file) && File.ReadAllText(file) == text, 10000);
+	}
+
 	[Fact]
 	public void SwitchedOnInALevelWithItsPersistentObjectTheBotChasesAndShootsTheNearestEnemyDeadThenTheNext()
 	{
-		using (LogServer server = new LogServer())
+		using (LogServer server = new LogServer(DataPath))
 		{
 			Enemy near = null, next = null;
 			AIPlayer bot = BotScene.Load(server, () =>
@@ -44,7 +51,7 @@ public class BotTests : GameTest
 	[Fact]
 	public void TheBotStaysOffInALevelWithoutItsPersistentObject()
 	{
-		using (LogServer server = new LogServer())
+		using (LogServer server = new LogServer(DataPath))
 		{
 			Enemy enemy = null;
 			AIPlayer bot = BotScene.Load(server, () => enemy = BotScene.Enemy(new Vector3(0f, 0f, 10f), 40f), false);
@@ -61,7 +68,7 @@ public class BotTests : GameTest
 	[Fact]
 	public void LowOnHealthTheBotLeavesTheFightToPickUpTheNearestHealthPack()
 	{
-		using (LogServer server = new LogServer())
+		using (LogServer server = new LogServer(DataPath))
 		{
 			HealthPickup pack = null;
 			AIPlayer bot = BotScene.Load(server, () =>
@@ -85,7 +92,7 @@ public class BotTests : GameTest
 	[Fact]
 	public void TheBotAnswersTheRevivePopupAndFightsOn()
 	{
-		using (LogServer server = new LogServer())
+		using (LogServer server = new LogServer(DataPath))
 		{
 			Enemy enemy = null;
 			AIPlayer bot = BotScene.Load(server, () => enemy = BotScene.Enemy(new Vector3(0f, 0f, 3f), 1000f));
@@ -113,40 +120,41 @@ public class BotTests : GameTest
 	[Fact]
 	public void TheBotWritesItsHtmlLogAndPostsEachLineToTheLogServer()
 	{
-		using (LogServer server = new LogServer())
+		using (LogServer server = new LogServer(DataPath))
 		{
 			string file = Path.Combine(Application.dataPath, "myDataFolder", "playerAILog.html");
 			File.Delete(file);
-			AIPlayer bot = BotScene.Load(server);
+			string log = Path.Combine(DataPath, "PlayerAIData_3.html");
+			File.WriteAllText(log, "The previous run's log");
+			// The bot's Awake has the previous log deleted before its Start posts the first line.
+			AIPlayer bot = BotScene.Load(server, () => SpinWait.SpinUntil(() => !File.Exists(log), 10000));
 
 			Assert.Contains("<title>Player AI Log</title></head><body></body></html>", File.ReadAllText(file));
-			Assert.Equal("PlayerAIData_3.html", server.Wait("/DeletePreviousLog.php").Form["file"]);
-			LogServer.Request first = server.Wait("/WriteLog.php");
-			Assert.StartsWith("?var=", first.Query);
-			Assert.Equal("Game: <b>" + Application.productName + "</b><br>", first.Form["action"]);
-			Assert.Equal("PlayerAIData_3.html", first.Form["file"]);
+			string lines = "Game: <b>" + Application.productName + "</b><br>";
+			Assert.True(Logged(log, lines));
 
 			EngineHost.SetKey(KeyCode.L, true);
-			Assert.NotNull(server.Wait("/WriteLog.php", r => r.Form["action"] == "This is a text<br>"));
+			EngineHost.RunFrames(1);
 			EngineHost.SetKey(KeyCode.L, false);
+			Assert.True(Logged(log, lines += "This is a text<br>"));
 
 			// Lines that need not go at once wait for the next send time, every sendTime seconds, and go together.
 			RunUntil(() => bot.isSendTime, 6f);
 			bot.writeLog("Enemy found", false);
+			Assert.True(Logged(log, lines += "Enemy found\n<br>"));
 			bot.writeLog("Firing the weapon", false);
 			EngineHost.RunSeconds(4.5f);
 			bot.writeLog("Enemy killed", false);
 			EngineHost.RunSeconds(1f);
 			bot.writeLog("Level completed", false);
-			Assert.NotNull(server.Wait("/WriteLog.php", r => r.Form["action"] == "Firing the weapon\nEnemy killed\nLevel completed\n<br>"));
-			Assert.Equal(new[] { "Enemy found\n<br>" }, Array.ConvertAll(server.Requests.FindAll(r => r.Path == "/WriteLog.php").ToArray()[2..3], r => r.Form["action"]));
+			Assert.True(Logged(log, lines + "Firing the weapon\nEnemy killed\nLevel completed\n<br>"));
 		}
 	}
 
 	[Fact]
 	public void AfterTwentyMinutesTheBotUploadsAScreenshotAndQuits()
 	{
-		using (LogServer server = new LogServer())
+		using (LogServer server = new LogServer(DataPath))
 		{
 			AIPlayer bot = BotScene.Load(server, () => BotScene.Enemy(new Vector3(0f, 0f, 10f), 1e9f));
 			// Twenty minutes of play in one-second frames and physics steps.
@@ -160,14 +168,11 @@ public class BotTests : GameTest
 				EngineHost.FrameStep = 1f / 30f;
 				Time.fixedDeltaTime = 0.02f;
 			}
-			Assert.Empty(server.Requests.FindAll(r => r.Path == "/Screenshot2.php"));
+			string shot = Path.Combine(DataPath, "Screenshot_" + Application.identifier + "_" + Application.version + "_" + ReadLoadBVC.BVC + ".png");
+			Assert.False(File.Exists(shot));
 
 			EngineHost.RunSeconds(1.5f);
-			LogServer.Request shot = server.Wait("/Screenshot2.php");
-			string body = Encoding.Latin1.GetString(shot.Body);
-			Assert.Contains("Upload Image", body);
-			Assert.Contains("filename=Screenshot_" + Application.identifier + "_" + Application.version + "_" + ReadLoadBVC.BVC + ".png", body);
-			Assert.Contains("\u0089PNG", body);
+			Assert.True(SpinWait.SpinUntil(() => File.Exists(shot) && Encoding.Latin1.GetString(File.ReadAllBytes(shot)).StartsWith("\u0089PNG"), 10000));
 			Assert.False(EngineHost.Quitting);
 			EngineHost.RunSeconds(8f);
 			Assert.True(EngineHost.Quitting);
@@ -177,7 +182,7 @@ public class BotTests : GameTest
 	[Fact]
 	public void TheBotsGridCellsReportWhatEntersAndLeavesThem()
 	{
-		using (LogServer server = new LogServer())
+		using (LogServer server = new LogServer(DataPath))
 		{
 			AIPlayer bot = BotScene.Load(server);
 			EngineHost.RunFrames(3);
@@ -200,21 +205,20 @@ public class BotTests : GameTest
 	[Fact]
 	public void SendLogPostsItsLogToTheLogServer()
 	{
-		using (LogServer server = new LogServer())
+		using (LogServer server = new LogServer(DataPath))
 		{
 			GameObject go = Scenes.Create("SendLog");
 			SendLog send = go.AddComponent<SendLog>();
 			send.postDataURL = server.Url + "WriteLog.php";
 			send.log = "Level1 finished in 02:31";
 			go.SetActive(true);
-
-			LogServer.Request posted = server.Wait("/WriteLog.php");
-			Assert.StartsWith("?var=", posted.Query);
-			Assert.Equal("Level1 finished in 02:31", posted.Form["action"]);
+			EngineHost.RunFrames(1);
+			string log = Path.Combine(DataPath, "PlayerAIData.html");
+			Assert.True(Logged(log, "Level1 finished in 02:31"));
 
 			send.log = "Level2 started";
 			send.SendPlayerAILog();
-			Assert.NotNull(server.Wait("/WriteLog.php", r => r.Form["action"] == "Level2 started"));
+			Assert.True(Logged(log, "Level1 finished in 02:31Level2 started"));
 		}
 	}
 
