@@ -161,9 +161,10 @@ namespace UnityEngine.SceneManagement
 		{
 			PendingLoad[] loads = s_Pending.ToArray();
 			int plain = Array.FindLastIndex(loads, l => l.Operation == null);
-			foreach (PendingLoad load in loads)
+			for (int i = 0; i < loads.Length; i++)
 			{
-				if (load.Operation != null && Array.IndexOf(loads, load) > plain && --load.FramesLeft > 0)
+				PendingLoad load = loads[i];
+				if (load.Operation != null && i > plain && --load.FramesLeft > 0)
 				{
 					load.Operation.m_Progress = 0.9f * (3 - load.FramesLeft) / 3f;
 					continue;
