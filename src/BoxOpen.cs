@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class BoxOpen : MonoBehaviour {
 
-	public void OnMouseDown (Animator anim) {
-		anim.SetBool ("GiftOpen", true);
+	public void OnMouseDown () {
+		GetComponent<Animator> ().SetBool ("GiftOpen", true);
 	}
 }

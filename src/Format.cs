@@ -7,7 +7,7 @@ using UnityEngine;
 public static class Format {
     //<b> $message </b>
     public static string Log (string message, bool bold) {
-        return string.Format("<b>{0}</b>", message);
+        return bold ? string.Format("<b>{0}</b>", message) : message;
     }
     public static string Log (string message, bool bold, params object[] args) {
         message = Log(message, bold);
@@ -17,8 +17,8 @@ public static class Format {
     }
 
     public static string Log (string message, string options, string close) {
-        // Joins the three strings in the order they are given.
-        return string.Format("{0}{1}{2}", message, options, close);
+        // The message sits between the opening and the closing tag.
+        return string.Format("{0}{1}{2}", options, message, close);
     }
 
     public static string Log (string message, string options, string close, params object[] args) {

@@ -63,7 +63,7 @@ public class Timer
   public bool Over { get { if (Time.time >= _time) { set = false; return true; } return false; } }
   public bool FrameOver { get { if (Time.frameCount >= _frame) { set = false; return true; } return false; } }
 
-  public float RealTime { get { return time - Time.time; } }
+  public float RealTime { get { return _time - Time.time; } }
 
   /// <summary>
   /// Truncates the configured duration to whole seconds.

@@ -69,7 +69,7 @@ public class UIFader : MonoBehaviour
     {
         if (fadeInCoroutine != null) { return; }
 
-        graphicRaycaster.enabled = false;
+        graphicRaycaster.enabled = true;
         this.fadeInAction = action;
         fadeInCoroutine = StartCoroutine(IE_FadeIn());
     }

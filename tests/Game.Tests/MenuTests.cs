@@ -448,7 +448,7 @@ public class MenuTests : GameTest
 		GameObject reward = GameObject.Find("DailyReward");
 		GameObject gift = GameObject.Find("GiftBox");
 		Animator animator = gift.GetComponent<Animator>();
-		gift.GetComponent<BoxOpen>().OnMouseDown(animator);
+		EngineHost.ClickObject(gift);
 		Assert.True(animator.GetBool("GiftOpen"));
 		reward.GetComponent<PlayAnimation>().DisableAnimation(animator);
 		Assert.False(animator.GetBool("GiftOpen"));
