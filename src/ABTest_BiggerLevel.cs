@@ -54,7 +54,7 @@ public class ABTest_BiggerLevel : MonoBehaviour
 
                 Debug.Log("GAMEPLAY: " + fullResponseOk);
 
-                if (fullResponseOk != null)
+                if (response != null)
                 {
                     Dictionary<string, object> parsedResponse = MiniJSON.Json.Deserialize(fullResponseOk) as Dictionary<string, object>;
 

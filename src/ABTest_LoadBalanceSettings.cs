@@ -54,7 +54,7 @@ public class ABTest_LoadBalanceSettings : MonoBehaviour {
 
             //If we succesfully recieve an awnser from the server 
 
-            if (codedResponse != null)
+            if (response != null)
             {
 
                 var results = MiniJSON.Json.Deserialize(codedResponse) as Dictionary<string, System.Object>;
@@ -74,7 +74,7 @@ public class ABTest_LoadBalanceSettings : MonoBehaviour {
                 BalanceCentral.instance.UseNewSettings(parameters);
             }
             //If we can't recieve a response, activate the local representation of the Balance Settings.
-            else if (codedResponse == null)
+            else if (response == null)
             {
                 loadBalanceSettings.SetActive(true);
             }

@@ -46,10 +46,10 @@ public class AppLovinSettings : ScriptableObject {
 			}
 		}
 		/// <summary>
-		/// Builds a new array on every call, holding Ad1Launch through Ad5Death in that order.
+		/// Builds a new array on every call, holding Ad1Launch through Ad6Powerup in that order.
 		/// </summary>
 		public string[] GetAll () {
-			return new string[] {Ad1Launch, Ad2FreeGame, Ad3MoreGame, Ad4Trailers, Ad5Death};
+			return new string[] {Ad1Launch, Ad2FreeGame, Ad3MoreGame, Ad4Trailers, Ad5Death, Ad6Powerup};
 		}
 	}
 }

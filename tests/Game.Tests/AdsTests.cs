@@ -239,6 +239,13 @@ public class AdsTests : GameTest, IDisposable
 		MethodInfo answer = typeof(ABTest_BiggerLevel).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic).Single(m => m.Name.Contains("LoadTest>"));
 		answer.Invoke(ABTest_BiggerLevel.instance, new object[] { new Dictionary<string, object> { ["parameters"] = new Dictionary<string, object> { ["geometry_isBiggerLevel1"] = true } } });
 		Assert.True(ABTest_BiggerLevel.instance.IsBiggerLevel1);
+
+		// A failed engagement calls back with no answer: the flag goes off and the local balance settings load.
+		answer.Invoke(ABTest_BiggerLevel.instance, new object[] { null });
+		Assert.False(ABTest_BiggerLevel.instance.IsBiggerLevel1);
+		MethodInfo balance = typeof(ABTest_LoadBalanceSettings).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic).Single(m => m.Name.Contains("BalanceEngagement>"));
+		balance.Invoke(go.GetComponent<ABTest_LoadBalanceSettings>(), new object[] { null });
+		Assert.True(local.activeSelf);
 	}
 
 	[Fact]
