@@ -122,12 +122,11 @@ public class AdmobSettings : ScriptableObject
             }
 
             /// <summary>
-            /// Returns five entries, indices 0 to 4, so Ad6Powerup at index 5 can be reached only
-            /// through the indexer.
+            /// Returns the six entries in the indexer's order, Ad1Launch through Ad6Powerup.
             /// </summary>
             public string[] GetAll()
             {
-                return new string[]{Ad1Launch, Ad2FreeGame, Ad3MoreGame, Ad4Trailers, Ad5Death};
+                return new string[]{Ad1Launch, Ad2FreeGame, Ad3MoreGame, Ad4Trailers, Ad5Death, Ad6Powerup};
             }
         }
 }
