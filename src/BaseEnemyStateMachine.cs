@@ -8,6 +8,7 @@
  * assign state one check after another, so the last true check wins and Dead always overrides.
  */
 using System;
+using System.Collections;
 using UnityEngine;
 
 public class BaseEnemyStateMachine : MonoBehaviour {
@@ -34,6 +35,7 @@ public class BaseEnemyStateMachine : MonoBehaviour {
 	protected Timer timer = new Timer();
 	protected Timer attackTimer = new Timer();
 	protected Timer attakMoveTimer = new Timer();
+	protected IEnumerator followByDistance;
 	public	 bool enter 	{ get { return _enter; } set { _enter = value; } }
 	protected Enemy.State state
 	{
@@ -52,7 +54,8 @@ public class BaseEnemyStateMachine : MonoBehaviour {
 	//--------------------------------//
 	protected void Idle_Enter()
 	{
-		enemy.StartCoroutine(enemy.SetFollowByDistance());
+		if(followByDistance != null) enemy.StopCoroutine(followByDistance);
+		enemy.StartCoroutine(followByDistance = enemy.SetFollowByDistance());
 		enemy.PlayAnimationByType(Enemy.AnimationName.Idle, 0.2f);
 
 		// Stand enemies set no wait, and only the Roam branch in Idle_Update acts on the timer.
@@ -135,7 +138,7 @@ public class BaseEnemyStateMachine : MonoBehaviour {
 	//--------------------------------//
 	protected void Roam_Transition()
 	{
-		if(!validDestination)	{	enemy.isRoaming = false;	state = Enemy.State.Idle;	}
+		if(!validDestination || !enemy.isRoaming)	{	enemy.isRoaming = false;	state = Enemy.State.Idle;	}
 		if(enemy.isFollowing)	{	enemy.isRoaming = false;	state = Enemy.State.Follow;	}
 		if(!enemy.stats.Alive)	state = Enemy.State.Dead;
 	}
@@ -149,7 +152,7 @@ public class BaseEnemyStateMachine : MonoBehaviour {
 	//--------------------------------//
 	protected void Follow_Enter()
 	{
-		enemy.StopCoroutine(enemy.SetFollowByDistance());
+		enemy.StopCoroutine(followByDistance);
 
 		onSight = false;
 

@@ -89,10 +89,10 @@ public class BaseEnemyWeapon : MonoBehaviour
 				return false;
 
 			// Two Audio sets are equal only when their AudioSource and fireClip are equal by those
-			// objects' own Equals.
+			// objects' own Equals, or both unassigned.
 			return fireMinPitch		 == other.fireMinPitch
-				&& source			.Equals(other.source)
-				&& fireClip			.Equals(other.fireClip);
+				&& Equals(source,	 other.source)
+				&& Equals(fireClip,	 other.fireClip);
 		}
 		public override bool Equals(object obj)
 		{

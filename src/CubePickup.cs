@@ -121,8 +121,8 @@ public class CubePickup : MonoBehaviour
         material.color = color;
 
         //randomise start direction
-        int randomY = UnityEngine.Random.Range(-1, 1);
-        int randomZ = UnityEngine.Random.Range(-1, 1);
+        int randomY = UnityEngine.Random.Range(-1, 2);
+        int randomZ = UnityEngine.Random.Range(-1, 2);
         float randomScalar = UnityEngine.Random.Range(0.1f, 1f);
         float randomYScalar = UnityEngine.Random.Range(0.25f, 2.5f);
         transform.position = position + new Vector3(randomY * randomScalar, randomYScalar, randomZ * randomScalar);

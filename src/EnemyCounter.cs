@@ -225,7 +225,7 @@ public class EnemyCounter : MonoBehaviour
 	private void StartResultScreen()
 	{
 		PointSystemManager pointsystem = Locator.Get<PointSystemManager>();
-		pointsystem.levelEndTriggered = true;
+		if(pointsystem) pointsystem.levelEndTriggered = true;
 		
 		if(!pointsystem || !pointsystem.levelcomplete) {
 			return;

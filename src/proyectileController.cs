@@ -80,6 +80,7 @@ public class proyectileController : MonoBehaviour
 
 			HitExplosion ();
             GetComponent<BoxCollider>().enabled = false;
+            Destroy(gameObject, 0.5f);
         }
     }
 

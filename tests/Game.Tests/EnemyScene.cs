@@ -176,8 +176,9 @@ public static class EnemyScene
 
 	// The level's end beside the HUD and the player: the enemy counter, the "CF-Looking" control, the
 	// score keeper with its result screen and the won weapon's image; the score keeper reads the
-	// difficulty from the launch object. Returns the result screen's canvas, shut.
-	public static GameObject LevelEnd()
+	// difficulty from the launch object. Returns the result screen's canvas, shut; without withPoints
+	// the score keeper stays out of the level.
+	public static GameObject LevelEnd(bool withPoints = true)
 	{
 		UIManager ui = Locator.Get<UIManager>();
 		if (!ui.m_LevelCompleteCanvas)
@@ -203,7 +204,7 @@ public static class EnemyScene
 		}
 		image.SetActive(true);
 		UIInformationManager.Instance.m_CongratsWeaponImage = swap;
-		points.SetActive(true);
+		points.SetActive(withPoints);
 		go.SetActive(true);
 		return canvas;
 	}

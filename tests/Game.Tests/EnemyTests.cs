@@ -153,13 +153,21 @@ public class EnemyTests : GameTest
 		FPSPlayer player = EnemyScene.Level(enemies =>
 		{
 			human = EnemyScene.Enemy(enemies, new Vector3(0f, 0f, 30f), Enemy.Type.Human, Enemy.BehaviourType.Roam);
+			Scenes.Set(human, "_moveRange", new FloatRange(2f, 2f));
 			spider = EnemyScene.Enemy(enemies, new Vector3(-30f, 0f, 0f), Enemy.Type.Spider);
 		});
 		Vector3 start = human.position;
 		Assert.Equal(Enemy.State.Idle, human.state);
-		EngineHost.RunSeconds(1f);
-		Assert.Equal(Enemy.State.Roam, human.state);
-		EngineHost.RunSeconds(2f);
+		// At each point it waits in Idle, then roams to a new one.
+		int roams = 0;
+		for (int frame = 0; frame < 600 && (roams < 2 || human.position == start); frame++)
+		{
+			Enemy.State was = human.state;
+			EngineHost.RunFrames(1);
+			if (was == Enemy.State.Idle && human.state == Enemy.State.Roam)
+				roams++;
+		}
+		Assert.True(roams >= 2);
 		Assert.NotEqual(start, human.position);
 		Assert.Equal(Enemy.State.Idle, spider.state);
 
@@ -328,6 +336,23 @@ public class EnemyTests : GameTest
 		{
 			BackButton.RemovePopup(results.GetComponentInParent<ResultScreenController>());
 		}
+	}
+
+	[Fact]
+	public void ALevelClearedWithoutAScoreKeeperEndsWithoutAnError()
+	{
+		Enemy enemy = null;
+		EnemyScene.Level(enemies =>
+		{
+			enemy = EnemyScene.Enemy(enemies, new Vector3(0f, 0f, 40f), Enemy.Type.Human);
+			EnemyScene.LevelEnd(withPoints: false);
+		});
+		EngineHost.RunSeconds(1f);
+		enemy.stats.Damage(1000f, Vector3.forward, Vector3.zero);
+		string printed = AdsScene.Printed(() => EngineHost.RunSeconds(9f));
+		Assert.Null(Locator.Get<PointSystemManager>());
+		Assert.Equal("0", UIInformationManager.Instance.m_EnemyText.text);
+		Assert.DoesNotContain("Exception", printed);
 	}
 
 	[Fact]
