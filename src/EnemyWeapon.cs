@@ -127,7 +127,6 @@ public class EnemyWeapon : BaseEnemyWeapon {
     #endregion
 
     void RemoveAmmo() {
-        bullets--;
         shotsFired++;
         mFlashState = true;
         // Re-enables the component so that Update and LateUpdate keep running to drive the flash
