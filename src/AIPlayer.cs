@@ -489,7 +489,7 @@ public class AIPlayer : MonoBehaviour
                 distanceToAmmoPickup = Mathf.Infinity;
                 distanceToHealthPickup = Mathf.Infinity;
                 distanceToWeaponPickup = Mathf.Infinity;
-                minimalSquareDistanceToDroppedCube = Mathf.Infinity;
+                distanceToDroppedCubes = Mathf.Infinity;
                 aiFire = false;
                 InitParameters();
                 findObjects();
@@ -926,7 +926,7 @@ public class AIPlayer : MonoBehaviour
                 {
                     aiState = AIState.Chase;
                 }
-                else if (!currentWeaponNoEmpty)
+                else if (!currentWeaponNoEmpty && fpsPlayer.hitPoints > minimumHealth)
                 {
                     int tempInt = Random.Range(0, rechargeWeapon);
                     if (tempInt == 0)
@@ -1147,6 +1147,7 @@ public class AIPlayer : MonoBehaviour
                 }
             }
         }
+        distanceToEnemy = Mathf.Infinity;
         for (int i = 0; i < enemies.Length; i++)
         {
 
@@ -1256,7 +1257,7 @@ public class AIPlayer : MonoBehaviour
                     distanceToAmmoPickup = Mathf.Infinity;
                     distanceToHealthPickup = Mathf.Infinity;
                     distanceToWeaponPickup = Mathf.Infinity;
-                    minimalSquareDistanceToDroppedCube = Mathf.Infinity;
+                    distanceToDroppedCubes = Mathf.Infinity;
                     refreshTargets();
                     InitParameters();
                 }
@@ -1271,7 +1272,7 @@ public class AIPlayer : MonoBehaviour
                     distanceToAmmoPickup = Mathf.Infinity;
                     distanceToHealthPickup = Mathf.Infinity;
                     distanceToWeaponPickup = Mathf.Infinity;
-                    minimalSquareDistanceToDroppedCube = Mathf.Infinity;
+                    distanceToDroppedCubes = Mathf.Infinity;
                     refreshTargets();
                     InitParameters();
                 }
@@ -1296,7 +1297,7 @@ public class AIPlayer : MonoBehaviour
             }
             else
             {
-                retreatDestination = new Vector3(ways[Random.Range(0, 2)], 0, -1) * retreatMaxDistance;
+                retreatDestination = transform.TransformDirection(new Vector3(ways[Random.Range(0, 2)], 0, -1)) * retreatMaxDistance + transform.position;
             }
             agent.SetDestination(retreatDestination);
             setDummyPosition(retreatDestination, path);
@@ -1426,7 +1427,8 @@ public class AIPlayer : MonoBehaviour
                 messageLog = "Time to finish level reach more than 20 minutes";
                 messageLog = string.Format("Game: {0}, Level: {1}", Application.productName, SceneManagement.Name);
                 messageLog = string.Format("Player position: {0}\nAI state:{1}", transform.position.ToString(), aiState.ToString());
-                messageLog = string.Format("Target name: {0}\nTarget Position:{1}", target.gameObject.name, target.position.ToString());
+                if (target)
+                    messageLog = string.Format("Target name: {0}\nTarget Position:{1}", target.gameObject.name, target.position.ToString());
                 screenShot = string.Format("http://www.gamestudio.example/PlayerAI/upload/Screenshot_{0}.png", Application.identifier +"_"+ Application.version + "_" + ReadLoadBVC.BVC);
                 string screenShotMessage = string.Format("<p>Screenshot: <img src='{0}' alt='Last Position' style='width: 1440px; height: 900px;'> </p>", screenShot);
                 ScreenShot();
@@ -1549,7 +1551,7 @@ public class AIPlayer : MonoBehaviour
         initialData += "</head>";
         initialData += "<body>";
         initialData += string.Empty;
-        initialData += "</body>";
+        initialData += "\n</body>\n";
         initialData += "</html>";
 
         if (!Directory.Exists(folderPath))

@@ -98,7 +98,7 @@ public class UIUpgradeSlot : MonoBehaviour, IPointerUpHandler
 	public void Set(WeaponAttachment attach)
 	{
 		SetIcon(attach.type);
-		titleLabel.text = activeIcon.type.ToString();
+		titleLabel.text = attach.type.ToString();
 
 		on = attach.on;    // Boolean: (weapon attachment is on)
 		unlocked = attach.unlocked; // Boolean: (weapon attachment is unlocked)
@@ -184,7 +184,7 @@ public class UIUpgradeSlot : MonoBehaviour, IPointerUpHandler
 	public void SetIcon(WeaponAttachType attType)
 	{
 		// Skip set icon process if icon is already active.
-		if(activeIcon.type == attType)
+		if(activeIcon != null && activeIcon.type == attType)
 			return;
 		
 		// Hides the icon.

@@ -115,6 +115,7 @@ public class UIWeaponUpgradeScreen : MonoBehaviour
 			toggleUpgrade[i].onToggle -= ToggleUpgrade;
 		}
 		
+		buyWeaponButton.up -= BuyWeapon;
 		closeButton.up -= Close;
         freeCubesButton.up -= FreeCubesAd;
         plusButton.up -= PlusButtonAd;

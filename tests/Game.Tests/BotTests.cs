@@ -90,6 +90,83 @@ public class BotTests : GameTest
 	}
 
 	[Fact]
+	public void WhenItsEnemyDrawsOffTheBotFetchesANearbyHealthPackAndRetreatsBackFromWhereItStands()
+	{
+		using (LogServer server = new LogServer(DataPath))
+		{
+			Enemy enemy = null;
+			HealthPickup pack = null;
+			AIPlayer bot = BotScene.Load(server, () =>
+			{
+				Locator.Get<FPSPlayer>().transform.position = new Vector3(50f, 1f, 50f);
+				enemy = BotScene.Enemy(new Vector3(50f, 0f, 60f), 1e9f);
+				pack = WeaponScene.Pickup<HealthPickup>(new Vector3(44f, 1f, 50f), p => p.healthToAdd = 30f, usable: true);
+			});
+			EngineHost.RunSeconds(1f);
+			Assert.Equal(AIPlayer.AIState.Attack, bot.aiState);
+			Assert.True(pack);
+
+			enemy.transform.position = new Vector3(50f, 0f, 520f);
+			RunUntil(() => !pack, 4f);
+			Assert.False(pack);
+
+			// Told to retreat (as when its target stays out of its sight), it backs away from where it stands.
+			EngineHost.RunSeconds(0.5f);
+			bot.transform.forward = Vector3.forward;
+			Vector3 from = bot.transform.position;
+			bot.aiState = AIPlayer.AIState.Retreat;
+			EngineHost.RunSeconds(3f);
+			Vector3 moved = bot.transform.position - from;
+			Assert.Equal(AIPlayer.AIState.Retreat, bot.aiState);
+			Assert.True(moved.z < -4f && Mathf.Abs(Mathf.Abs(moved.x) - 5f) < 1f, moved.ToString());
+		}
+	}
+
+	[Fact]
+	public void TheBotLowOnHealthWithAnEmptyGunInListenRangeFetchesAHealthPack()
+	{
+		using (LogServer server = new LogServer(DataPath))
+		{
+			HealthPickup pack = null;
+			AIPlayer bot = BotScene.Load(server, () =>
+			{
+				BotScene.Enemy(new Vector3(0f, 0f, 40f), 1000f);
+				pack = WeaponScene.Pickup<HealthPickup>(new Vector3(-15f, 1f, 0f), p => p.healthToAdd = 30f, usable: true);
+			});
+			Scenes.Set(bot, "minimumHealth", 50);
+			EngineHost.RunSeconds(0.5f);
+			Assert.Equal(AIPlayer.AIState.Chase, bot.aiState);
+
+			Weapon pistol = Locator.Get<PlayerWeapons>()[WeaponID.M1911];
+			pistol.bulletsLeft = pistol.ammo = 0;
+			Locator.Get<FPSPlayer>().ApplyDamage(60);
+			RunUntil(() => !pack, 8f);
+
+			Assert.False(pack);
+			Assert.Equal(70f, Locator.Get<FPSPlayer>().hitPoints);
+		}
+	}
+
+	[Fact]
+	public void TheBotLeavesADroppedCubeBeyondItsReach()
+	{
+		using (LogServer server = new LogServer(DataPath))
+		{
+			CubePickup cube = null;
+			AIPlayer bot = BotScene.Load(server, () =>
+			{
+				BotScene.Enemy(new Vector3(0f, 0f, 450f), 1000f);
+				cube = WeaponScene.Pickup<CubePickup>(new Vector3(0f, 1f, -6f));
+				Scenes.Set(cube, "curTimer", 100f);
+			});
+			EngineHost.RunSeconds(3f);
+
+			Assert.True(cube.gameObject.activeSelf);
+			Assert.True(bot.transform.position.z > 1f, bot.transform.position.ToString());
+		}
+	}
+
+	[Fact]
 	public void TheBotAnswersTheRevivePopupAndFightsOn()
 	{
 		using (LogServer server = new LogServer(DataPath))
@@ -129,7 +206,10 @@ public class BotTests : GameTest
 			// The bot's Awake has the previous log deleted before its Start posts the first line.
 			AIPlayer bot = BotScene.Load(server, () => SpinWait.SpinUntil(() => !File.Exists(log), 10000));
 
-			Assert.Contains("<title>Player AI Log</title></head><body></body></html>", File.ReadAllText(file));
+			Assert.Contains("<title>Player AI Log</title></head><body>\n</body>\n</html>", File.ReadAllText(file));
+			bot.CreateEntry("Bot", "Enemy found");
+			bot.CreateEntry("Bot", "Enemy killed");
+			Assert.Contains("<body>\nEnemy found\nEnemy killed\n</body>\n</html>", File.ReadAllText(file));
 			string lines = "Game: <b>" + Application.productName + "</b><br>";
 			Assert.True(Logged(log, lines));
 
@@ -151,12 +231,14 @@ public class BotTests : GameTest
 		}
 	}
 
-	[Fact]
-	public void AfterTwentyMinutesTheBotUploadsAScreenshotAndQuits()
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void AfterTwentyMinutesTheBotUploadsAScreenshotAndQuits(bool enemy)
 	{
 		using (LogServer server = new LogServer(DataPath))
 		{
-			AIPlayer bot = BotScene.Load(server, () => BotScene.Enemy(new Vector3(0f, 0f, 10f), 1e9f));
+			AIPlayer bot = BotScene.Load(server, () => { if (enemy) BotScene.Enemy(new Vector3(0f, 0f, 10f), 1e9f); });
 			// Twenty minutes of play in one-second frames and physics steps.
 			EngineHost.FrameStep = Time.fixedDeltaTime = 1f;
 			try

@@ -213,6 +213,31 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
+	public void AnUpgradeOfATypeWithoutAnIconShowsItsTitleAndTheSlotKeepsWorkingForTheNextWeapon()
+	{
+		Data.WeaponUnlocked(WeaponID.TommyGun, true);
+		Data.WeaponUnlocked(WeaponID.SwatRifle, true);
+		// The rifle's third upgrade is of a type the slot has no icon for.
+		SceneManager.sceneLoaded += (scene, mode) =>
+		{
+			if (scene.name == "WeaponUpgrade")
+				Scenes.Set(ShopScene.Weapons[1].AttachmentManager.Get(WeaponUpgrade.ID.Upgrade3)[0], "_type", WeaponAttachType.Other);
+		};
+		ShopScene.Enter();
+		UIUpgradeSlot slot = ShopScene.Slots[2];
+		Assert.Equal("Muzzle", slot.TitleLabel);
+
+		Drag(500, 300);
+		Assert.Equal("Other", slot.TitleLabel);
+		Assert.False(slot.transform.Find("MuzzleIcon").gameObject.activeSelf);
+
+		Drag(300, 500);
+		Assert.Same(ShopScene.Weapons[0], ShopScene.Page.Selected);
+		Assert.Equal("Muzzle", slot.TitleLabel);
+		Assert.True(slot.transform.Find("MuzzleIcon").gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void FreeCubesAdsAddTheRewardCubes()
 	{
 		BlockCurrency.Balance = 50;
