@@ -461,7 +461,7 @@ public class PlayerWeapons : MonoBehaviour
 				{
 					if (this.currentWeaponID != this.backupWeaponID)
 					{
-						if (this.weapons[(int)this.backupWeaponID].GetComponent<Weapon>().unlocked && this.FPSPlayerComponent.hitPoints > 1f)
+						if (this[this.backupWeaponID] && this[this.backupWeaponID].unlocked && this.FPSPlayerComponent.hitPoints > 1f)
 						{
 							this.SelectWeapon(this.backupWeaponID);
 							return;

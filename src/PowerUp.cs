@@ -201,12 +201,13 @@ public static class PowerUp
           congratsStartTime = Time.timeSinceLevelLoad;
         }
         
-        // After ten seconds the offer flags are cleared so the next offer draws again, and only
-        // the offered type is set to 1.
+        // After ten seconds the offer flags and the start time are cleared so the next offer draws
+        // and waits again, and only the offered type is set to 1.
         if (Time.timeSinceLevelLoad > congratsStartTime + 10f)
         {
           powerUpChosen = false;
           buttonPressed = false;
+          congratsStartTime = 0f;
 
           // Set the power up
           if (powerUpOffered == Type.bullet)

@@ -72,7 +72,7 @@ public class TutorialManager : MonoBehaviour
 		LookTutorial.gameObject.SetActive(true);
 		for( int i = 0; i < OriginalDeactivate.Length; ++i )
 		{
-			OriginalDeactivate[i].SetActive(true);
+			OriginalDeactivate[i].SetActive(false);
 		}
 		
 		gameplay.joystick.gameObject.SetActive(false);

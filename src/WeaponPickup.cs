@@ -58,6 +58,8 @@ public class WeaponPickup : MonoBehaviour
 		if(!weapon)
 		{
 			weapon = SpawnWeapon();
+			if(!weapon)
+				return;
 		}
 		
 		// Make space for the weapon by dropping something

@@ -1,7 +1,8 @@
 /*
  * Grants one weapon type on any touch by the player. An owned, unlocked weapon gets a clip of
- * ammo, and a missing one is spawned and unlocked through PlayerWeapons. The pickup sound then
- * plays, the object may be destroyed, and the weapon is selected only when currentWeaponID is 0.
+ * ammo, a stashed one is unlocked, and a missing one is spawned and unlocked through
+ * PlayerWeapons. The pickup sound then plays, the object may be destroyed, and the weapon is
+ * selected only when currentWeaponID is 0.
  */
 using UnityEngine;
 
@@ -42,10 +43,18 @@ public class WeaponPickupC17 : MonoBehaviour
 			GiveAmmo(weapon);
 		}
 		
+		// Is the weapon Stashed, unlock it
+		if(weapon && !weapon.unlocked)
+		{
+			Unlock(weapon);
+		}
+		
 		// We don't have the weapon, add it
 		if(!weapon)
 		{
 			weapon = SpawnWeapon();
+			if(!weapon)
+				return;
 		}
 		
 		// Success, remove item and clean up

@@ -1,6 +1,6 @@
 // What the Tutorial scene holds for the tutorial tests, created when it loads: the player (LevelScene's),
-// the walls shown at start, the gun on its stand, two standing enemies, the hint canvas with its faders, arrows and
-// end animation, and the TutorialManager joining them; parts are kept by name.
+// the level props hidden while the tutorial runs, the gun on its stand, two standing enemies, the hint canvas
+// with its faders, arrows and end animation, and the TutorialManager joining them; parts are kept by name.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -80,7 +80,7 @@ public class TutorialScene : SceneParts
 		m_Parts["EndAnimation"] = end.gameObject.AddComponent<UIEndTutorialAnimation>();
 
 		TutorialManager manager = Part<TutorialManager>("TutorialManager", t);
-		manager.OriginalDeactivate = new[] { Obj("TutorialWalls", t, false) };
+		manager.OriginalDeactivate = new[] { Obj("LevelProps", t) };
 		manager.enemies = enemies;
 		manager.TutorialCanvas = canvas.gameObject;
 		manager.TutorialGun = gun.gameObject;

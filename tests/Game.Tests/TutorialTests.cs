@@ -74,6 +74,7 @@ public class TutorialTests : GameTest
 		Assert.True(m_Scene.Get<TextOrImageFader>("LookTutorial").gameObject.activeSelf);
 		Assert.False(Hud.joystick.gameObject.activeSelf || Hud.firePanel.activeSelf || Hud.crosshairs.gameObject.activeSelf);
 		Assert.True(UIInformationManager.Instance.SkipTutorialButton.activeInHierarchy);
+		Assert.False(m_Scene.Get<Transform>("LevelProps").gameObject.activeSelf);
 
 		EngineHost.RunSeconds(3.2f);
 		Look(30f);

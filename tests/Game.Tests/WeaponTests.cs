@@ -138,6 +138,18 @@ public class WeaponTests : GameTest
 		PlayerWeapons weapons = Locator.Get<PlayerWeapons>();
 		Assert.Equal(WeaponID.Unarmed, weapons.Weapons.Single().id);
 		Assert.Same(weapons[0], weapons.activeWeapon);
+
+		// Guns picked up there follow Unarmed in the list; dropping the last counted one goes back to Unarmed.
+		Vector3 at = Locator.Get<FPSPlayer>().transform.position;
+		WeaponScene.Pickup<WeaponPickupC17>(at, p => p.weaponID = WeaponID.M1911);
+		WeaponScene.Pickup<WeaponPickupC17>(at, p => p.weaponID = WeaponID.Shotgun);
+		EngineHost.RunSeconds(2.5f);
+		weapons.SelectWeapon(WeaponID.Shotgun);
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(new[] { WeaponID.Unarmed, WeaponID.M1911, WeaponID.Shotgun }, weapons.Weapons.Select(w => w.id));
+		Press("Drop");
+		Assert.False(weapons[WeaponID.Shotgun].unlocked);
+		Assert.Equal(WeaponID.Unarmed, weapons.currentWeaponID);
 	}
 
 	[Fact]
@@ -227,6 +239,34 @@ public class WeaponTests : GameTest
 		Assert.Equal(32, pistol.ammo);
 		Assert.False(old);
 		Assert.Same(pistol, weapons.activeWeapon);
+
+		// A dropped (stashed) shotgun is unlocked again by the next gun the spot puts down.
+		weapons.DropWeapon(WeaponID.Shotgun);
+		Assert.False(shotgun.unlocked);
+		EngineHost.RunSeconds(5f);
+		Assert.True(shotgun.unlocked);
+		Assert.Equal(1, weapons.totalWeapons);
+		Assert.False(GameObject.Find("ShotgunPickup(Clone)"));
+	}
+
+	[Fact]
+	public void APickupWhoseWeaponCannotBeSpawnedStaysInPlace()
+	{
+		FPSPlayer player = LevelScene.Load();
+		PlayerWeapons weapons = player.weaponManager;
+		WeaponPickupC17 touched = null;
+		WeaponPickup usable = null;
+		string log = Logged(() =>
+		{
+			touched = WeaponScene.Pickup<WeaponPickupC17>(player.transform.position, p => p.weaponID = WeaponID.AK47);
+			usable = WeaponScene.Pickup<WeaponPickup>(new Vector3(0f, 1.7f, 1.2f), p => p.weaponID = WeaponID.AK47, usable: true);
+			EngineHost.RunSeconds(2.5f);
+			Hold(Button(i => i.m_PickUpButton), 0.5f);
+		});
+		Assert.DoesNotContain("Exception", log);
+		Assert.True(touched && usable);
+		Assert.False(weapons[WeaponID.AK47]);
+		Assert.Equal(WeaponID.Unarmed, weapons.currentWeaponID);
 	}
 
 	[Fact]
