@@ -333,22 +333,6 @@ public class FPSPlayer : MonoBehaviour {
 				GameObject painFade = Instantiate(painFadeObj) as GameObject;
 				painFade.GetComponent<PainFade>().FadeIn(PainColor,painTexture,0.75f);
 
-				if(hitPoints < 1) {
-					GUI.Label(new Rect(Screen.width * 0.25f, Screen.height * 0.2f, Screen.width * 0.50f, Screen.height * 0.11f), "You just died", GameStyle);
-					GUI.Label(new Rect(Screen.width * 0.25f, Screen.height * 0.35f, Screen.width * 0.50f, Screen.height * 0.11f), "Want to earn Health by watching an awesome Video Game Trailer?", GameStyle);
-					if(GUI.Button(new Rect(Screen.width * 0.2f, Screen.height * 0.65f, Screen.width * 0.1f, Screen.height * 0.11f), "Yes", GameStyle)) {
-                        if (!launchController.NoAds)
-                        {
-                            AdCentral.ShowAd("Ad5Death");
-                        }
-						HealPlayer(100);
-					}
-
-					if(GUI.Button(new Rect(Screen.width * 0.55f, Screen.height * 0.65f, Screen.width * 0.1f, Screen.height * 0.11f), "No", GameStyle)) {
-						SendMessage("Die");
-					}
-				}
-
 				timeLastDamaged = Time.time;
 				lastStarveTime = Time.time;
 			}
@@ -370,6 +354,26 @@ public class FPSPlayer : MonoBehaviour {
 
 				timeLastDamaged = Time.time;
 				lastThirstDamTime = Time.time;
+			}
+		}
+	}
+
+
+	//offer health for a trailer while the player lies starved to death
+	void OnGUI() {
+		if(usePlayerHunger && hungerPoints == maxHungerPoints && hitPoints < 1) {
+			GUI.Label(new Rect(Screen.width * 0.25f, Screen.height * 0.2f, Screen.width * 0.50f, Screen.height * 0.11f), "You just died", GameStyle);
+			GUI.Label(new Rect(Screen.width * 0.25f, Screen.height * 0.35f, Screen.width * 0.50f, Screen.height * 0.11f), "Want to earn Health by watching an awesome Video Game Trailer?", GameStyle);
+			if(GUI.Button(new Rect(Screen.width * 0.2f, Screen.height * 0.65f, Screen.width * 0.1f, Screen.height * 0.11f), "Yes", GameStyle)) {
+                        if (!launchController.NoAds)
+                        {
+                            AdCentral.ShowAd("Ad5Death");
+                        }
+				HealPlayer(100);
+			}
+
+			if(GUI.Button(new Rect(Screen.width * 0.55f, Screen.height * 0.65f, Screen.width * 0.1f, Screen.height * 0.11f), "No", GameStyle)) {
+				SendMessage("Die");
 			}
 		}
 	}

@@ -27,7 +27,7 @@ public class HealZone : MonoBehaviour {
 				hasEntered=true;
 			}
 			if ( hasALimit ){
-				if ( limitReached || player.hitPoints>=hitPointsAtStart+limit || player.hitPoints==player.maximumHitPoints ){
+				if ( !limitReached && ( player.hitPoints>=hitPointsAtStart+limit || player.hitPoints==player.maximumHitPoints ) ){
 					limitReached=true;
 					
 					// Snaps hit points to start plus limit, capped at the maximum: start 30, limit

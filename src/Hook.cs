@@ -85,7 +85,7 @@ public class Hook : MonoBehaviour
 
         Debug.LogFormat("<color=blue><b>Hook: {0}</b></color>", fire_hook_ASDF);
 
-        if (Input.GetKeyDown(KeyCode.Y) || fire_hook_ASDF == true)
+        if ((Input.GetKeyDown(KeyCode.Y) || fire_hook_ASDF == true) && !attached)
         {
             Debug.LogFormat("<color=green><b>Hook Active</b></color>");
             if (Physics.Raycast(cam.position, cam.forward, out hit))

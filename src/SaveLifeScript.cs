@@ -85,6 +85,12 @@ public class SaveLifeScript : MonoBehaviour
   {
     if (m_SafeGuard)
     {
+      // Fetches the controller again if it was missing.
+      if (!launchController)
+      {
+        launchController = Locator.Get<LaunchController>();
+      }
+
       // Death-ad analytics are counted only when neither ad-free flag is set.
       if (!launchController.IAPLife && !launchController.NoAds)
       {
@@ -106,13 +112,7 @@ public class SaveLifeScript : MonoBehaviour
         player.setInvencibilityTimer(invulnerabilityShieldDuration);
       }
       
-      if (!launchController)
-      {
-        launchController = Locator.Get<LaunchController>();
-      }
-      
-      // Fetches the controller again if it was missing, and shows the ad and the test counters
-      // only for players with ads.
+      // Shows the ad and the test counters only for players with ads.
       if(launchController && !launchController.NoAds && !launchController.IAPLife)
       {
         AdCentral.ShowAd("Ad5Death");

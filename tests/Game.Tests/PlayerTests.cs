@@ -178,6 +178,12 @@ public class PlayerTests : GameTest
 		Assert.Equal(90f, player.hitPoints);
 		EngineHost.RunSeconds(3f);
 		Assert.Equal(80f, player.hitPoints);
+		player.usePlayerThirst = false;
+		player.hitPoints = 5f;
+		EngineHost.RunSeconds(3.5f);
+		Assert.Equal(0f, player.hitPoints);
+		EngineHost.ClickGUI("Yes");
+		Assert.Equal(100f, player.hitPoints);
 	}
 
 	[Fact]
@@ -321,6 +327,7 @@ public class PlayerTests : GameTest
 			hook.speed = 20f;
 			hook.LR = line = Scenes.Create("HookLine").AddComponent<LineRenderer>();
 			hook.smoke = Scenes.Create("Smoke");
+			hook.hook_sound = AudioClip.Create("Hook", 132300, 1, 44100, false);
 		});
 		Box<BoxCollider>(new Vector3(0f, 2f, 20f), new Vector3(4f, 4f, 4f), b => b.tag = "CanStep", true);
 		EngineHost.RunFrames(1);
@@ -330,6 +337,12 @@ public class PlayerTests : GameTest
 		EngineHost.RunSeconds(1f);
 		Assert.True(line.enabled && player.GetComponent<Rigidbody>().isKinematic);
 		Assert.InRange(Pos.z, 5f, 18f);
+		Assert.Single(Object.FindObjectsOfType<AudioSource>(), a => a.name == "One shot audio");
+		Box<BoxCollider>(new Vector3(20f, 2f, Pos.z), new Vector3(4f, 4f, 4f), null, true);
+		Camera.main.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+		float z = Pos.z;
+		EngineHost.RunSeconds(0.2f);
+		Assert.True(Pos.z > z && Mathf.Abs(Pos.x) < 0.1f);
 		foreach (EventTrigger trigger in button)
 			trigger.OnPointerUp(At(0f, 0f));
 		Assert.False(line.enabled || player.GetComponent<Rigidbody>().isKinematic);
@@ -397,6 +410,19 @@ public class PlayerTests : GameTest
 		EngineHost.RunFrames(1);
 		lean.ApplyDamage(12.7f);
 		Assert.Equal(83f, player.hitPoints);
+
+		Box<HealZone>(Pos, new Vector3(3f, 3f, 3f), h =>
+		{
+			h.heal = 5f;
+			h.delay = 0.1f;
+			h.limit = 10f;
+			h.removeAfterUse = false;
+		});
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(93f, player.hitPoints);
+		player.ApplyDamage(20);
+		EngineHost.RunFrames(2);
+		Assert.Equal(73f, player.hitPoints);
 	}
 
 	[Fact]
@@ -457,6 +483,7 @@ public class PlayerTests : GameTest
 		FPSPlayer player = LevelScene.Load();
 		player.ApplyDamage(150);
 		EngineHost.RunFrames(10);
+		Scenes.Set(UI.m_SaveLifeButton, "launchController", null);
 		Button save = UI.saveMe.transform.Find("SaveButton").GetComponent<Button>();
 		save.onClick.Invoke();
 		Assert.True(UI.saveMe.gameObject.activeSelf);
