@@ -119,5 +119,5 @@ public class AIProxy : ComponentProxy
                skinMaterial.Equals(other.skinMaterial);
     }
 
-    public override bool Equals(object obj) { return Equals((AIProxy)obj); }
+    public override bool Equals(object obj) { return Equals(obj as AIProxy); }
 }

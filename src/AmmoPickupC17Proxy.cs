@@ -35,5 +35,5 @@ public class AmmoPickupC17Proxy : ComponentProxy
                ammoToAdd.Equals(other.ammoToAdd);
     }
 
-    public override bool Equals(object obj) { return Equals((AmmoPickupC17Proxy) obj); }
+    public override bool Equals(object obj) { return Equals(obj as AmmoPickupC17Proxy); }
 }

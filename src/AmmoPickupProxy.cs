@@ -28,5 +28,5 @@ public class AmmoPickupProxy : ComponentProxy
         return weaponNumber.Equals(other.weaponNumber) && ammoToAdd.Equals(other.ammoToAdd);
     }
 
-    public override bool Equals(object obj) { return Equals((AmmoPickupProxy)obj); }
+    public override bool Equals(object obj) { return Equals(obj as AmmoPickupProxy); }
 }

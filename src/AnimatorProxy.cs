@@ -35,6 +35,6 @@ public class AnimatorProxy : ComponentProxy
     }
     public override bool Equals(object obj)
     {
-        return this.Equals((AnimatorProxy)obj);
+        return this.Equals(obj as AnimatorProxy);
     }
 }

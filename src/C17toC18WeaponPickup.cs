@@ -14,6 +14,8 @@ public static class C17toC18WeaponPickup {
 
         c18.prefabDetails = c17.prefabDetails;
         c18.name = c17.name;
+        c18WeaponPickup.weaponID = c17WeaponPickup.weaponID;
+        c18WeaponPickup.removeOnUse = c17WeaponPickup.removeOnUse;
 
         // Lift the pickup slightly above its old position
         c18Transform.position = c17Transform.position;

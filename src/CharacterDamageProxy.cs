@@ -43,5 +43,5 @@ public class CharacterDamageProxy : ComponentProxy
                bodyStayTime.Equals(other.bodyStayTime) && deadReplacement.Equals(other.deadReplacement);
     }
 
-    public override bool Equals(object obj) { return Equals((CharacterDamageProxy)obj); }
+    public override bool Equals(object obj) { return Equals(obj as CharacterDamageProxy); }
 }

@@ -47,7 +47,7 @@ public class EnemyProxy : ComponentProxy
                ragdollPrefab.Equals(other.ragdollPrefab) && skinMaterial.Equals(other.skinMaterial);
     }
 
-    public override bool Equals(object obj) { return Equals((EnemyProxy)obj); }
+    public override bool Equals(object obj) { return Equals(obj as EnemyProxy); }
 
     private void CopySpecialValuesIntoProxy(Component c)
     {

@@ -35,5 +35,5 @@ public class EnemyWeaponProxy : ComponentProxy
         return properties.Equals(other.properties);
     }
 
-    public override bool Equals(object obj) { return Equals((EnemyWeaponProxy)obj); }
+    public override bool Equals(object obj) { return Equals(obj as EnemyWeaponProxy); }
 }

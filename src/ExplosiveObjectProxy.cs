@@ -41,5 +41,5 @@ public class ExplosiveObjectProxy : ComponentProxy
                shockwaveHeight.Equals(other.shockwaveHeight) && radius.Equals(other.radius);
     }
 
-    public override bool Equals(object obj) { return Equals((ExplosiveObjectProxy)obj); }
+    public override bool Equals(object obj) { return Equals(obj as ExplosiveObjectProxy); }
 }

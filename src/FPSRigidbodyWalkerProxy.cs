@@ -11,9 +11,9 @@ public class FPSRigidBodyWalkerProxy : ComponentProxy
     public override Component CopyComponentValuesIntoProxy(Component c)
     {
         var exploder = (FPSRigidBodyWalker)c;
-        walkSpeed = exploder.walkSpeed * 1.3f;
-        m_SlowWalkSpeed = exploder.m_SlowWalkSpeed * 1.3f;
-        sprintSpeed = exploder.sprintSpeed * 1.3f;
+        walkSpeed = exploder.walkSpeed;
+        m_SlowWalkSpeed = exploder.m_SlowWalkSpeed;
+        sprintSpeed = exploder.sprintSpeed;
         stairHeight = exploder.stairHeight;
         return exploder;
     }
@@ -43,5 +43,5 @@ public class FPSRigidBodyWalkerProxy : ComponentProxy
                sprintSpeed.Equals(other.sprintSpeed) && stairHeight.Equals(other.stairHeight);
     }
 
-    public override bool Equals(object obj) { return Equals((FPSRigidBodyWalkerProxy)obj); }
+    public override bool Equals(object obj) { return Equals(obj as FPSRigidBodyWalkerProxy); }
 }

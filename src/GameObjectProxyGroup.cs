@@ -61,7 +61,7 @@ public class GameObjectProxyGroup {
     public override int GetHashCode () {
         int hash = this.objects.Length.GetHashCode();
         for(int i = 0; i < this.objects.Length; i++) {
-            hash = hash ^ this.objects[i].GetHashCode();
+            hash = hash ^ this.objects[i].name.GetHashCode();
         }
         return hash;
     }

@@ -86,7 +86,8 @@ public class LevelProxy
             ragdolls.PlaceInScene("Ragdolls");
 
         //3) Move player to correct spawn point
-        playerPosition.PlaceInScene(null);
+        if (playerPosition != null)
+            playerPosition.PlaceInScene(null);
 
         //4) Make enemies start hunting
         Type EnemyManagerType = Type.GetType("EnemyManager");

@@ -37,6 +37,6 @@ public class MeshColliderProxy : ComponentProxy
     }
     public override bool Equals(object obj)
     {
-        return this.Equals((MeshColliderProxy)obj);
+        return this.Equals(obj as MeshColliderProxy);
     }
 }

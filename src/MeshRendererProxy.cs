@@ -39,6 +39,6 @@ public class MeshRendererProxy : ComponentProxy
     }
     public override bool Equals(object obj)
     {
-        return this.Equals((MeshRendererProxy)obj);
+        return this.Equals(obj as MeshRendererProxy);
     }
 }

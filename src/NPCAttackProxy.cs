@@ -60,5 +60,5 @@ public class NPCAttackProxy : ComponentProxy
                reloadTime.Equals(other.reloadTime) && flashTime.Equals(other.flashTime);
     }
 
-    public override bool Equals(object obj) { return Equals((NPCAttackProxy)obj); }
+    public override bool Equals(object obj) { return Equals(obj as NPCAttackProxy); }
 }

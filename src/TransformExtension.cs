@@ -8,12 +8,12 @@ public static class TransformExtension
 	public static void Set(this Transform transform,
 		TransformProxy proxy,
 	    Transform parent = null){
+		// Reparenting comes first, so the world pose and local scale written after it stay as the
+		// proxy gives them; the default null parent makes the object a root.
+		transform.SetParent (parent);
 		transform.position = proxy.position;
 		transform.rotation = proxy.rotation;
 		transform.localScale = proxy.scale;
-		// Reparenting comes after the world writes. The one-argument SetParent keeps the world
-		// pose, and the default null parent makes the object a root.
-		transform.SetParent (parent);
 	}
 
 	public static bool Matches(this Transform subject, Transform target){

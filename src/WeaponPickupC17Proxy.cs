@@ -28,5 +28,5 @@ public class WeaponPickupC17Proxy : ComponentProxy
         return weaponID.Equals(other.weaponID) && removeOnUse.Equals(other.removeOnUse);
     }
 
-    public override bool Equals(object obj) { return Equals((WeaponPickupC17Proxy)obj); }
+    public override bool Equals(object obj) { return Equals(obj as WeaponPickupC17Proxy); }
 }

@@ -46,14 +46,16 @@ public class JsonTests : GameTest
 			read.PasteProxyValuesIntoComponent(b);
 			if (type == typeof(FPSRigidBodyWalker))
 				Assert.True(((FPSRigidBodyWalkerProxy)read).Equals((FPSRigidBodyWalker)b));
-			else
-				Assert.Equal(JsonScene.Json(copied), JsonScene.Json(Copy(proxyType, b)));
+			Assert.Equal(JsonScene.Json(copied), JsonScene.Json(Copy(proxyType, b)));
 			if (type == typeof(AI) || type == typeof(Enemy))
 			{
 				Assert.Equal(new[] { new AssetReference(skin) }, read.GetAllAssetReferences());
 				Assert.Same(skin, b.gameObject.FindPrimaryMaterial());
 			}
 		}
+		Assert.False(new CharacterDamageProxy().Equals(new ExplosiveObjectProxy()));
+		Assert.False(new ExplosiveObjectProxy().Equals(new EnemyWeaponProxy()));
+		Assert.False(new EnemyWeaponProxy().Equals(new CharacterDamageProxy()));
 	}
 
 	[Fact]
@@ -97,6 +99,7 @@ public class JsonTests : GameTest
 		target.localScale = new Vector3(2f, 2f, 2f);
 		Transform holder = new GameObject("Holder").transform;
 		holder.position = new Vector3(5f, 0f, 0f);
+		holder.localScale = new Vector3(3f, 3f, 3f);
 		Transform subject = new GameObject("Subject").transform;
 		subject.SetParent(holder, false);
 
@@ -107,6 +110,7 @@ public class JsonTests : GameTest
 		subject.Set(new TransformProxy(target), holder);
 		Assert.Same(holder, subject.parent);
 		Assert.True(subject.position == target.position && subject.rotation == target.rotation);
+		Assert.Equal(target.localScale, subject.localScale);
 
 		Rigidbody a = new GameObject("A").AddComponent<Rigidbody>();
 		Rigidbody b = new GameObject("B").AddComponent<Rigidbody>();
@@ -198,6 +202,7 @@ public class JsonTests : GameTest
 		Type[] weapon = { typeof(BoxCollider), typeof(Rigidbody), typeof(WeaponPickupC17) };
 		GameObject shotgun = Upgrade("Shotgun", weapon, weapon.Append(typeof(Spin)).ToArray(), go => go.GetComponent<WeaponPickupC17>().weaponID = WeaponID.Shotgun);
 		Assert.Equal(RecognizedType.C18WeaponPickup, identifier.Identify(shotgun));
+		Assert.Equal(WeaponID.Shotgun, shotgun.GetComponent<WeaponPickupC17>().weaponID);
 		Assert.Equal(new Vector3(2f, 1f, 5f), shotgun.transform.position);
 		shotgun.GetComponent<Spin>().speed = 90f;
 		EngineHost.RunFrames(30);
