@@ -709,7 +709,7 @@ public class FPSPlayer : MonoBehaviour {
             return;
 
         // Will the amount they have be less than 0?
-        if (hitPoints - damage <= 0)
+        if (hitPoints - damage * (1 - 0.33f * PowerUp.armor) <= 0)
         {
             Debug.Log("COUNT!!!!!!!!!!!!!!!!!: " + managerUI.AdsCount);
 

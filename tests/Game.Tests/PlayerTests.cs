@@ -76,6 +76,9 @@ public class PlayerTests : GameTest
 		Assert.Equal("0", count.text);
 		player.ApplyDamage(15);
 		Assert.Equal("HP: 50", Health.text);
+		player.ApplyDamage(60);
+		Assert.Equal("HP: 10", Health.text);
+		Assert.False(UI.saveMe.gameObject.activeSelf);
 	}
 
 	[Fact]
