@@ -88,6 +88,6 @@ public class AudioSourceProxy : ComponentProxy
 	}
     public override bool Equals(object obj)
     {
-        return this.Equals((AudioSourceProxy)obj);
+        return this.Equals(obj as AudioSourceProxy);
     }
 }

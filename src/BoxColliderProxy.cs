@@ -42,6 +42,6 @@ public class BoxColliderProxy : ComponentProxy
     }
     public override bool Equals(object obj)
     {
-        return this.Equals((BoxColliderProxy)obj);
+        return this.Equals(obj as BoxColliderProxy);
     }
 }

@@ -49,6 +49,6 @@ public class CapsuleColliderProxy : ComponentProxy
 
     public override bool Equals(object obj)
     {
-        return this.Equals((CapsuleColliderProxy)obj);
+        return this.Equals(obj as CapsuleColliderProxy);
     }
 }

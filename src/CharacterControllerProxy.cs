@@ -54,6 +54,6 @@ public class CharacterControllerProxy : ComponentProxy
     }
     public override bool Equals(object obj)
     {
-        return this.Equals((CharacterControllerProxy)obj);
+        return this.Equals(obj as CharacterControllerProxy);
     }
 }

@@ -58,7 +58,7 @@ public class ComponentDetails
 
     public override bool Equals(object obj)
     {
-        return this.Equals((ComponentDetails)obj);
+        return this.Equals(obj as ComponentDetails);
     }
 
     public override string ToString()

@@ -44,6 +44,6 @@ public class ComponentWithPrivatePropertiesProxy : ComponentProxy {
 
 	public override bool Equals (object obj)
 	{
-		return this.Equals ((ComponentWithPrivatePropertiesProxy)obj);
+		return this.Equals (obj as ComponentWithPrivatePropertiesProxy);
 	}
 }

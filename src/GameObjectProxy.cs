@@ -122,7 +122,7 @@ public class GameObjectProxy
 
     public override bool Equals(object obj)
     {
-        return this.Equals((GameObjectProxy)obj, false);
+        return this.Equals(obj as GameObjectProxy, false);
     }
 
     public virtual AssetReference[] GetAllAssetReferences()

@@ -39,7 +39,7 @@ public class GameObjectProxyGroup {
     }
 
     public override bool Equals (object other) {
-        return this.Equals( (GameObjectProxyGroup) other );
+        return this.Equals( other as GameObjectProxyGroup );
     }
 
     public bool Equals (GameObjectProxyGroup other) {

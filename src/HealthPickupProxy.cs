@@ -25,5 +25,5 @@ public class HealthPickupProxy : ComponentProxy
         return healthToAdd.Equals(other.healthToAdd);
     }
 
-    public override bool Equals(object obj) { return Equals((HealthPickupProxy)obj); }
+    public override bool Equals(object obj) { return Equals(obj as HealthPickupProxy); }
 }

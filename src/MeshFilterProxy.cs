@@ -35,6 +35,6 @@ public class MeshFilterProxy : ComponentProxy
     }
     public override bool Equals(object obj)
     {
-        return this.Equals((MeshFilterProxy)obj);
+        return this.Equals(obj as MeshFilterProxy);
     }
 }

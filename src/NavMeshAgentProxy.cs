@@ -80,6 +80,6 @@ public class NavMeshAgentProxy : ComponentProxy
 
     public override bool Equals(object obj)
     {
-        return this.Equals((NavMeshAgentProxy)obj);
+        return this.Equals(obj as NavMeshAgentProxy);
     }
 }

@@ -44,7 +44,7 @@ public class PrefabDetails
 
     public override bool Equals(object obj)
     {
-        return this.Equals((PrefabDetails)obj);
+        return this.Equals(obj as PrefabDetails);
     }
 
     public override string ToString()

@@ -29,5 +29,5 @@ public class RemoveBodyProxy : ComponentProxy
         return bodyStayTime.Equals(other.bodyStayTime) && GunPickup.Equals(other.GunPickup);
     }
 
-    public override bool Equals(object obj) { return Equals((RemoveBodyProxy)obj); }
+    public override bool Equals(object obj) { return Equals(obj as RemoveBodyProxy); }
 }

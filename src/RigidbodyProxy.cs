@@ -78,9 +78,8 @@ public class RigidbodyProxy : ComponentProxy {
 
 	public override bool Equals (object obj)
 	{
-		// A null argument casts to null and returns false; an object of any other type throws
-		// InvalidCastException.
-		return this.Equals ((RigidbodyProxy)obj);
+		// A null argument or an object of any other type returns false.
+		return this.Equals (obj as RigidbodyProxy);
 	}
 
 	public override int GetHashCode ()

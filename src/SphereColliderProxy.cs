@@ -43,6 +43,6 @@ public class SphereColliderProxy : ComponentProxy {
         
     public override bool Equals (object obj)
 	{
-        return this.Equals((SphereColliderProxy)obj);
+        return this.Equals(obj as SphereColliderProxy);
     }
 }

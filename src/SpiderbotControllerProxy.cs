@@ -26,5 +26,5 @@ public class SpiderbotControllerProxy : ComponentProxy
         return minimalCalls.Equals(other.minimalCalls);
     }
 
-    public override bool Equals(object obj) { return Equals((SpiderbotControllerProxy)obj); }
+    public override bool Equals(object obj) { return Equals(obj as SpiderbotControllerProxy); }
 }

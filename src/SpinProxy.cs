@@ -26,5 +26,5 @@ public class SpinProxy : ComponentProxy
         return speed.Equals(other.speed);
     }
 
-    public override bool Equals(object obj) { return Equals((SpinProxy)obj); }
+    public override bool Equals(object obj) { return Equals(obj as SpinProxy); }
 }

@@ -29,5 +29,5 @@ public class StatsProxy : ComponentProxy
         return health.Equals(other.health) && maxHealth.Equals(other.maxHealth);
     }
 
-    public override bool Equals(object obj) { return Equals((StatsProxy)obj); }
+    public override bool Equals(object obj) { return Equals(obj as StatsProxy); }
 }

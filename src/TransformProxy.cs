@@ -62,8 +62,8 @@ public class TransformProxy : ComponentProxy {
 
 	public override bool Equals (object obj)
 	{
-		// A null argument returns false; an object of another type throws InvalidCastException.
-		return this.Equals ((TransformProxy)obj);
+		// A null argument or an object of another type returns false.
+		return this.Equals (obj as TransformProxy);
 	}
 
 	public override int GetHashCode ()

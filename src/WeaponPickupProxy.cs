@@ -28,5 +28,5 @@ public class WeaponPickupProxy : ComponentProxy
         return weaponNumber.Equals(other.weaponNumber) && removeOnUse.Equals(other.removeOnUse);
     }
 
-    public override bool Equals(object obj) { return Equals((WeaponPickupProxy)obj); }
+    public override bool Equals(object obj) { return Equals(obj as WeaponPickupProxy); }
 }
