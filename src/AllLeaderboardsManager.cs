@@ -39,7 +39,7 @@ public class AllLeaderboardsManager : MonoBehaviour, IPopup
 
     /// <summary>
     /// These lists are parallel: index i in rankList, nameIDList and scoreList is the same entry.
-    /// nameList is filled later, in profile order.
+    /// nameList is filled later, in the same order.
     /// </summary>
     List<int> rankList = new List<int>();
     List<string> nameIDList = new List<string>();
@@ -556,16 +556,20 @@ public class AllLeaderboardsManager : MonoBehaviour, IPopup
     private void OnLeaderboardUsersLoaded(IUserProfile[] profiles)
     {
         messageLog.text += "There was " + profiles.Length + " profiles loaded \n";
-        // Names go into nameList in profile order, and row i takes nameList[i]. This relies on at
-        // least rankList.Count profiles, in the same order as the requested IDs.
+        // Name i is the profile whose ID is nameIDList[i], blank when no such profile came back, and
+        // row i takes nameList[i].
         nameList.Clear();
 
 
 
         foreach (IUserProfile IUP in profiles)
         {
-            nameList.Add(IUP.userName);
             messageLog.text += "PROFILE NAME = " + IUP.userName + " \n";
+        }
+        foreach (string userID in nameIDList)
+        {
+            IUserProfile IUP = System.Array.Find(profiles, p => p.id == userID);
+            nameList.Add(IUP == null ? string.Empty : IUP.userName);
         }
 
         for (int i = 0; i < rankList.Count; i++)
@@ -576,14 +580,14 @@ public class AllLeaderboardsManager : MonoBehaviour, IPopup
     }
 
     /// <summary>
-    /// Child 3 of a row is the local-player overlay. It is hidden on rows 1 to 99, so the grid
+    /// Child 3 of a row is the local-player overlay. It is hidden on rows 0 to 99, so the grid
     /// needs at least 100 rows. It is then shown and filled on any row whose name equals the
     /// player's display name. The match is made by name, not by user ID.
     /// </summary>
     private void OnLeaderboardLocalUserRankMatch()
     {
         messageLog.text += "Local User ID: " + Social.localUser.id;
-        for (int i = 1; i < 100; i++)
+        for (int i = 0; i < 100; i++)
         {
             messageLog.text += "clearing to standard record UI, index: " + i;
             grid.GetChild(i).GetChild(3).gameObject.SetActive(false);

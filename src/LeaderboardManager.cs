@@ -175,8 +175,9 @@ public class LeaderboardManager : MonoBehaviour {
 
 	void UsersLoaded(IUserProfile[] profiles) {
 		nameList.Clear();
-		foreach(IUserProfile profile in profiles) {
-			nameList.Add(profile.userName);
+		foreach(string userID in nameIDList) {
+			IUserProfile profile = Array.Find(profiles, p => p.id == userID);
+			nameList.Add(profile == null ? string.Empty : profile.userName);
 		}
 
 		int count = Mathf.Min(leaderboardNames.Length - 1, nameList.Count);
@@ -199,7 +200,7 @@ public class LeaderboardManager : MonoBehaviour {
 		}
 		// Local user is not among the loaded scores.
 		UIPoitSystemController pointSystem = Locator.Get<UIPoitSystemController>();
-		leaderboardRanks[3].text = playerScore.rank.ToString() + "°";
+		leaderboardRanks[3].text = playerScore == null ? string.Empty : playerScore.rank.ToString() + "°";
 		leaderboardNames[3].text = PlayGamesPlatform.Instance.GetUserDisplayName();
 		leaderboardScores[3].text = pointSystem == null ? "No data" : pointSystem.Scores[4].ToString();
 	}

@@ -73,8 +73,8 @@ public class LeaderboardUserDataManager : MonoBehaviour
             {
                 playerScore = data.PlayerScore;
 
-                ranks[index] = playerScore.rank.ToString();
-                scores[index] = playerScore.formattedValue.ToString();
+                ranks[index] = playerScore == null ? string.Empty : playerScore.rank.ToString();
+                scores[index] = playerScore == null ? string.Empty : playerScore.formattedValue.ToString();
             }
         );
     }

@@ -48,7 +48,7 @@ namespace GooglePlayGames
 		public void LoadScores(string leaderboardId, LeaderboardStart start, int rowCount, LeaderboardCollection collection, LeaderboardTimeSpan timeSpan, Action<LeaderboardScoreData> callback)
 		{
 			Score[] ranked = RankedScores(leaderboardId);
-			Score player = ranked.FirstOrDefault(s => s.userID == m_LocalUser.id) ?? new Score(m_LocalUser.id, 0, 0);
+			Score player = ranked.FirstOrDefault(s => s.userID == m_LocalUser.id);
 			callback(new LeaderboardScoreData(ranked.Take(rowCount).ToArray<IScore>(), player));
 		}
 	}

@@ -2,6 +2,8 @@
 // created when those scenes load, with the inspector values the scenes give them; parts are kept by name.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -32,6 +34,8 @@ public class LevelsScene : SceneParts
 	// difficulty popups on the UI.
 	public void Start()
 	{
+		// A fresh install: no leaderboard holds a score of the player's yet.
+		typeof(PlayGamesPlatform).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		EngineHost.Start(typeof(LaunchController).Assembly);
 		EngineHost.RunFrames(1);
 		UIManager ui = Locator.Get<UIManager>();

@@ -1,8 +1,10 @@
 using System;
 using System.IO;
 using System.Threading;
+using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 using Xunit;
 
@@ -315,6 +317,9 @@ public class LevelsTests : GameTest
 		EngineHost.RunFrames(3);
 		LeaderboardManager board = Get<LeaderboardManager>("Board");
 		board.leaderboardID = "LEADERBOARD_ID_LEVEL_4";
+		// Before any score: no rank of the player's, the player's row still shown.
+		board.ShowAllTimeResults();
+		Assert.Equal(new[] { "No data", "", "Player", "No data" }, Texts("BoardName1", "BoardRank4", "BoardName4", "BoardScore4"));
 		board.AddScore(1700, board.leaderboardID);
 
 		foreach (Action show in new Action[] { board.ShowTodayResults, board.ShowWeekResults, board.ShowAllTimeResults })
@@ -327,9 +332,17 @@ public class LevelsTests : GameTest
 
 		EngineHost.LoadScene("LevelSelect");
 		EngineHost.RunFrames(2);
-		Assert.Equal(new[] { "1", "1700" }, Texts("Rank4", "Score4"));
+		Assert.Equal(new[] { "1", "1700", "", "" }, Texts("Rank4", "Score4", "Rank1", "Score1"));
 		Assert.True(Shown("Trophy4") && !Shown("Medal4"));
 		Assert.Same(m_Scene.Trophy, SpritesOf("Trophy4")[0]);
+	}
+
+	class NoProfiles : ISocialPlatform
+	{
+		public ILocalUser localUser { get { return PlayGamesPlatform.Instance.localUser; } }
+		public void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback) { callback(new IUserProfile[0]); }
+		public void ReportScore(long score, string board, Action<bool> callback) { PlayGamesPlatform.Instance.ReportScore(score, board, callback); }
+		public void ShowLeaderboardUI() { }
 	}
 
 	[Fact]
@@ -351,7 +364,13 @@ public class LevelsTests : GameTest
 		Assert.Equal(new[] { "1°", "Player", "1200", "1200" }, Texts("RowRank0", "RowName0", "RowScore0", "YouScore0"));
 		Assert.False(Shown("Row1"));
 
+		// A profile look-up that answers none: the entry stays, without a name.
+		Social.Active = new NoProfiles();
 		popup.OnClick(Get<Transform>("LdrBrdWeekBtn").gameObject);
+		EngineHost.RunSeconds(1.1f);
+		Social.Active = PlayGamesPlatform.Instance;
+		Assert.Equal(new[] { "1°", "", "1200" }, Texts("RowRank0", "RowName0", "RowScore0"));
+		Assert.Contains("Local User Rank Not Found", Get<Text>("BoardsLog").text);
 		Assert.True(Shown("WeekSelected") && !Shown("TodaySelected"));
 		popup.OnClick(Get<Transform>("ButtonLogOut").gameObject);
 		Assert.False(Social.localUser.authenticated);
