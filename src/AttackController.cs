@@ -141,7 +141,7 @@ public class AttackController : MonoBehaviour
         Vector3 newPos = GhostObject.localPosition;
 
         spawnPoint.LookAt(GhostObject);
-        float angle = Mathf.Asin((player.transform.position.y - playerHeightOffset) / dist);
+        float angle = Mathf.Asin(Mathf.Clamp((player.transform.position.y - playerHeightOffset) / dist, -1f, 1f));
             //asin = high/hipo
 
         float degrees = 180 * angle / Mathf.PI;

@@ -87,7 +87,7 @@ public class FlyingMovementController : MonoBehaviour
     /// Upper bound of the xValue window; a shot is signalled only while xValue lies strictly
     /// between minorXValueForShoot and this value.
     /// </summary>
-    private float maximumXValueForShoot;
+    private float maximumXValueForShoot = 0.5f;
 
 
     private Transform _transform;
@@ -430,7 +430,7 @@ public class FlyingMovementController : MonoBehaviour
             if (!searching)
             {
                 startRotatingToPoint = false;
-                startMoving = true;
+                startMoving = !chasing;
             }
             else
             {

@@ -138,7 +138,7 @@ public class FlyingObjectAttack : MonoBehaviour {
 
         //Clamp the value between a minimum and maximum
         arclGunRotation = Mathf.Clamp(arclGunRotation, minmumTurretRotation, maximumTurretRotation);
-        turrenGunTransform.localEulerAngles = new Vector3(arclGunRotation,turrenGunTransform.localRotation.y,turrenGunTransform.localRotation.z);
+        turrenGunTransform.localEulerAngles = new Vector3(arclGunRotation,turrenGunTransform.localEulerAngles.y,turrenGunTransform.localEulerAngles.z);
 
         //Raycast part to determine if the player is in the line of sight for attacking
         Vector3 directionToFollow = playerPosition - turrenGunTransform.position;
@@ -192,7 +192,7 @@ public class FlyingObjectAttack : MonoBehaviour {
     /// Only for shooting directly forward with a defined direction with a manual gun angle
     /// </summary>
     public void Shoot2() {
-        turrenGunTransform.localEulerAngles = new Vector3(turretAngles, turrenGunTransform.rotation.y, turrenGunTransform.rotation.z);
+        turrenGunTransform.localEulerAngles = new Vector3(turretAngles, turrenGunTransform.localEulerAngles.y, turrenGunTransform.localEulerAngles.z);
 
         Debug.DrawRay(bulletInstantiationTransform.position, bulletInstantiationTransform.forward * attackRange, Color.yellow);
         RaycastHit hit;

@@ -213,6 +213,7 @@ public class FlyingObjectStatesController : MonoBehaviour {
                     StopCoroutine("StopAttacking");
                     startSearchState = false;
                     StopCoroutine("WaitToChangeAttack");
+                    attackType = 0;
                     flyingMovementController.StartSearchState();
                 }
                 break;

@@ -203,7 +203,7 @@ public class HelicopterAttack : MonoBehaviour
 
         //Rotation of the transform who make the turret gun tower rotate
         turretGunTransform.localEulerAngles =
-            new Vector3(desiredRotationX, turretGunTransform.localRotation.y, turretGunTransform.localRotation.z);
+            new Vector3(desiredRotationX, turretGunTransform.localEulerAngles.y, turretGunTransform.localEulerAngles.z);
     }
 
     private void Shoot()

@@ -53,9 +53,10 @@ public class HelicopterBullet : MonoBehaviour {
     private void OnEnable() {
         StartCoroutine("DestroyBullet");
         startMoving = true;
+        GetComponent<BoxCollider>().enabled = true;
         
         //Apply force
-        GetComponent<Rigidbody>().velocity = transform.forward * speed * Time.deltaTime;
+        GetComponent<Rigidbody>().velocity = transform.forward * speed;
     }
 
     /// <summary>

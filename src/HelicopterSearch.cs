@@ -67,7 +67,7 @@ public class HelicopterSearch : MonoBehaviour
     }
     void MoveThroughWaypoints()
     {
-        if (navMeshAgent.remainingDistance <= 10)
+        if (!navMeshAgent.pathPending && navMeshAgent.remainingDistance <= 10)
         {
             if (waypointsCounter < searchingWaypointsList.Length - 1)
             {

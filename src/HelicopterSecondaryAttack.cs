@@ -57,7 +57,7 @@ public class HelicopterSecondaryAttack : MonoBehaviour
     }
     void MoveThroughPoints()
     {
-        if (navMeshAgent.remainingDistance <= 5)
+        if (!navMeshAgent.pathPending && navMeshAgent.remainingDistance <= 5)
         {
             if (pointsCounter < eightMovementPoints.Length - 1)
             {

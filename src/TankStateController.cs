@@ -78,6 +78,12 @@ public class TankStateController : MonoBehaviour
     //Decision making for AI tank State this will get complicated if we use different kind of tanks.
     public void AIInputs()
     {
+        //This restarts the reference if is destroyed
+        if (null == player)
+        {
+            player = GameObject.FindGameObjectWithTag("Player");
+        }
+
         //Compare states between FireRange and AttackRange of the AI and the player
         float distToPlayer = Vector3.Distance(player.transform.position, transform.position);
 

@@ -238,7 +238,7 @@ public static class VehicleScene
 		GameObject explosion = Part("Explosion", Prefabs);
 		explosion.SetActive(false);
 		Set(explosion.AddComponent<ExplosionDestroy>(), "secondsToDestroy", 2f);
-		Set(vehicle.AddComponent<BulletPooling>(), "helicopterBullet", Bullet(name + "Bullet", false, 1500f, 2, 0f, 0f),
+		Set(vehicle.AddComponent<BulletPooling>(), "helicopterBullet", Bullet(name + "Bullet", false, 50f, 2, 0f, 0f),
 			"bulletPoolNumber", 20, "helicopterBomb", Bullet(name + "Bomb", true, 0f, 10, 25f, 10f), "bombPoolNumber", 6,
 			"explosionPrefab", explosion, "explosionPoolNumber", 4);
 	}

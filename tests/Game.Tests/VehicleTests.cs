@@ -106,6 +106,23 @@ public class VehicleTests : GameTest
 	}
 
 	[Fact]
+	public void TankAimsAtAPlayerBelowItAndFollowsARespawnedPlayer()
+	{
+		Level(new Vector3(2f, 1f, 0f));
+		TankStateController tank = VehicleScene.Tank(m_Vehicles, new Vector3(0f, 4f, 0f), m_Player.gameObject, m_Cubes, VehicleScene.WayPoint(m_Vehicles, new Vector3(30f, 0f, 0f)));
+		Transform barrel = tank.GetComponentsInChildren<Transform>(true).Single(t => t.name == "Barrel");
+		VehicleScene.Open(m_Vehicles);
+		EngineHost.RunFrames(3);
+		Assert.Equal(TankStateController.AIStates._Firing, tank.myAIState);
+		Assert.False(float.IsNaN(barrel.forward.y));
+
+		Object.Destroy(m_Player.gameObject);
+		VehicleScene.Block("FPS Player", new Vector3(0f, 1f, 80f), new Vector3(1f, 2f, 1f)).tag = "Player";
+		EngineHost.RunFrames(2);
+		Assert.Equal(TankStateController.AIStates._Attacking, tank.myAIState);
+	}
+
+	[Fact]
 	public void TankLeavesThePausedGamePaused()
 	{
 		Level(new Vector3(0f, 1f, 70f));
@@ -269,6 +286,84 @@ public class VehicleTests : GameTest
 			bomb.SetActive(true);
 		}
 		Assert.Null(pool.GetBomb());
+	}
+
+	[Fact]
+	public void FlyingObjectChasesAtItsSpeedAndSignalsShotsInFigureEights()
+	{
+		Level(new Vector3(0f, 1f, 40f));
+		FlyingObjectStatesController flying = VehicleScene.FlyingObject(new Vector3(0f, 1.5f, 0f), m_Player.gameObject, m_Cubes, new Vector3(60f, 21.5f, 0f));
+		flying.enabled = false;
+		FlyingMovementController movement = flying.GetComponent<FlyingMovementController>();
+		Assert.True(RunUntil(() => flying.transform.position.y >= 21.5f, 5f));
+		FlyingObjectAttack attack = flying.GetComponent<FlyingObjectAttack>();
+		Transform turret = flying.GetComponentsInChildren<Transform>().Single(t => t.name == "Turret_gun");
+		turret.localEulerAngles = new Vector3(0f, 30f, 0f);
+		attack.AimToPlayer(m_Player.transform.position);
+		Assert.Equal(30f, turret.localEulerAngles.y, 2);
+		attack.Shoot2();
+		Assert.Equal(20f, turret.localEulerAngles.x, 2);
+		Assert.Equal(30f, turret.localEulerAngles.y, 2);
+
+		movement.StartChaseState();
+		EngineHost.RunSeconds(0.5f);
+		float z = flying.transform.position.z;
+		EngineHost.RunSeconds(1f);
+		Assert.InRange(flying.transform.position.z - z, 9f, 11f);
+
+		movement.StartAttackState(1);
+		flying.canShoot = false;
+		Assert.True(RunUntil(() => flying.canShoot, 8f));
+	}
+
+	[Fact]
+	public void FlyingObjectAttacksAgainAfterSearchingForAHiddenPlayer()
+	{
+		Level(new Vector3(0f, 1f, 30f));
+		FlyingObjectStatesController flying = VehicleScene.FlyingObject(new Vector3(0f, 1.5f, 0f), m_Player.gameObject, m_Cubes, new Vector3(40f, 21.5f, 0f), new Vector3(40f, 21.5f, 60f));
+		Scenes.Set(flying, "secondsToChangeAttack", 3f);
+		Assert.True(RunUntil(() => m_Player.hitPoints < 100f, 6f));
+
+		// Hidden while it hovers and fires straight: it switches to the figure-eight, then searches.
+		Vector3 last = flying.transform.position;
+		Assert.True(RunUntil(() =>
+		{
+			Vector3 at = flying.transform.position;
+			bool hovering = at == last && new Vector2(at.x, at.z - 30f).magnitude > 5f;
+			last = at;
+			return hovering;
+		}, 20f));
+		GameObject roof = VehicleScene.Block("Roof", m_Player.transform.position + Vector3.up * 3f, new Vector3(30f, 1f, 30f));
+		EngineHost.RunSeconds(15f);
+		Object.Destroy(roof);
+		float hidden = m_Player.hitPoints;
+		Assert.True(RunUntil(() => m_Player.hitPoints < hidden, 20f));
+	}
+
+	[Fact]
+	public void PooledBulletsFlyAtTheirSpeedAndHitAgainAfterAnEnemy()
+	{
+		Level(new Vector3(-90f, 1f, 90f));
+		HelicopterStatesController heli = Helicopter();
+		VehicleScene.Open(m_Vehicles);
+		EngineHost.RunFrames(1);
+		BulletPooling pool = heli.GetComponent<BulletPooling>();
+		GameObject enemy = VehicleScene.Block("Enemy", new Vector3(-80f, 1f, 80f), Vector3.one);
+		enemy.tag = "Enemy";
+		enemy.GetComponent<BoxCollider>().isTrigger = true;
+
+		GameObject bullet = pool.GetBullet();
+		bullet.transform.position = new Vector3(-80f, 1f, 70f);
+		bullet.transform.rotation = Quaternion.identity;
+		bullet.SetActive(true);
+		Assert.Equal(50f, bullet.GetComponent<Rigidbody>().velocity.magnitude, 3);
+		Assert.True(RunUntil(() => Active<ExplosionDestroy>() == 1, 1f));
+		Assert.True(RunUntil(() => !bullet.activeSelf, 6f));
+
+		Assert.Same(bullet, pool.GetBullet());
+		bullet.transform.position = new Vector3(-90f, 1f, 80f);
+		bullet.SetActive(true);
+		Assert.True(RunUntil(() => m_Player.hitPoints < 100f, 1f));
 	}
 
 	[Fact]
