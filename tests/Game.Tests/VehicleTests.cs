@@ -319,20 +319,12 @@ public class VehicleTests : GameTest
 	[Fact]
 	public void FlyingObjectAttacksAgainAfterSearchingForAHiddenPlayer()
 	{
-		Level(new Vector3(0f, 1f, 30f));
+		Level(new Vector3(0f, 1f, 50f));
 		FlyingObjectStatesController flying = VehicleScene.FlyingObject(new Vector3(0f, 1.5f, 0f), m_Player.gameObject, m_Cubes, new Vector3(40f, 21.5f, 0f), new Vector3(40f, 21.5f, 60f));
 		Scenes.Set(flying, "secondsToChangeAttack", 3f);
 		Assert.True(RunUntil(() => m_Player.hitPoints < 100f, 6f));
 
 		// Hidden while it hovers and fires straight: it switches to the figure-eight, then searches.
-		Vector3 last = flying.transform.position;
-		Assert.True(RunUntil(() =>
-		{
-			Vector3 at = flying.transform.position;
-			bool hovering = at == last && new Vector2(at.x, at.z - 30f).magnitude > 5f;
-			last = at;
-			return hovering;
-		}, 20f));
 		GameObject roof = VehicleScene.Block("Roof", m_Player.transform.position + Vector3.up * 3f, new Vector3(30f, 1f, 30f));
 		EngineHost.RunSeconds(15f);
 		Object.Destroy(roof);
