@@ -92,14 +92,14 @@ public class SettingsManager : MonoBehaviour, IPopup
     if (!launchController)
       return;
 
-    FPSDisplay FPSDigit = launchController.GetComponent<FPSDisplay>();
-    if (!FPSDigit)
+    FPSDisplay fpsDisplay = launchController.GetComponent<FPSDisplay>();
+    if (!fpsDisplay)
       return;
 
     // The toggle flips only after both components are found, so its state always matches the
     // display.
     toggleButton.Press();
-    FPSDigit.enabled = toggleButton.On;
+    fpsDisplay.enabled = toggleButton.On;
   }
 
   [Serializable]
