@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class RateUsManager : MonoBehaviour, IPopup
 {
     private LaunchController launchController;
-    private int m_IndexHolder = 0;
+    private int m_StarIndex = 0;
     private bool dontAsk = false;
     private UIGamePlay gameplayUI;
 
@@ -158,9 +158,9 @@ public class RateUsManager : MonoBehaviour, IPopup
         }
         PlayerPrefs.SetInt("DontAsk", 1);
         LoadStars();
-        m_IndexHolder = starIndex;
+        m_StarIndex = starIndex;
 
-        switch (m_IndexHolder)
+        switch (m_StarIndex)
         {
             case 0:
                 m_Face.sprite = m_Faces[2];
@@ -193,7 +193,7 @@ public class RateUsManager : MonoBehaviour, IPopup
 
     public void ConfirmEmail()
     {
-        if (m_IndexHolder < 3)
+        if (m_StarIndex < 3)
         {
             SendBadEmail();
         }
@@ -208,7 +208,7 @@ public class RateUsManager : MonoBehaviour, IPopup
     {
         yield return StartCoroutine(WaitForRealSeconds(7));
 
-        if (m_IndexHolder < 3)
+        if (m_StarIndex < 3)
         {
             SendBadEmail();
         }
