@@ -21,8 +21,8 @@ public class SineScaler : MonoBehaviour
     {
         // Because sin runs from -1 to 1, the scale moves between midScale / ratio and midScale *
         // ratio over a period of 2π / rate seconds: midScale 1 and ratio 1.2 give 0.83 to 1.2.
-        float a = midScale * Mathf.Pow(ratio, Mathf.Sin(Time.time * rate));
-        scale = a * Vector2.one;
+        float scaleFactor = midScale * Mathf.Pow(ratio, Mathf.Sin(Time.time * rate));
+        scale = scaleFactor * Vector2.one;
         tr.localScale = scale;
     }
 
