@@ -155,7 +155,7 @@ public class WeaponWorldSpacePage : MonoBehaviour
         int index = selectedWeaponIndex;
 
         UIWeapon leftWeapon = IndexUtility.Left(weapon, index, 1) ? weapon[index - 1] : null;
-        UIWeapon   currnet  = Selected;
+        UIWeapon   current  = Selected;
         UIWeapon   rightWeapon  = weapon[index + 1];
         UIWeapon   farRight = IndexUtility.Right(weapon, index, 2) ? weapon[index + 2] : null;
 
@@ -172,7 +172,7 @@ public class WeaponWorldSpacePage : MonoBehaviour
             if (null != leftWeapon)
                 Move(leftWeapon, new Vector3(-2.0f * spacing.x, spacing.y, -spacing.z));
 
-            Move(currnet,       new Vector3(-spacing.x, spacing.y, -spacing.z));
+            Move(current,       new Vector3(-spacing.x, spacing.y, -spacing.z));
             Move(rightWeapon,       Vector3.zero);
 
             if (null != farRight)
@@ -181,7 +181,7 @@ public class WeaponWorldSpacePage : MonoBehaviour
             yield return null;
         }
 
-        SetTransparent(currnet);
+        SetTransparent(current);
 
         if (null != leftWeapon)
             leftWeapon.SetActive(false);
@@ -201,7 +201,7 @@ public class WeaponWorldSpacePage : MonoBehaviour
         int index = selectedWeaponIndex;
 
         UIWeapon rightWeapon    = IndexUtility.Right(weapon, index, 1) ? weapon[index + 1] : null;
-        UIWeapon   currnet  = Selected;
+        UIWeapon   current  = Selected;
         UIWeapon   leftWeapon   = weapon[index - 1];
         UIWeapon   farLeft  = IndexUtility.Left(weapon, index, 2) ? weapon[index - 2] : null;
 
@@ -218,7 +218,7 @@ public class WeaponWorldSpacePage : MonoBehaviour
             if(null != rightWeapon)
                 Move(rightWeapon, new Vector3(2.0f * spacing.x, spacing.y, -spacing.z));
 
-            Move(currnet,       new Vector3(spacing.x, spacing.y, -spacing.z));
+            Move(current,       new Vector3(spacing.x, spacing.y, -spacing.z));
             Move(leftWeapon, Vector3.zero);
    
             if (null != farLeft)
@@ -227,7 +227,7 @@ public class WeaponWorldSpacePage : MonoBehaviour
             yield return null;
         }
   
-        SetTransparent(currnet);
+        SetTransparent(current);
 
         if (null != rightWeapon)
             rightWeapon.SetActive(false);
