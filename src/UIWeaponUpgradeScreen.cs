@@ -404,18 +404,18 @@ public class UIWeaponUpgradeScreen : MonoBehaviour
 	{
 		WeaponAttachment[] att = attachManager.Get(type);
 
-		bool unlocked = false;
+		bool locked = false;
 
 		if (att == null || att.Length == 0) 
 		{
-			unlocked = false;
+			locked = false;
 		} 
 		else 
 		{
-			unlocked = !att [0].unlocked;
+			locked = !att [0].unlocked;
 		}
 
-		GetToggleButton(type).SetActiveCostAndIcon(unlocked);
+		GetToggleButton(type).SetActiveCostAndIcon(locked);
 	}
 	
 	/// <summary>
