@@ -107,7 +107,7 @@ public class AIPlayer : MonoBehaviour
 
     bool canUseCounterTime = true;
 
-    Coroutine counterTime, retreatTimer, underATTCK;
+    Coroutine counterTime, retreatTimer, underAttack;
 
     Vector3 retreatDestination = Vector3.zero;
     [SerializeField] Vector3 heightOffset = new Vector3(0, 1, 0);
@@ -1401,11 +1401,11 @@ public class AIPlayer : MonoBehaviour
     public void UnderAttack()
     {
         getHit = true;
-        if (underATTCK != null)
+        if (underAttack != null)
         {
-            StopCoroutine(underATTCK);
+            StopCoroutine(underAttack);
         }
-        underATTCK = StartCoroutine(ImUnderAttack());
+        underAttack = StartCoroutine(ImUnderAttack());
     }
 
     IEnumerator ImUnderAttack()
