@@ -1152,20 +1152,20 @@ public class AIPlayer : MonoBehaviour
         {
 
             Transform objectPosition = enemies[i].GetComponent<Transform>();
-            float temDistanceToEnemy = distanceToEnemy;
+            float tempDistanceToEnemy = distanceToEnemy;
             distanceToEnemy =
                 new Vector3(objectPosition.position.x - transform.position.x,
                 objectPosition.position.y - transform.position.y,
                 objectPosition.position.z - transform.position.z)
                 .sqrMagnitude;
-            if (distanceToEnemy < temDistanceToEnemy)
+            if (distanceToEnemy < tempDistanceToEnemy)
             {
                 closestEnemy = enemies[i];
                 target = closestEnemy.transform;
             }
             else
             {
-                distanceToEnemy = temDistanceToEnemy;
+                distanceToEnemy = tempDistanceToEnemy;
             }
 
         }
