@@ -91,8 +91,6 @@ public class AllLeaderboardsManager : MonoBehaviour, IPopup
     /// </summary>
     bool[] selectedLevels;
 
-    static Dictionary<string, int> agk;
-
     void Start()
     {
         selectedLevels = new bool[6];

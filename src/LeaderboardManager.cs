@@ -32,9 +32,6 @@ public class LeaderboardManager : MonoBehaviour {
 	private List<string> nameList = new List<string>();
 	private List<string> scoreList = new List<string>();
 
-	static Action<bool> agn;
-	static Action<bool> ago;
-
 	void Awake() {
 	}
 
