@@ -143,12 +143,12 @@ public bool doItOnce = true;
 					break;
 				case 1:
 						int medium = CollectingEnemyBlocks + LevelFinishBonus + TimeCompletionBonus;
-						float medium2 = medium * 0.25f;
-						DifficultyBonus = (int)medium2;
+						float mediumBonus = medium * 0.25f;
+						DifficultyBonus = (int)mediumBonus;
 					break;
 				case 2:
-						int beginner = CollectingEnemyBlocks + LevelFinishBonus + TimeCompletionBonus;
-						DifficultyBonus = beginner;
+						int hard = CollectingEnemyBlocks + LevelFinishBonus + TimeCompletionBonus;
+						DifficultyBonus = hard;
 					break;
 				}
 
