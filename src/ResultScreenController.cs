@@ -364,15 +364,15 @@ public class ResultScreenController : MonoBehaviour, IPopup
     {
         updatingScore = true;
         float start = scoreNumber;
-        float temp = scoreNumber;
+        float current = scoreNumber;
         float t = 0;
 
         while (scoreNumber != targetScore)
         {
 
             t += Time.deltaTime / duration;
-            temp = Mathf.Lerp(start, targetScore, t);
-            scoreNumber = (int)temp;
+            current = Mathf.Lerp(start, targetScore, t);
+            scoreNumber = (int)current;
 
 
 
