@@ -560,14 +560,14 @@ public class AllLeaderboardsManager : MonoBehaviour, IPopup
 
 
 
-        foreach (IUserProfile IUP in profiles)
+        foreach (IUserProfile profile in profiles)
         {
-            messageLog.text += "PROFILE NAME = " + IUP.userName + " \n";
+            messageLog.text += "PROFILE NAME = " + profile.userName + " \n";
         }
         foreach (string userID in nameIDList)
         {
-            IUserProfile IUP = System.Array.Find(profiles, p => p.id == userID);
-            nameList.Add(IUP == null ? string.Empty : IUP.userName);
+            IUserProfile profile = System.Array.Find(profiles, p => p.id == userID);
+            nameList.Add(profile == null ? string.Empty : profile.userName);
         }
 
         for (int i = 0; i < rankList.Count; i++)
