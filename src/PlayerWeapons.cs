@@ -358,16 +358,16 @@ public class PlayerWeapons : MonoBehaviour
 		{
 			return;
 		}
-		int num = this.weapons.IndexOf(this.activeWeapon);
+		int index = this.weapons.IndexOf(this.activeWeapon);
 		for (int i = 0; i < this.Count; i++)
 		{
-			num = IndexUtility.Add<Weapon>(num, this.weapons);
-			if (this[num].unlocked)
+			index = IndexUtility.Add<Weapon>(index, this.weapons);
+			if (this[index].unlocked)
 			{
 				break;
 			}
 		}
-		this.SelectWeapon(num);
+		this.SelectWeapon(index);
 	}
 
 	/// <summary>
@@ -379,16 +379,16 @@ public class PlayerWeapons : MonoBehaviour
 		{
 			return;
 		}
-		int num = this.weapons.IndexOf(this.activeWeapon);
+		int index = this.weapons.IndexOf(this.activeWeapon);
 		for (int i = 0; i < this.Count; i++)
 		{
-			num = IndexUtility.Remove<Weapon>(num, this.weapons);
-			if (this[num].unlocked)
+			index = IndexUtility.Remove<Weapon>(index, this.weapons);
+			if (this[index].unlocked)
 			{
 				break;
 			}
 		}
-		this.SelectWeapon(num);
+		this.SelectWeapon(index);
 	}
 
 	/// <summary>
@@ -398,58 +398,58 @@ public class PlayerWeapons : MonoBehaviour
 	{
 		this[id].unlocked = false;
 		this.aSources[1].Stop();
-		float num;
+		float throwForce;
 		// Throw impulse while alive is 8 moving forward, 2 moving back and 4 standing; after death
 		// it is 4 forward and 2 otherwise.
 		if (!this.deadDropped)
 		{
 			if (this.FPSWalkerComponent.inputY > 0f)
 			{
-				num = 8f;
+				throwForce = 8f;
 			}
 			else if (this.FPSWalkerComponent.inputY < 0f)
 			{
-				num = 2f;
+				throwForce = 2f;
 			}
 			else
 			{
-				num = 4f;
+				throwForce = 4f;
 			}
 		}
 		else if (this.FPSWalkerComponent.inputY > 0f)
 		{
-			num = 4f;
+			throwForce = 4f;
 		}
 		else
 		{
-			num = 2f;
+			throwForce = 2f;
 		}
 		this.UpdateTotalWeapons();
 		if (this[id].weaponDropObj)
 		{
 			// Spawns 0.25 ahead of and 0.25 below the camera and spins it by a random ±7 impulse
 			// about its local up and right axes.
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this[id].weaponDropObj, this.mainCamTransform.position + this.playerObj.transform.forward * 0.25f + Vector3.up * -0.25f, this.mainCamTransform.rotation);
-			gameObject.GetComponent<Rigidbody>().AddForce(this.playerObj.transform.forward * num, ForceMode.Impulse);
-			float d;
+			GameObject droppedObj = UnityEngine.Object.Instantiate<GameObject>(this[id].weaponDropObj, this.mainCamTransform.position + this.playerObj.transform.forward * 0.25f + Vector3.up * -0.25f, this.mainCamTransform.rotation);
+			droppedObj.GetComponent<Rigidbody>().AddForce(this.playerObj.transform.forward * throwForce, ForceMode.Impulse);
+			float torque;
 			if (UnityEngine.Random.value > 0.5f)
 			{
-				d = 7f;
+				torque = 7f;
 			}
 			else
 			{
-				d = -7f;
+				torque = -7f;
 			}
-			gameObject.GetComponent<Rigidbody>().AddRelativeTorque(Vector3.up * d, ForceMode.Impulse);
+			droppedObj.GetComponent<Rigidbody>().AddRelativeTorque(Vector3.up * torque, ForceMode.Impulse);
 			if (UnityEngine.Random.value > 0.5f)
 			{
-				d = 7f;
+				torque = 7f;
 			}
 			else
 			{
-				d = -7f;
+				torque = -7f;
 			}
-			gameObject.GetComponent<Rigidbody>().AddRelativeTorque(Vector3.right * d, ForceMode.Impulse);
+			droppedObj.GetComponent<Rigidbody>().AddRelativeTorque(Vector3.right * torque, ForceMode.Impulse);
 		}
 		// While alive it switches only when no counted weapon is left and the current one is
 		// neither Unarmed nor the backup; after death it always returns to slot 0.
@@ -710,16 +710,16 @@ public class PlayerWeapons : MonoBehaviour
 		{
 			return null;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(value.gameObject);
-		if (!gameObject)
+		GameObject instance = UnityEngine.Object.Instantiate<GameObject>(value.gameObject);
+		if (!instance)
 		{
 			return null;
 		}
-		Weapon component = gameObject.GetComponent<Weapon>();
-		component.unlocked = true;
-		this.weapons.Add(component);
-		gameObject.name = gameObject.name.Replace("(Clone)", string.Empty);
-		return component;
+		Weapon weapon = instance.GetComponent<Weapon>();
+		weapon.unlocked = true;
+		this.weapons.Add(weapon);
+		instance.name = instance.name.Replace("(Clone)", string.Empty);
+		return weapon;
 	}
 
 	public Weapon SpawnWeapon(WeaponID id)
@@ -736,16 +736,16 @@ public class PlayerWeapons : MonoBehaviour
 		{
 			return null;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(original.gameObject);
-		if (!gameObject)
+		GameObject instance = UnityEngine.Object.Instantiate<GameObject>(original.gameObject);
+		if (!instance)
 		{
 			return null;
 		}
-		gameObject.SetActive(false);
+		instance.SetActive(false);
 		// Parenting keeps the world pose; the clone starts inactive until selected.
-		gameObject.transform.SetParent(base.transform, true);
-		weapon = gameObject.GetComponent<Weapon>();
-		gameObject.name = gameObject.name.Replace("(Clone)", string.Empty);
+		instance.transform.SetParent(base.transform, true);
+		weapon = instance.GetComponent<Weapon>();
+		instance.name = instance.name.Replace("(Clone)", string.Empty);
 		weapon.unlocked = true;
 		this.weapons.Add(weapon);
 		return weapon;
@@ -753,7 +753,7 @@ public class PlayerWeapons : MonoBehaviour
 
 	private void SpawnInitialWeapons()
 	{
-		GameObject gameObject = null;
+		GameObject instance = null;
 		Weapon weapon = null;
 		// List order follows Persistent, keeping only starting weapons or those Data reports
 		// unlocked.
@@ -762,12 +762,12 @@ public class PlayerWeapons : MonoBehaviour
 			WeaponID weaponID = this.Persistent[i].id;
 			if (this.Persistent[i].startedWeapon || Data.WeaponUnlocked(weaponID))
 			{
-				gameObject = UnityEngine.Object.Instantiate<GameObject>(this.Persistent[i].gameObject);
-				if (gameObject)
+				instance = UnityEngine.Object.Instantiate<GameObject>(this.Persistent[i].gameObject);
+				if (instance)
 				{
-					gameObject.SetActive(false);
-					gameObject.transform.SetParent(base.transform, true);
-					weapon = gameObject.GetComponent<Weapon>();
+					instance.SetActive(false);
+					instance.transform.SetParent(base.transform, true);
+					weapon = instance.GetComponent<Weapon>();
 					weapon.unlocked = true;
 					// Only droppable weapons count toward totalWeapons and raise maxWeapons.
 					if (weapon.droppable)
@@ -779,7 +779,7 @@ public class PlayerWeapons : MonoBehaviour
 					{
 						weapon.addsToTotalWeaps = false;
 					}
-					gameObject.name = gameObject.name.Replace("(Clone)", string.Empty);
+					instance.name = instance.name.Replace("(Clone)", string.Empty);
 					this.weapons.Add(weapon);
 				}
 			}
