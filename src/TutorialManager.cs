@@ -22,7 +22,7 @@ public class TutorialManager : MonoBehaviour
 
 	[HideInInspector] public bool finished = false;
 
-	private bool bFlag1 = false;						// Helper bool
+	private bool movedFarEnough = false;						// Helper bool
 
 	private UIManager UI;
 	private UIGamePlay gameplay;
@@ -196,7 +196,7 @@ public class TutorialManager : MonoBehaviour
 			// Enable joystick and bounce to next stage
 			gameplay.joystick.gameObject.SetActive(true);
 			gameplay.joystick.SetColor( Color.red );
-			bFlag1 = false; // won't be needed
+			movedFarEnough = false; // won't be needed
 			
 			// Activate next tutorial thingy
 			MovementTutorial.gameObject.SetActive(true);
@@ -215,20 +215,20 @@ public class TutorialManager : MonoBehaviour
 	private void State_Move()
 	{
 		// Check if the player has moved far enough
-		if( !bFlag1 && Vector3.SqrMagnitude( player.transform.position - originalpos ) > 10.0f )
+		if( !movedFarEnough && Vector3.SqrMagnitude( player.transform.position - originalpos ) > 10.0f )
 		{
-			bFlag1 = true;
+			movedFarEnough = true;
 		}
 		
 		// Start fading
-		if( bFlag1 && !MovementTutorial.bFadingOut )
+		if( movedFarEnough && !MovementTutorial.bFadingOut )
 		{
 			MovementTutorial.FadeOut();
 		}
 		else if( MovementTutorial.bFadingOut && MovementTutorial.gameObject.activeSelf )
 		{
 			// Reset the joystick color
-			bFlag1 = false;
+			movedFarEnough = false;
 			gameplay.joystick.SetColor( Color.white );
 			
 			// Make the weapon spawn
