@@ -37,7 +37,7 @@ public class WeaponSpawn : MonoBehaviour
 	
 	void Spawn()
 	{
-		gunInstance = Instantiate(gunPrefab, transform.position, transform.rotation) as GameObject;
+		gunInstance = Instantiate(gunPrefab, transform.position, transform.rotation);
 		timeLeft = spawnTime;
 	}
 }
