@@ -27,7 +27,7 @@ public class SwitcherSettings : ScriptableObject
 			// same object.
 			if (instance == null)
 			{
-				instance = instance = AdNetworkSettingsHelper.GetResourceInstance<SwitcherSettings>("_FPSProject/Scripts/AmazonSwitch", "Resources", "SwitcherSettings", "asset");
+				instance = AdNetworkSettingsHelper.GetResourceInstance<SwitcherSettings>("_FPSProject/Scripts/AmazonSwitch", "Resources", "SwitcherSettings", "asset");
 			}
 			return instance;
 		}
