@@ -213,7 +213,6 @@ public static class AdmobAdNetwork
     {
         // The ZoneIDs indexer returns null for any index outside 0 to 5 instead of throwing, and
         // PlayAd relies on that null.
-        AdmobSettings aas = AdmobSettings.Instance;
-        return aas.zoneID[index];
+        return AdmobSettings.Instance.zoneID[index];
     }
 }
