@@ -19,17 +19,17 @@ public static class AppLovinAdNetwork {
     [RuntimeInitializeOnLoadMethod]
     static void Initialize()
     {
-        AppLovinSettings AppLovinSettings = AppLovinSettings.Instance;
+        AppLovinSettings settings = AppLovinSettings.Instance;
 
         // With an empty key, setup stops here: nothing is preloaded and no callback object exists,
         // so later Play calls find no ad ready and only start loads.
-        if (AppLovinSettings.SDKKey == string.Empty)
+        if (settings.SDKKey == string.Empty)
         {
             Debug.LogWarning("Please input AppLovin SDK key to the ApplovinLoader gameobject.");
             return;
         }
         Debug.LogFormat("<Color=Blue>Initializing AppLovin</color>");
-        AppLovin.SetSdkKey(AppLovinSettings.SDKKey);
+        AppLovin.SetSdkKey(settings.SDKKey);
         AppLovin.InitializeSdk();
         AppLovin.PreloadInterstitial();
         AppLovin.LoadRewardedInterstitial();
@@ -133,8 +133,8 @@ public static class AppLovinAdNetwork {
     /// </summary>
     public static string GetZoneID(int index)
     {
-        AppLovinSettings AppLovinSettings = AppLovinSettings.Instance;
-        return AppLovinSettings.zoneID[index];
+        AppLovinSettings settings = AppLovinSettings.Instance;
+        return settings.zoneID[index];
     }
 
 
