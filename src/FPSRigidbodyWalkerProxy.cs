@@ -10,22 +10,22 @@ public class FPSRigidBodyWalkerProxy : ComponentProxy
 
     public override Component CopyComponentValuesIntoProxy(Component c)
     {
-        var exploder = (FPSRigidBodyWalker)c;
-        walkSpeed = exploder.walkSpeed;
-        m_SlowWalkSpeed = exploder.m_SlowWalkSpeed;
-        sprintSpeed = exploder.sprintSpeed;
-        stairHeight = exploder.stairHeight;
-        return exploder;
+        var walker = (FPSRigidBodyWalker)c;
+        walkSpeed = walker.walkSpeed;
+        m_SlowWalkSpeed = walker.m_SlowWalkSpeed;
+        sprintSpeed = walker.sprintSpeed;
+        stairHeight = walker.stairHeight;
+        return walker;
     }
 
     public override Component PasteProxyValuesIntoComponent(Component c)
     {
-        var exploder = (FPSRigidBodyWalker)c;
-        exploder.walkSpeed = walkSpeed;
-        exploder.m_SlowWalkSpeed = m_SlowWalkSpeed;
-        exploder.sprintSpeed = sprintSpeed;
-        exploder.stairHeight = stairHeight;
-        return exploder;
+        var walker = (FPSRigidBodyWalker)c;
+        walker.walkSpeed = walkSpeed;
+        walker.m_SlowWalkSpeed = m_SlowWalkSpeed;
+        walker.sprintSpeed = sprintSpeed;
+        walker.stairHeight = stairHeight;
+        return walker;
     }
     public bool Equals(FPSRigidBodyWalker other)
     {
