@@ -44,7 +44,6 @@ public class ComponentProxy
     {
         var bindFlags = System.Reflection.BindingFlags.NonPublic |
                System.Reflection.BindingFlags.Instance;
-        System.Reflection.FieldInfo fieldd = obj.GetType().GetField(fieldName, bindFlags);
-        return fieldd;
+        return obj.GetType().GetField(fieldName, bindFlags);
     }
 }

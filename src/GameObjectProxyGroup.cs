@@ -19,7 +19,7 @@ public class GameObjectProxyGroup {
 
     public GameObjectProxyGroup(GameObject[] gameObjects) {
 
-        int n = (int)(gameObjects.Length);
+        int n = gameObjects.Length;
         this.objects = new GameObjectProxy[n];
         
         for(int i = 0; i < n; i++) {

@@ -48,8 +48,7 @@ public class GameProxy
 
     private PlacedInSceneResults AddDataToPrefabs()
     {
-        PlacedInSceneResults result = null;
-        return result;
+        return null;
     }
 
     private void AddDataToBuildSettings() { }
@@ -63,8 +62,7 @@ public class GameProxy
         for (var i = 0; i < count; i++)
         {
             var levelProxy = levels[i];
-            var levelAssetReferences = levelProxy.GetAllAssetReferences();
-            assetReferences.AddRange((levelAssetReferences));
+            assetReferences.AddRange(levelProxy.GetAllAssetReferences());
         }
         
         assetReferences.Add(title);
