@@ -33,8 +33,8 @@ public class ComponentDetails
             return;
         }
 
-        Type componentType = Type.GetType(name + "Proxy");
-        if (componentType == null)
+        Type proxyType = Type.GetType(name + "Proxy");
+        if (proxyType == null)
         {
             Debug.LogWarningFormat("There is no proxy class for \"{0}\"", name);
             ignored = true;
@@ -42,7 +42,7 @@ public class ComponentDetails
             return;
         }
 
-        proxy = (ComponentProxy)Activator.CreateInstance(componentType);
+        proxy = (ComponentProxy)Activator.CreateInstance(proxyType);
         proxy.CopyComponentValuesIntoProxy(inGameComponent); // Copies the right values for this component
         ignored = false;
     }

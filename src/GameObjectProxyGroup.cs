@@ -90,8 +90,8 @@ public class GameObjectProxyGroup {
     public virtual AssetReference[] GetAllAssetReferences() {
 
         List<AssetReference> refs = new List<AssetReference>();
-        foreach(GameObjectProxy pgop in objects) {
-            AssetReference[] arefs = pgop.GetAllAssetReferences();
+        foreach(GameObjectProxy proxy in objects) {
+            AssetReference[] arefs = proxy.GetAllAssetReferences();
             refs.AddRange(arefs);
         }
 
@@ -100,9 +100,9 @@ public class GameObjectProxyGroup {
 
     public HashSet<string> GetPrefabReferences() {
         HashSet<string> prefabReferences = new HashSet<string>();
-        foreach(GameObjectProxy pgop in objects) {
-            if(pgop.prefabDetails.hasPrefab) {
-                prefabReferences.Add(pgop.prefabDetails.guid);
+        foreach(GameObjectProxy proxy in objects) {
+            if(proxy.prefabDetails.hasPrefab) {
+                prefabReferences.Add(proxy.prefabDetails.guid);
             }
         }
         return prefabReferences;

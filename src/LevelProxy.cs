@@ -126,10 +126,10 @@ public class LevelProxy
 
     public GameObjectProxyGroup AllItemsOfType<T>() where T : MonoBehaviour
     {
-        T[] glModules = UnityEngine.Object.FindObjectsOfType<T>();
-        GameObject[] gameObjects = new GameObject[glModules.Length];
-        for (int i = 0; i < glModules.Length; i++)
-            gameObjects[i] = glModules[i].gameObject;
+        T[] items = UnityEngine.Object.FindObjectsOfType<T>();
+        GameObject[] gameObjects = new GameObject[items.Length];
+        for (int i = 0; i < items.Length; i++)
+            gameObjects[i] = items[i].gameObject;
         return new GameObjectProxyGroup(gameObjects);
     }
 
@@ -149,11 +149,11 @@ public class LevelProxy
 
     public GameObjectProxyGroup AllExplosiveBarrels()
     {
-        ExplosiveObject[] glModules = UnityEngine.Object.FindObjectsOfType<ExplosiveObject>();
+        ExplosiveObject[] explosiveObjects = UnityEngine.Object.FindObjectsOfType<ExplosiveObject>();
         List<GameObject> barrels = new List<GameObject>();
-        foreach (var m in glModules)
+        foreach (var explosiveObject in explosiveObjects)
         {
-            var gameObject = m.gameObject;
+            var gameObject = explosiveObject.gameObject;
             if(isBarrel(gameObject))
                 barrels.Add(gameObject);
         }
@@ -162,11 +162,11 @@ public class LevelProxy
     
     public GameObjectProxyGroup AllSpiderBots()
     {
-        ExplosiveObject[] glModules = UnityEngine.Object.FindObjectsOfType<ExplosiveObject>();
+        ExplosiveObject[] explosiveObjects = UnityEngine.Object.FindObjectsOfType<ExplosiveObject>();
         List<GameObject> spiderbots = new List<GameObject>();
-        foreach (var m in glModules)
+        foreach (var explosiveObject in explosiveObjects)
         {
-            var gameObject = m.gameObject;
+            var gameObject = explosiveObject.gameObject;
             if (!isBarrel(gameObject))
                 spiderbots.Add(gameObject);
         }

@@ -11,8 +11,8 @@ public class SerializeTransform : MonoBehaviour {
 	public string desiredResult;
 
 	private void Start(){
-		var vp = new TransformProxy (testObject);
-		var vp2 = LitJson.JsonMapper.ToObject<TransformProxy> (desiredResult, LitJson.JsonOptions.None);
-		IntegrationTestEx.PassIfEqual (vp, vp2);
+		var proxy = new TransformProxy (testObject);
+		var desired = LitJson.JsonMapper.ToObject<TransformProxy> (desiredResult, LitJson.JsonOptions.None);
+		IntegrationTestEx.PassIfEqual (proxy, desired);
 	}
 }

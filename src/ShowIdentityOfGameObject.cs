@@ -18,7 +18,7 @@ public class ShowIdentityOfGameObject : MonoBehaviour {
 		string[] componentNames = target.GetComponentNames ();
 		components = string.Join ("\n", componentNames);
 
-		GameObjectIdentifier goi = new GameObjectIdentifier ();
-		type = goi.Identify (componentNames);
+		GameObjectIdentifier identifier = new GameObjectIdentifier ();
+		type = identifier.Identify (componentNames);
 	}
 }

@@ -15,8 +15,8 @@ public class TestGetComponentNames : MonoBehaviour {
 
 
 	void Start () {
-		GameObjectProxy gameObjectType = new GameObjectProxy (subject);
-		string[] actualComponentNames = gameObjectType.GetComponentNames ();
+		GameObjectProxy proxy = new GameObjectProxy (subject);
+		string[] actualComponentNames = proxy.GetComponentNames ();
 		// SequenceEqual is order-sensitive: {"Transform","Rigidbody"} does not equal
 		// {"Rigidbody","Transform"}.
 		bool result = actualComponentNames.SequenceEqual(expectedComponentNames);

@@ -12,8 +12,8 @@ public class TestPastingGameObject : MonoBehaviour {
 
 	void Start () {
 	
-		GameObjectProxy goh = new GameObjectProxy (objectToCopy);
-		bool result = goh.CanPasteOntoGameObject (objectToPasteOnto);
+		GameObjectProxy proxy = new GameObjectProxy (objectToCopy);
+		bool result = proxy.CanPasteOntoGameObject (objectToPasteOnto);
 
 		if(result == shouldBeCompatible){
 			IntegrationTest.Pass ();
