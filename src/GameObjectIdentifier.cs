@@ -58,7 +58,6 @@ public class GameObjectIdentifier {
             RecognizedTypes[21] = new string[]{"Transform", "AudioSource", "ExplosiveObject", "CharacterController", "AI"};
             // 22 - C18 Body
             RecognizedTypes[22] = new string[]{"Transform", "RemoveBody"};
-            RecognizedTypes[22] = new string[]{"Transform", "RemoveBody"};
             // 23 - C18 Weapon Pickup
             RecognizedTypes[23] = new string[]{"Transform", "BoxCollider", "WeaponPickup", "RigidBody"};
         }
