@@ -11,7 +11,7 @@ public class Hook : MonoBehaviour
     public UIButton hookButton;
     public GameObject smoke;
    
-    bool fire_hook_ASDF = false;
+    bool fireHook = false;
 
     bool onlyOnce = true;
 
@@ -83,9 +83,9 @@ public class Hook : MonoBehaviour
             SetListeners();
         }
 
-        Debug.LogFormat("<color=blue><b>Hook: {0}</b></color>", fire_hook_ASDF);
+        Debug.LogFormat("<color=blue><b>Hook: {0}</b></color>", fireHook);
 
-        if ((Input.GetKeyDown(KeyCode.Y) || fire_hook_ASDF == true) && !attached)
+        if ((Input.GetKeyDown(KeyCode.Y) || fireHook == true) && !attached)
         {
             Debug.LogFormat("<color=green><b>Hook Active</b></color>");
             if (Physics.Raycast(cam.position, cam.forward, out hit))
@@ -138,12 +138,12 @@ public class Hook : MonoBehaviour
 
     public void ActiveFireHook()
     {
-        fire_hook_ASDF = true;
+        fireHook = true;
     }
 
     public void DeactiveFireHook()
     {
-        fire_hook_ASDF = false;
+        fireHook = false;
 
         attached = false;
         rb.isKinematic = false;
