@@ -220,11 +220,11 @@ public class FPSPlayer : MonoBehaviour {
 		Physics.IgnoreLayerCollision(8,10);
 		Physics.IgnoreLayerCollision(8,9);
 
-		GameObject t = Instantiate(levelLoadFadeObj) as GameObject;
-		t.GetComponent<LevelLoadFade>().FadeAndLoadLevel(Color.black,2.0f,true);
+		GameObject levelLoadFade = Instantiate(levelLoadFadeObj);
+		levelLoadFade.GetComponent<LevelLoadFade>().FadeAndLoadLevel(Color.black,2.0f,true);
 
 		if(showHelpText)
-			helpGuiObjInstance = Instantiate(helpGuiObj, Vector3.zero, transform.rotation) as GameObject;
+			helpGuiObjInstance = Instantiate(helpGuiObj, Vector3.zero, transform.rotation);
 
 		if(UIInformationManager.Instance && UIInformationManager.Instance.m_HealthText)
 			UIInformationManager.Instance.m_HealthText.text = "HP: " + hitPoints.ToString();
@@ -232,17 +232,17 @@ public class FPSPlayer : MonoBehaviour {
         managerUI.SetHealth(hitPoints, 100.0f);
 
         if (usePlayerHunger) {
-            hungerGuiObjInstance = Instantiate(hungerGuiObj, Vector3.zero, transform.rotation) as GameObject;
+            hungerGuiObjInstance = Instantiate(hungerGuiObj, Vector3.zero, transform.rotation);
             HungerText hungerGuis = hungerGuiObjInstance.GetComponent<HungerText>();
-            HungerText[] hungerGuisChild = hungerGuiObjInstance.GetComponentsInChildren<HungerText>() as HungerText[];
+            HungerText[] hungerGuisChild = hungerGuiObjInstance.GetComponentsInChildren<HungerText>();
             hungerGuis.hungerGui = hungerPoints;
             hungerGuisChild[1].hungerGui = hungerPoints;
         }
 
         if (usePlayerThirst) {
-            thirstGuiObjInstance = Instantiate(thirstGuiObj, Vector3.zero, transform.rotation) as GameObject;
+            thirstGuiObjInstance = Instantiate(thirstGuiObj, Vector3.zero, transform.rotation);
             ThirstText thirstGuis = thirstGuiObjInstance.GetComponent<ThirstText>();
-            ThirstText[] thirstGuisChild = thirstGuiObjInstance.GetComponentsInChildren<ThirstText>() as ThirstText[];
+            ThirstText[] thirstGuisChild = thirstGuiObjInstance.GetComponentsInChildren<ThirstText>();
             thirstGuis.thirstGui = thirstPoints;
             thirstGuisChild[1].thirstGui = thirstPoints;
         }
@@ -250,7 +250,7 @@ public class FPSPlayer : MonoBehaviour {
 
 	public void ReturnToStart() {
 
-		Rigidbody playerBody = gameObject.GetComponent<Rigidbody>() as Rigidbody;
+		Rigidbody playerBody = gameObject.GetComponent<Rigidbody>();
 		CameraKick cameraKick = Locator.Get<CameraKick>();
 		Vector3 initialControllerPos = Data.PlayerSpawnPoint();
 		
@@ -264,7 +264,7 @@ public class FPSPlayer : MonoBehaviour {
 	}
 
 	void Update() {
-		AudioSource[] aSources = GetComponents<AudioSource>() as AudioSource[];
+		AudioSource[] aSources = GetComponents<AudioSource>();
 		AudioSource soundAudio = aSources[0];
         if (InputComponent.pausePress) {
 			if(Time.timeScale > 0) {
@@ -330,7 +330,7 @@ public class FPSPlayer : MonoBehaviour {
 			}
 			if(hungerPoints == maxHungerPoints && (lastStarveTime + starveInterval) < Time.time && hitPoints > 0) {
 				HealPlayer(starveAmt);
-				GameObject painFade = Instantiate(painFadeObj) as GameObject;
+				GameObject painFade = Instantiate(painFadeObj);
 				painFade.GetComponent<PainFade>().FadeIn(PainColor,painTexture,0.75f);
 
 				timeLastDamaged = Time.time;
@@ -345,7 +345,7 @@ public class FPSPlayer : MonoBehaviour {
 			}
 			if(thirstPoints == maxThirstPoints && (lastThirstDamTime + thirstDamInterval) < Time.time && hitPoints > 0) {
 				HealPlayer(thirstDamAmt);
-				GameObject painFade = Instantiate(painFadeObj) as GameObject;
+				GameObject painFade = Instantiate(painFadeObj);
 				painFade.GetComponent<PainFade>().FadeIn(PainColor,painTexture,0.75f);
 
 				if(hitPoints < 1) {
@@ -388,13 +388,13 @@ public class FPSPlayer : MonoBehaviour {
 
 			Time.timeScale = 1;
 
-			GameObject t3 = Instantiate(levelLoadFadeObj) as GameObject;
-			LevelLoadFade fadeScript = t3.GetComponent<LevelLoadFade>();
+			GameObject levelLoadFade = Instantiate(levelLoadFadeObj);
+			LevelLoadFade fadeScript = levelLoadFade.GetComponent<LevelLoadFade>();
 			fadeScript.FadeAndLoadLevel(Color.black,2.0f,false);
 			restarting = true;
 
 			foreach(GameObject gameObj in children) {
-				Component[] childBehaviors = gameObj.GetComponentsInChildren<MonoBehaviour>() as Component[];
+				Component[] childBehaviors = gameObj.GetComponentsInChildren<MonoBehaviour>();
 
 				foreach(Component childBehavior in childBehaviors) {
 					MonoBehaviour child = childBehavior as MonoBehaviour;
@@ -653,7 +653,7 @@ public class FPSPlayer : MonoBehaviour {
 			return;
 		}
 		HungerText hungerGui = hungerGuiObjInstance.GetComponent<HungerText>();
-		HungerText[] hungerGuis = hungerGuiObjInstance.GetComponentsInChildren<HungerText>() as HungerText[];
+		HungerText[] hungerGuis = hungerGuiObjInstance.GetComponentsInChildren<HungerText>();
 
 		if(hungerPoints + hungerAmt > maxHungerPoints) {
 			hungerPoints = maxHungerPoints;
@@ -681,7 +681,7 @@ public class FPSPlayer : MonoBehaviour {
 			return;
 		}
 		ThirstText thirstGui = thirstGuiObjInstance.GetComponent<ThirstText>();
-		ThirstText[] thirstGuis = thirstGuiObjInstance.GetComponentsInChildren<ThirstText>() as ThirstText[];
+		ThirstText[] thirstGuis = thirstGuiObjInstance.GetComponentsInChildren<ThirstText>();
 
 		if(thirstPoints + thirstAmt > maxThirstPoints) {
 			thirstPoints = maxThirstPoints;
@@ -749,7 +749,7 @@ public class FPSPlayer : MonoBehaviour {
 			UIInformationManager.Instance.m_HealthText.color = Color.white;
 		}
 		
-		GameObject painFade = Instantiate(painFadeObj) as GameObject;
+		GameObject painFade = Instantiate(painFadeObj);
 		painFadeColor = PainColor;
 		painFadeColor.a = (damage/5f);
 
@@ -847,8 +847,8 @@ public class FPSPlayer : MonoBehaviour {
 		FPSWalkerComponent.inputY = 0;
 		FPSWalkerComponent.cancelSprint = true;
 
-		GameObject t2 = Instantiate(levelLoadFadeObj) as GameObject;
-		LevelLoadFade fadeScript = t2.GetComponent<LevelLoadFade>();
+		GameObject levelLoadFade = Instantiate(levelLoadFadeObj);
+		LevelLoadFade fadeScript = levelLoadFade.GetComponent<LevelLoadFade>();
 		fadeScript.FadeAndLoadLevel(Color.black,2.0f,false);
 	}
 
@@ -878,8 +878,8 @@ public class FPSPlayer : MonoBehaviour {
 		FPSWalkerComponent.inputY = 0;
 		FPSWalkerComponent.cancelSprint = true;
 
-		GameObject t2 = Instantiate(levelLoadFadeObj) as GameObject;
-		LevelLoadFade fadeScript = t2.GetComponent<LevelLoadFade>();
+		GameObject levelLoadFade = Instantiate(levelLoadFadeObj);
+		LevelLoadFade fadeScript = levelLoadFade.GetComponent<LevelLoadFade>();
 		fadeScript.FadeAndLoadLevel(Color.black,2.0f,false);
 	}
 
