@@ -972,15 +972,11 @@ public class FPSPlayer : MonoBehaviour {
 
     public int GetMinutes() {
         
-        int minutes = m_CurrentMinutes;
-
-        return minutes;
+        return m_CurrentMinutes;
     }
 
     public int GetSeconds() {
 
-        int seconds = m_CurrentSeconds;
-
-        return seconds;
+        return m_CurrentSeconds;
     }
 }

@@ -100,9 +100,7 @@ public class TimeManager : MonoBehaviour
     // Pads one-digit seconds, so 3 minutes 5 seconds prints "3:05".
     string sec = string.Format(scnd > 9 ? "{0}" : "0{0}", scnd);
 
-    string str = string.Format("{0}:{1}", min, sec);
-
-    return str;
+    return string.Format("{0}:{1}", min, sec);
 
   }
 
