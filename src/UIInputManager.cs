@@ -47,35 +47,35 @@ public class UIInputManager : MonoBehaviour
 
 	public bool GetReload()
 	{
-        bool getReactionType = false;
+        bool pressed = false;
         if (m_ReloadButton.m_Status)
         {
             m_ReloadButton.m_Status = false;
-            getReactionType = true;
+            pressed = true;
         }
-        return getReactionType;
+        return pressed;
 	}
 
 	public bool GetZoom()
 	{
-        bool getReactionType = false;
+        bool pressed = false;
         if (m_ZoomButton.m_Status)
         {
             m_ZoomButton.m_Status = false;
-            getReactionType = true;
+            pressed = true;
         }
-        return getReactionType;
+        return pressed;
     }
 
 	public bool GetJump()
 	{
-        bool getReactionType = false;
+        bool pressed = false;
         if (m_JumpButton.m_Status)
         {
             m_JumpButton.m_Status = false;
-            getReactionType = true;
+            pressed = true;
         }
-        return getReactionType;
+        return pressed;
 	}
 
 	public bool GetRun()
@@ -90,13 +90,13 @@ public class UIInputManager : MonoBehaviour
 
 	public bool GetPause()
 	{
-        bool getReactionType = false;
+        bool pressed = false;
         if (m_PauseButton.m_Status)
         {
             m_PauseButton.m_Status = false;
-            getReactionType = true;
+            pressed = true;
         }
-        return getReactionType;
+        return pressed;
 	}
 
 	public bool GetPickUp()
