@@ -195,10 +195,10 @@ namespace UnityStandardAssets.CrossPlatformInput
             // Null entries are skipped, so gaps in the graphic array do not stop the rest from
             // being recoloured.
             if (graphic == null) return;
-            foreach (var GRAP in graphic)
+            foreach (var image in graphic)
             {
-                if (null==GRAP) continue;
-                GRAP.color=color;
+                if (null==image) continue;
+                image.color=color;
             }
         }
     }
