@@ -17,24 +17,24 @@ public class Ladder : MonoBehaviour {
     void OnTriggerStay (Collider other)
     {
 	    if (other.gameObject.tag=="Player") {
-		    FPSRigidBodyWalker Player=playerObj.GetComponent<FPSRigidBodyWalker>();
-		    Player.climbing=true;
+		    FPSRigidBodyWalker walker=playerObj.GetComponent<FPSRigidBodyWalker>();
+		    walker.climbing=true;
 		    if (!playClimbingAudio) {
-			    Player.noClimbingSfx =true;
+			    walker.noClimbingSfx =true;
 		    }
-		    if (Mathf.Abs(Player.inputY)<0.1f && InputComponent.crouchHold) {
-			    Player.crouchState=false;
+		    if (Mathf.Abs(walker.inputY)<0.1f && InputComponent.crouchHold) {
+			    walker.crouchState=false;
 		    }
 	    }
     }
     void OnTriggerExit (Collider other)
     {
 	    if (other.gameObject.tag=="Player") {
-		    FPSRigidBodyWalker Player=playerObj.GetComponent<FPSRigidBodyWalker>();
-		    Player.climbing=false;
-		    Player.landStartTime=Time.time+0.25f;
-		    Player.jumpBtn=false;
-		    Player.noClimbingSfx =false;
+		    FPSRigidBodyWalker walker=playerObj.GetComponent<FPSRigidBodyWalker>();
+		    walker.climbing=false;
+		    walker.landStartTime=Time.time+0.25f;
+		    walker.jumpBtn=false;
+		    walker.noClimbingSfx =false;
 	    }
     }
 }
