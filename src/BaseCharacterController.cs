@@ -96,7 +96,7 @@ public class BaseCharacterController : MonoBehaviour
     /// <summary>
     /// Not called from this class, so subclasses choose when facing is updated.
     /// </summary>
-    protected void UpdateOreintation()
+    protected void UpdateOrientation()
     {
         if (targetEnemy)
         {

@@ -44,7 +44,7 @@ public class PlayerCharacterController : BaseCharacterController
 				//entering restless state
 				animController.SetBool("IsRestless", true);
 			
-			UpdateOreintation();
+			UpdateOrientation();
 			UpdateAttack();
 		};
 		
@@ -57,7 +57,7 @@ public class PlayerCharacterController : BaseCharacterController
 		//restless state update
 		UpdateState[BaseCharacterController.restlessStateHash] = (float deltaTime) => 		
 		{
-			UpdateOreintation();
+			UpdateOrientation();
 			UpdateAttack();
 		};
 		
@@ -71,7 +71,7 @@ public class PlayerCharacterController : BaseCharacterController
 		//locomotion state update
 		UpdateState[BaseCharacterController.locoStateHash] = (float deltaTime) => 
 		{
-			UpdateOreintation();
+			UpdateOrientation();
 			UpdateAttack();
 			
 			if (rawSpeed < 0.01f)
@@ -104,7 +104,7 @@ public class PlayerCharacterController : BaseCharacterController
 		//stop state update
 		UpdateState[BaseCharacterController.stopStateHash] = (float deltaTime) => 
 		{
-			UpdateOreintation();
+			UpdateOrientation();
 		};
 		
 		//stop state leave
