@@ -523,11 +523,11 @@ public class FPSPlayer : MonoBehaviour {
                                                 UISetTapElement(activeTap: true, activeLabel: true, sprite: gamePlayUI.tapSprite);
                                             }
                                         } else {
-                                            UISetTapElement(activeTap: true, activeLabel: true, sprite: gamePlayUI.sawpSprite);
+                                            UISetTapElement(activeTap: true, activeLabel: true, sprite: gamePlayUI.swapSprite);
                                         }
                                     } else {
                                         if (!pickup.removeOnUse) {
-                                            UISetTapElement(activeTap: true, activeLabel: false, sprite: gamePlayUI.sawpSprite);
+                                            UISetTapElement(activeTap: true, activeLabel: false, sprite: gamePlayUI.swapSprite);
                                         } else {
                                             if (pickup.weaponPickupReticle) {
                                                 UISetTapElement(activeTap: true, activeLabel: true, sprite: gamePlayUI.tapSprite);

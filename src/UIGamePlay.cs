@@ -30,7 +30,7 @@ public class UIGamePlay : MonoBehaviour
     public Image tapIcon { get { return _normal.tapIcon; } }
     public Text tapLabel { get { return _normal.tapLabel; } }
     public Sprite tapSprite { get { return _normal.tapSprite; } }
-    public Sprite sawpSprite { get { return _normal.swapSprite; } }
+    public Sprite swapSprite { get { return _normal.swapSprite; } }
     public Sprite noPickupSprite { get { return _normal.noPickupSprite; } }
 
     // Controls
