@@ -24,8 +24,6 @@ public class LaunchController : MonoBehaviour
     [SerializeField] private bool UnityPro = true;
     private int _autoWatchTime = 15;
 
-    private static Action<bool> agh;
-
     void Awake()
     {
         if (!Instance)
