@@ -16,16 +16,16 @@ public class ArrowProjectile : MonoBehaviour
 	public float LifeSpan = 5f;
 	public float StickTime = 0.75f;
 
-	private float T;
+	private float Age;
 	private bool Hit;
 
 	private int Damage = 1;
 
 	void Update()
 	{
-		T += Time.deltaTime;
+		Age += Time.deltaTime;
 
-		if (T >= LifeSpan)
+		if (Age >= LifeSpan)
 		{
 			Destroy(gameObject);
 		}
@@ -71,9 +71,9 @@ public class ArrowProjectile : MonoBehaviour
 		Destroy(gameObject);
 	}
 
-	public void Fire(NPCAttack Shooter, int D, Vector3 Target)
+	public void Fire(NPCAttack Shooter, int damage, Vector3 Target)
 	{
-		Damage = D;
+		Damage = damage;
 
 		transform.position = Shooter.transform.position + (Shooter.transform.up * 1) + (Shooter.transform.forward * 1);
 
