@@ -37,11 +37,11 @@ public class TankDamaged : MonoBehaviour
     {
         Debug.Log("Taking damage");
 
-        int reference = damage * damageDealt;
+        int damageApplied = damage * damageDealt;
 
         if (0 < health)
         {
-            health -= reference;
+            health -= damageApplied;
         }
 
         if (null != flashCorountine)

@@ -45,10 +45,10 @@ public class TankIdle : MonoBehaviour
         if (Vector3.Distance(transform.position, wayPoints[lastIndex].position) < 5.0f)
         {
             //Choose one random number
-            int reference = Random.Range(0, wayPoints.Length);
+            int randomIndex = Random.Range(0, wayPoints.Length);
 
             //Save index for the last point in WayPoint[]
-            lastIndex = reference;
+            lastIndex = randomIndex;
         }
 
         _tankAIController._tankMovement.IsMoving(wayPoints[lastIndex].gameObject);
@@ -58,9 +58,9 @@ public class TankIdle : MonoBehaviour
     {
         _tankAIController._tankMovement.IsMoving(_attackController.GhostObject2.gameObject);
 
-        float reference = Vector3.Distance(_attackController.GhostObject2.gameObject.transform.position, transform.position);
+        float distanceToLastPosition = Vector3.Distance(_attackController.GhostObject2.gameObject.transform.position, transform.position);
 
-        if (reference < 4.0f)
+        if (distanceToLastPosition < 4.0f)
         {
             _tankAIController._tankStateController.isSearching = false;
             _attackController.isPlayerLost = false;

@@ -24,12 +24,12 @@ public class proyectileController : MonoBehaviour
         Debug.Log(col.gameObject.tag);
         if (col.gameObject.tag == "Player")
         {
-            FPSPlayer reference = col.gameObject.GetComponent<FPSPlayer>();
+            FPSPlayer player = col.gameObject.GetComponent<FPSPlayer>();
             hitSound.Play();
             
-            if (reference)
+            if (player)
             {
-                reference.ApplyDamage(damage);
+                player.ApplyDamage(damage);
             }
             Debug.Log("Player Hit!!");
         }
@@ -85,7 +85,7 @@ public class proyectileController : MonoBehaviour
     }
 
 	void HitExplosion(){
-		GameObject reference = Instantiate (explosionPrefab, transform.position, Quaternion.identity);
-		Destroy(reference, 4.0f);
+		GameObject explosion = Instantiate (explosionPrefab, transform.position, Quaternion.identity);
+		Destroy(explosion, 4.0f);
 	}
 }
