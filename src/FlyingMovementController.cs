@@ -80,7 +80,7 @@ public class FlyingMovementController : MonoBehaviour
     /// <summary>
     /// World position for followObject, recomputed on every figure-eight frame.
     /// </summary>
-    private Vector3 _trfollowObj;
+    private Vector3 followObjectPosition;
     [Tooltip("When the helicopter is going to start shooting while flying in eight movement (normaly the values are between 0.25 and 0.5")]
     [SerializeField] private float minorXValueForShoot;
     /// <summary>
@@ -91,7 +91,7 @@ public class FlyingMovementController : MonoBehaviour
 
 
     private Transform _transform;
-    private Vector3 _tr;
+    private Vector3 curvePosition;
     /// <summary>
     /// Parameter along the figure-eight curve, advanced only in EightMovement and never reset here,
     /// so a new attack continues from where the last one stopped.
@@ -630,9 +630,9 @@ public class FlyingMovementController : MonoBehaviour
             t += eightMovementSpeed * Time.deltaTime;
             // followObject is placed offsetFollow further along the curve, and looking at it later
             // gives a heading that follows the turns.
-            _trfollowObj = new Vector3(Mathf.Sin(t + offsetFollow) * Mathf.Cos(t + offsetFollow) * size + playerTransform.position.x, heigth, Mathf.Sin(t + offsetFollow) * size + playerTransform.position.z);
-            followObject.position = _trfollowObj;
-            _tr = new Vector3(Mathf.Sin(t) * Mathf.Cos(t) * size + playerTransform.position.x, heigth, Mathf.Sin(t) * size + playerTransform.position.z);
+            followObjectPosition = new Vector3(Mathf.Sin(t + offsetFollow) * Mathf.Cos(t + offsetFollow) * size + playerTransform.position.x, heigth, Mathf.Sin(t + offsetFollow) * size + playerTransform.position.z);
+            followObject.position = followObjectPosition;
+            curvePosition = new Vector3(Mathf.Sin(t) * Mathf.Cos(t) * size + playerTransform.position.x, heigth, Mathf.Sin(t) * size + playerTransform.position.z);
 
             float currentXvalue = xValue;
             xValue = Mathf.Sin(t) * Mathf.Cos(t);
@@ -646,7 +646,7 @@ public class FlyingMovementController : MonoBehaviour
 
             // Position is set directly on the curve, so speed along it depends only on
             // eightMovementSpeed and size, not on movementSpeed.
-            this.transform.position = _tr;
+            this.transform.position = curvePosition;
 
             this.transform.LookAt(followObject);
         }

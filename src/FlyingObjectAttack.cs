@@ -134,11 +134,11 @@ public class FlyingObjectAttack : MonoBehaviour {
 
         //Since the helicopter is having a front tilt angle when flying normally, it has to take into account in the proper rotation for the turret
         frontTiltDegrees = flyingObjectAnimations.GetFrontTiltDegrees();
-        float arclGunRotation = degreesAngle - frontTiltDegrees;
+        float gunRotation = degreesAngle - frontTiltDegrees;
 
         //Clamp the value between a minimum and maximum
-        arclGunRotation = Mathf.Clamp(arclGunRotation, minmumTurretRotation, maximumTurretRotation);
-        turrenGunTransform.localEulerAngles = new Vector3(arclGunRotation,turrenGunTransform.localEulerAngles.y,turrenGunTransform.localEulerAngles.z);
+        gunRotation = Mathf.Clamp(gunRotation, minmumTurretRotation, maximumTurretRotation);
+        turrenGunTransform.localEulerAngles = new Vector3(gunRotation,turrenGunTransform.localEulerAngles.y,turrenGunTransform.localEulerAngles.z);
 
         //Raycast part to determine if the player is in the line of sight for attacking
         Vector3 directionToFollow = playerPosition - turrenGunTransform.position;
@@ -191,7 +191,7 @@ public class FlyingObjectAttack : MonoBehaviour {
     /// <summary>
     /// Only for shooting directly forward with a defined direction with a manual gun angle
     /// </summary>
-    public void Shoot2() {
+    public void ShootForward() {
         turrenGunTransform.localEulerAngles = new Vector3(turretAngles, turrenGunTransform.localEulerAngles.y, turrenGunTransform.localEulerAngles.z);
 
         Debug.DrawRay(bulletInstantiationTransform.position, bulletInstantiationTransform.forward * attackRange, Color.yellow);

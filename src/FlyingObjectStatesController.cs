@@ -315,7 +315,7 @@ public class FlyingObjectStatesController : MonoBehaviour {
         }
         else if (attackType == 1) { //OTHER ATTACK
             while (counter < flyingObjectAttack.GetNumberOfBulletsPerFireEight()) {
-                flyingObjectAttack.Shoot2(); //Start instantiating bullets each certain time (semi-automatic sequence)
+                flyingObjectAttack.ShootForward(); //Start instantiating bullets each certain time (semi-automatic sequence)
                 yield return new WaitForSeconds(flyingObjectAttack.GetBulletRateForEight());
                 counter++;
             }

@@ -301,7 +301,7 @@ public class VehicleTests : GameTest
 		turret.localEulerAngles = new Vector3(0f, 30f, 0f);
 		attack.AimToPlayer(m_Player.transform.position);
 		Assert.Equal(30f, turret.localEulerAngles.y, 2);
-		attack.Shoot2();
+		attack.ShootForward();
 		Assert.Equal(20f, turret.localEulerAngles.x, 2);
 		Assert.Equal(30f, turret.localEulerAngles.y, 2);
 
