@@ -184,13 +184,13 @@ public class HelicopterAttack : MonoBehaviour
     private void RotateTurretAndShoot()
     {
         //Distances on the Y axis (the height distances between the heli and the player
-        var hyp = transform.position.y - (playerTransform.position.y + heightOffset);
+        var opposite = transform.position.y - (playerTransform.position.y + heightOffset);
 
         //Distance between the heli and the player (on y AND x axis)
-        float adjc = Vector3.Distance(transform.position, playerTransform.position);
+        float adjacent = Vector3.Distance(transform.position, playerTransform.position);
 
         //tan = opposite/adjacent (CAHSOHTOA) It' what we need to know
-        var angleRadians = Mathf.Atan(hyp / adjc);
+        var angleRadians = Mathf.Atan(opposite / adjacent);
 
         //The transformation of radians to degrees
         var angleDegrees = (180 * angleRadians) / Mathf.PI;
