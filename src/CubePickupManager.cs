@@ -80,7 +80,7 @@ public class CubePickupManager : MonoBehaviour
         {
             for (; blocksSpawned < CubesPerEnemy; blocksSpawned++)
             {
-                GameObject newCube = (GameObject)Instantiate(CubePrefab);
+                GameObject newCube = Instantiate(CubePrefab);
 
                 if (!newCube) continue;
 
