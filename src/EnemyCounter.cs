@@ -42,11 +42,11 @@ public class EnemyCounter : MonoBehaviour
 		
 		PlayerPrefs.SetInt("Killed", enemiesInLevel);
 		
-        int temp = SceneManagement.Index;
-		PlayerPrefs.SetInt("CurrentLevel", temp);
+        int level = SceneManagement.Index;
+		PlayerPrefs.SetInt("CurrentLevel", level);
 		
-		++temp;
-		PlayerPrefs.SetInt("NextLevel", temp);
+		++level;
+		PlayerPrefs.SetInt("NextLevel", level);
 		
 		PlayerPrefs.Save();
         
