@@ -76,7 +76,7 @@ public class ABTest_BiggerLevel : MonoBehaviour
 
     void GetTestValue(string jsonTxt)
     {
-        Dictionary<string, object> parsedResponse = MiniJSON2.Json.Deserialize(jsonTxt) as Dictionary<string, object>;
+        Dictionary<string, object> parsedResponse = MiniJSON.Json.Deserialize(jsonTxt) as Dictionary<string, object>;
 
         foreach (KeyValuePair<string, object> kvp in parsedResponse)
         {

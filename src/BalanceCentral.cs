@@ -138,7 +138,7 @@ public class BalanceCentral : MonoBehaviour
     //Stores the downloaded settings and applies them
     public void UseNewSettings(string jsonText)
     {
-        if (!(MiniJSON2.Json.Deserialize(jsonText) is Dictionary<string, object>))
+        if (!(MiniJSON.Json.Deserialize(jsonText) is Dictionary<string, object>))
         {
             UseCurrentSettings();
             return;
@@ -168,7 +168,7 @@ public class BalanceCentral : MonoBehaviour
     //Reads every value of the json into the matching field
     private void ParseJson()
     {
-        Dictionary<string, object> settings = MiniJSON2.Json.Deserialize(jsonToRead) as Dictionary<string, object>;
+        Dictionary<string, object> settings = MiniJSON.Json.Deserialize(jsonToRead) as Dictionary<string, object>;
 
         if (settings == null)
         {
